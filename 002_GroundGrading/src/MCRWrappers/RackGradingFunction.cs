@@ -1,0 +1,60 @@
+using MatlabWrapper;
+using System.IO;
+using Prirador.Utilities.Wrappers;
+
+namespace GroundGrading.MCRWrappers
+{
+	internal sealed class RackGradingFunction : IMatlabFunction
+	{
+		/// <summary>
+		/// This wrapper is shared by all instances and created once per process.
+		/// </summary>
+		private readonly static MCRWrapper mcrWrapper;
+		private string temporaryFilesFolder = Path.GetTempPath();
+		private readonly IFileWrapper fileWrapper;
+
+		private string GetTemporaryFilesFolder() => temporaryFilesFolder;
+		private void SetTemporaryFilesFolder(string path) => temporaryFilesFolder = path;
+
+		private string GetInputTemporaryFilePath()
+			=> this.GetTemporaryFilesFolder() + @"\piles_grids.json"; //path to file with input data, parameters in json
+
+		static RackGradingFunction()
+		{
+			// This uses the same executable as pile grading.
+			mcrWrapper = new MCRWrapper(Directory() + @"\pileMarking.exe");
+		}
+
+		public RackGradingFunction(IFileWrapper fileWrapper)
+		{
+			this.fileWrapper = fileWrapper;
+			mcrWrapper.Check();
+		}
+
+		public object[] Run(string pathToTempFiles, string data)
+		{
+			// A non-empty path replaces the folder for this instance and stays in effect for later
+			// calls with an empty path.
+			if (!string.IsNullOrEmpty(pathToTempFiles))
+			{
+				//move all intermediate files to the specified directory
+				this.SetTemporaryFilesFolder(pathToTempFiles);
+			}
+
+			// The tool reads this file, so it is written first.
+			this.fileWrapper.WriteAllText(this.GetInputTemporaryFilePath(), data);
+
+			var matlabRes = mcrWrapper.Evaluate(
+				2,
+				Directory(),
+				this.GetInputTemporaryFilePath());
+
+			return matlabRes;
+		}
+
+		private static string Directory()
+		{
+			return @"..\Resources\MatlabFunctions";
+		}
+	}
+}

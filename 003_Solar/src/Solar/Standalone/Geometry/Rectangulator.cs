@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using NetTopologySuite.Geometries;
+using NetTopologySuite.Operation.Linemerge;
+using LinearRing = NetTopologySuite.Geometries.LinearRing;
+
+namespace Solar.Standalone.Geometry
+{
+    public class Rectangulator
+    {
+        private double bottom;
+        private double top;
+        public Rectangulator() { }
+
+        /// <summary>
+        /// Clips the geometry to the band between yBottom and yTop, splits each resulting polygon
+        /// into rectangles, and returns them all sorted by left edge. The band bounds are kept in
+        /// fields, so one instance must not run two calls at once.
+        /// </summary>
+        public IList<Polygon> GetRectangles(NetTopologySuite.Geometries.Geometry geometry, double yBottom, double yTop)
+        {
+            bottom = yBottom;
+            top = yTop;
+            List<Polygon> list = new List<Polygon>();
+            foreach (Polygon polygon in ClipToBand(geometry))
+            {
+                list.AddRange(SplitIntoRectangles(polygon));
+            }
+
+            return list.OrderBy(a => a.EnvelopeInternal.MinX)
+                       .ToArray();
+        }
+
+        /// <summary>
+        /// Walks the polygon's vertex X values from left to right. A rectangle forms from two
+        /// consecutive Xs whose vertical cuts both span the full band. A cut that does not span the
+        /// full band discards any pending left edge.
+        /// </summary>
+        private List<Polygon> SplitIntoRectangles(Polygon polygon)
+        {
+            List<Polygon> list = new List<Polygon>();
+            List<double> list2 = new List<double>();
+            foreach (double num in GetDistinctXs(polygon))
+            {
+                NetTopologySuite.Geometries.Geometry geometry = IntersectAtX(polygon, num);
+                bool flag = false;
+                bool flag2 = false;
+                GetSpanCoverage(geometry, ref flag, ref flag2);
+                if (flag && flag2)
+                {
+                    list2.Add(num);
+                }
+                else
+                {
+                    list2.Clear();
+                }
+
+                // Once a pair is closed the list is cleared, so the next rectangle needs two new
+                // full-height Xs. For example, full cuts at 0, 5, 7 and 9 give rectangles [0,5]
+                // and [7,9].
+                if (list2.Count == 2)
+                {
+                    list.Add(CreateRectangle(list2[0], list2[1]));
+                    list2.Clear();
+                }
+            }
+
+            return list;
+        }
+
+        private NetTopologySuite.Geometries.Geometry IntersectAtX(Polygon polygon, double x)
+        {
+            LineString lineString = new LineString(new[]
+                                                   {
+                                                       new Coordinate(x, bottom),
+                                                       new Coordinate(x, top)
+                                                   });
+            return polygon.Intersection(lineString);
+        }
+
+        private static double[] GetDistinctXs(Polygon polygon)
+        {
+            // Only vertex X values are tried, so a full-height edge is found only where the
+            // outline has a vertex at that X.
+            return polygon.Coordinates.Select(a => a.X)
+                   .Distinct()
+                   .OrderBy(a => a)
+                   .ToArray();
+        }
+
+        /// <summary>
+        /// Both flags stay false unless the cut reduces to a single line. A cut that merges into
+        /// several pieces, such as one crossing a hole, never counts as spanning the band.
+        /// </summary>
+        private void GetSpanCoverage(NetTopologySuite.Geometries.Geometry geometry, ref bool reachesTop, ref bool reachesBottom)
+        {
+            switch (geometry)
+            {
+                case LineString lineString:
+                    GetSpanCoverage(lineString, out reachesTop, out reachesBottom);
+                    break;
+                case MultiLineString multiLineString:
+                {
+                    var merger = new LineMerger();
+                    merger.Add(geometry);
+                    var list = merger.GetMergedLineStrings();
+                    if (list != null && list.Count == 1)
+                    {
+                        var lineString2 = list.FirstOrDefault() as LineString;
+                        GetSpanCoverage(lineString2, out reachesTop, out reachesBottom);
+                    }
+
+                    break;
+                }
+            }
+        }
+
+        private void GetSpanCoverage(LineString lineString, out bool reachesTop, out bool reachesBottom)
+        {
+            var max = lineString.Coordinates.Max(p => p.Y);
+            var min = lineString.Coordinates.Min(t => t.Y);
+            // These are exact floating-point comparisons, so a cut ending only near a band line
+            // does not count as reaching it.
+            reachesTop = max == top;
+            reachesBottom = min == bottom;
+        }
+
+        private IEnumerable<Polygon> ClipToBand(NetTopologySuite.Geometries.Geometry geometry)
+        {
+            // The clip rectangle uses the geometry's own X extent, so it cuts only in Y.
+            Envelope envelopeInternal = geometry.EnvelopeInternal;
+            Polygon second = new Polygon(new LinearRing(new[]
+                                                        {
+                                                            new Coordinate(envelopeInternal.MinX, bottom),
+                                                            new Coordinate(envelopeInternal.MaxX, bottom),
+                                                            new Coordinate(envelopeInternal.MaxX, top),
+                                                            new Coordinate(envelopeInternal.MinX, top),
+                                                            new Coordinate(envelopeInternal.MinX, bottom)
+                                                        }));
+            NetTopologySuite.Geometries.Geometry geometry2 = geometry.Intersection(second);
+            // If the intersection is a collection, only its polygon members are kept, and lines or
+            // points touching the band are dropped. Any other non-polygon result gives an empty
+            // sequence.
+            var collection = geometry2 as GeometryCollection;
+            if (collection != null)
+            {
+                return collection.OfType<Polygon>();
+            }
+
+            if (geometry2 is Polygon polygon)
+            {
+                return new[]
+                       {
+                           polygon
+                       };
+            }
+
+            return Array.Empty<Polygon>();
+        }
+
+        private Polygon CreateRectangle(double x1, double x2)
+        {
+            return new Polygon(new LinearRing(new[]
+                                              {
+                                                  new Coordinate(x1, bottom),
+                                                  new Coordinate(x2, bottom),
+                                                  new Coordinate(x2, top),
+                                                  new Coordinate(x1, top),
+                                                  new Coordinate(x1, bottom)
+                                              }));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Solar.Core;
+
+public enum ACType
+{
+    /// <summary>
+    /// Tri is 1 and Bi is 2, so the integer is not a phase count.
+    /// </summary>
+    Mono,
+    Tri,
+    Bi
+}

@@ -1,0 +1,16 @@
+namespace Solar.Core
+{
+    /// <summary>
+    /// Pairs drawing settings with a flag recording whether they were changed.
+    /// </summary>
+    internal class SettingStatus
+    {
+        public DrawingSettings  Settngs;
+        public bool Modified;
+        public SettingStatus(DrawingSettings settings, bool modified)
+        {
+            Settngs = settings;
+            Modified = modified;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Solar.Core;
+public enum StringMappingConnection 
+{ 
+    /// <summary>
+    /// Horizontal must stay first to keep 0 as the default.
+    /// </summary>
+    Horizontal, //Default
+    Vertical 
+}

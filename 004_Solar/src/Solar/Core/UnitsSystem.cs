@@ -1,0 +1,9 @@
+namespace Solar.Core;
+public enum UnitsSystem
+{
+    /// <summary>
+    /// Metric is 0 and is the default.
+    /// </summary>
+    Metric,
+    Imperial
+}

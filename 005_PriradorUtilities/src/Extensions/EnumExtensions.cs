@@ -1,0 +1,23 @@
+using System;
+using System.ComponentModel;
+
+namespace Prirador.Utilities.Extensions
+{
+    public static class EnumExtensions
+    {
+        public static string GetDescription(this Enum value)
+        {
+            // A combined flags value gives a name with no matching field, so GetField returns null
+            // and the name string is used instead.
+            var da = value.GetType().GetField(value.ToString())?.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
+
+            if (da is null || da.Length == 0)
+            {
+                return value.ToString();
+            }
+
+            // Only the first DescriptionAttribute is used.
+            return da[0].Description;
+        }
+    }
+}
