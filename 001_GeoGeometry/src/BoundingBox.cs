@@ -526,9 +526,7 @@ namespace Geo.Geometry
         /// <returns></returns>
         public BoundingBox Clone()
         {
-            // Z is not copied, so the clone is always flat (2D). Grow, Add(BoundingBox) with a
-            // null argument, and both Join overloads all lose depth because of this.
-            return new BoundingBox(_Min.X, _Min.Y, _Max.X, _Max.Y);
+            return new BoundingBox(_Min.X, _Min.Y, _Min.Z, _Max.X, _Max.Y, _Max.Z);
         }
 
         /// <summary>

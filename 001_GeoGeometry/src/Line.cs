@@ -394,7 +394,7 @@ namespace Geo.Geometry
         public Vertex GetClosestPoint2D(Vertex vertex)
         {
             //首先判断自身是一个垂直线段（长度为0也是其中之一）
-            if (Length == 0)
+            if (StartPoint.GetDistance2D(EndPoint) == 0)
             {
                 // This returns the stored StartPoint object, not a copy, unlike the clamped cases
                 // below.
@@ -424,7 +424,7 @@ namespace Geo.Geometry
         public Vertex GetClosestPointLimit(Vertex vertex)
         {
             //首先判断自身是一个垂直线段（长度为0也是其中之一）
-            if (Length == 0)
+            if (StartPoint.GetDistance2D(EndPoint) == 0)
             {
                 return StartPoint;
             }
@@ -471,7 +471,7 @@ namespace Geo.Geometry
         public double GetDistance(Vertex vertex)
         {
             //首先判断自身是一个垂直线段（长度为0也是其中之一）
-            if (Length == 0)
+            if (StartPoint.GetDistance2D(EndPoint) == 0)
             {
                 // The search below works in 2D, but the end and point distances are measured in
                 // 3D.
@@ -514,7 +514,7 @@ namespace Geo.Geometry
             Vertex start2d = StartPoint.To2D();
             Vertex end2d = EndPoint.To2D();
             //首先判断自身是一个垂直线段（长度为0也是其中之一）
-            if (Length == 0)
+            if (StartPoint.GetDistance2D(EndPoint) == 0)
             {
                 // Only the start is flattened; whether the vertex's own Z takes part depends on
                 // Vertex.GetDistance.
@@ -558,7 +558,7 @@ namespace Geo.Geometry
         {
             closestPoint = null;
             //首先判断自身是一个垂直线段（长度为0也是其中之一）
-            if (Length == 0)
+            if (StartPoint.GetDistance2D(EndPoint) == 0)
             {
                 // The out value is the line's own StartPoint or EndPoint object, not a copy, so
                 // changing it changes the line.

@@ -3,8 +3,8 @@ using System;
 namespace Geo.Geometry
 {
     /// <summary>
-    /// A plane in the form Normal·p + D = 0. Normal need not be unit length, so distances are only
-    /// true lengths when it is.
+    /// A plane in the form Normal·p + D = 0. Normal need not be unit length; GetDistanceTo
+    /// divides by it.
     /// </summary>
     public sealed class Plane
     {
@@ -98,8 +98,8 @@ namespace Geo.Geometry
 
         public double GetDistanceTo(Vertex point)
         {
-            var dotVector = Normal.DotVector();
-            return Math.Abs(point.DotProduct(dotVector) + D);
+            // D belongs to the raw normal, so both are divided by its length.
+            return Math.Abs(point.DotProduct(Normal) + D) / Normal.Length;
         }
 
         public bool Equals(Plane other, int round)

@@ -207,7 +207,7 @@ namespace Geo.Geometry
             var sum = 0.0;
             // The shoelace sum runs over consecutive pairs only and does not wrap, so the first
             // point must be repeated at the end for a closed ring. Example: square
-            // (0,0),(1,0),(1,1),(0,1),(0,0) gives sum -2, area 1.
+            // (0,0),(1,0),(1,1),(0,1),(0,0) gives sum 2, area 1.
             for (var i = 0; i < Points.Count - 1; i++)
             {
                 var x = Points[i].X;
@@ -217,9 +217,8 @@ namespace Geo.Geometry
                 sum += (x + x2) * (y2 - y);
             }
 
-            // Negating makes a counter-clockwise ring positive; a clockwise one comes out
-            // negative.
-            return Math.Round(-sum / 2.0, 4);
+            // A counter-clockwise ring comes out positive; a clockwise one negative.
+            return Math.Round(sum / 2.0, 4);
         }
 
         /// <summary>

@@ -12,6 +12,10 @@ namespace Geo.Geometry
 
         public Vertex Point2 { get; set; }
 
+        /// <summary>
+        /// Triangles that use this edge: two for an inner edge, one on the border. Only an edge
+        /// with two can be swapped.
+        /// </summary>
         public List<Triangle> Triangles { get; set; }
 
         public List<Vertex> NeighboringPoints1 { get; set; }
@@ -29,13 +33,27 @@ namespace Geo.Geometry
             NeighboringPoints2 = new List<Vertex>();
         }
 
-        /// <summary>
-        /// Matches either direction of the edge, comparing XY to 2 decimals and ignoring Z.
-        /// </summary>
-        public bool Compare2d(SurfaceEdge edge)
+        public SurfaceEdge(Vertex point1, Vertex point2, List<Triangle> triangles)
+            : this(point1, point2)
         {
-            return (Point1.Equals2D(edge.Point1, 2) && Point2.Equals2D(edge.Point2, 2)) ||
-                   (Point1.Equals2D(edge.Point2, 2) && Point2.Equals2D(edge.Point1, 2));
+            if (triangles != null && triangles.Count > 0)
+            {
+                this.Triangles.AddRange(triangles);
+            }
+        }
+
+        /// <summary>
+        /// Exact plan comparison without rounding; end order is ignored, so A-B equals B-A.
+        /// </summary>
+        public bool Compare2d(SurfaceEdge b)
+        {
+            if ((this.Point1.Equals2D(b.Point1) && this.Point2.Equals2D(b.Point2)) ||
+                (this.Point2.Equals2D(b.Point1) && this.Point1.Equals2D(b.Point2)))
+            {
+                return true;
+            }
+
+            return false;
         }
     }
 }

@@ -205,8 +205,7 @@ namespace Geo.Geometry
 
         public BoundingBox GetBoundingBox()
         {
-            // The box starts from P1's X and Y only.
-            var boundingBox = new BoundingBox(P1.X, P1.Y, P1.X, P1.Y);
+            var boundingBox = new BoundingBox(P1);
             boundingBox.Add(P2);
             boundingBox.Add(P3);
             return boundingBox;

@@ -17,7 +17,8 @@ namespace Geo.Geometry
         /// </summary>
         private List<Triangle> _triangles;
         /// <summary>
-        /// Filled only by BuildEdges; SwapEdge looks edges up here.
+        /// Filled by BuildEdges at the end of Build and after each swap; SwapEdge looks edges up
+        /// here.
         /// </summary>
         private List<SurfaceEdge> _edges;
 
@@ -115,7 +116,7 @@ namespace Geo.Geometry
             // Keeps the first of any points that match in plan after rounding to 2 decimals. For
             // example, (10.004, 5.0) and (10.001, 5.003) both round to (10.00, 5.00), so the later
             // one is removed.
-            for (i = 0; i < pointCount - 1; i++)
+            for (i = 0; i < pointCount; i++)
             {
                 for (int j = 0; j < i; j++)
                 {
@@ -342,6 +343,9 @@ namespace Geo.Geometry
 
             //удаление по MaxEdgeLenght
             ApplyMaxEdgeLength();
+
+            // рёбра для SwapEdge
+            BuildEdges(_triangles);
         }
 
         /// <summary>

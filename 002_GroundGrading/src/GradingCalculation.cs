@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GroundGrading.Enums;
 using GroundGrading.JSON;
 using GroundGrading.MCRWrappers;
@@ -20,6 +21,27 @@ namespace GroundGrading
         {
             FileWrapper = fileWrapper;
             GradingFunctionFactory = new GradingFunctionFactory(FileWrapper);
+        }
+
+        /// <summary>
+        /// Runs the grading function of the request's type on its data: the surface settings for
+        /// surface grading, the piling settings otherwise. The request's FileName is the folder
+        /// for intermediate files; an empty one means the system temp folder.
+        /// </summary>
+        /// <returns>the graded surface with its fill, cut and area</returns>
+        public PilingResult Calculate(GroundGradingRequest request)
+        {
+            object data = request.GradingType == GradingTypeEnum.SurfaceGrading
+                ? request.GroundGradingData
+                : request.PileGradingData;
+
+            var matlabRes = GradingFunctionFactory
+                .CreateGradingFunction(request.GradingType)
+                .Run(request.FileName, JsonConvert.SerializeObject(data));
+
+            return new PilingResult(
+                (IReadOnlyDictionary<string, object>)matlabRes[0],
+                (IReadOnlyDictionary<string, object>)matlabRes[1]);
         }
     }
 }

@@ -66,8 +66,8 @@ namespace GroundGrading
 				for (var j = 0; j < xs.GetLength(1); j++)
 				{
 					yield return new SurfaceNote(
-						new CoordinateZ(xs[i, j], ys[i, j], ds[i, j]),
-						zs[i,j]
+						new CoordinateZ(xs[i, j], ys[i, j], zs[i, j]),
+						ds[i, j]
 					);
 				}
 			}

@@ -7,7 +7,7 @@ namespace GroundGrading.JSON
 	/// Writes bools as 1 or 0 and reads any value Convert.ToBoolean accepts, so 0 reads as false
 	/// and 2 as true. A null token reads as false.
 	/// </summary>
-	internal class IntBooleanConverter : JsonConverter
+	internal sealed class IntBooleanConverter : JsonConverter
 	{
 		public IntBooleanConverter()
 		{

@@ -6,10 +6,21 @@ namespace GroundGrading.JSON
 	public class PileData
 	{
 		/// <summary>
-		/// A zero min or max underground distance keeps the defaults of 1 and 3. For example,
-		/// passing 0 and 2.5 gives min 1 and max 2.5.
+		/// Only X, Y and Z are copied, so later changes to topPos do not reach this object.
 		/// </summary>
 		public PileData(double totalLength, double minUndergroundDistance, double maxUndergroundDistance, CoordinateZ topPos)
+			: this(totalLength, minUndergroundDistance, maxUndergroundDistance, topPos.X, topPos.Y, topPos.Z)
+		{
+		}
+
+		/// <summary>
+		/// A zero min or max underground distance keeps the defaults of 1 and 3. For example,
+		/// passing 0 and 2.5 gives min 1 and max 2.5. Newtonsoft passes 0.0 for missing
+		/// constructor arguments.
+		/// </summary>
+		[JsonConstructor]
+		public PileData(double totalLength, double minUndergroundDistance, double maxUndergroundDistance,
+			double topPosX, double topPosY, double topPosZ)
 		{
 			TotalLength = totalLength;
 
@@ -23,10 +34,9 @@ namespace GroundGrading.JSON
 				MaxUndergroundDistance = maxUndergroundDistance;
 			}
 
-			// Only X, Y and Z are copied, so later changes to topPos do not reach this object.
-			TopPosX = topPos.X;
-			TopPosY = topPos.Y;
-			TopPosZ = topPos.Z;
+			TopPosX = topPosX;
+			TopPosY = topPosY;
+			TopPosZ = topPosZ;
 		}
 
 		/// <summary>

@@ -10,6 +10,13 @@ namespace GroundGrading.JSON
 	/// </summary>
 	public class PilingData : Topography
 	{
+		/// <summary>
+		/// Default constructor for JSON deserialization
+		/// </summary>
+		public PilingData()
+		{
+		}
+
 		public PilingData(IReadOnlyCollection<Triangle> surfaceTriangles) : base(surfaceTriangles)
 		{
 			// Starts empty rather than null, so it serializes as an empty list.

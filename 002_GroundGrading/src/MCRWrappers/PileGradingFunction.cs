@@ -35,13 +35,13 @@ namespace GroundGrading.MCRWrappers
 		/// file.
 		/// </summary>
 		private string GetInputTemporaryFilePath()
-			=> this.GetTemporaryFilesFolder() + @"\piles_grids.json"; //path to file with input data, parameters in json (e.g. pile rpd cords, envelope size)
+			=> Path.Combine(this.GetTemporaryFilesFolder(), "piles_grids.json"); //path to file with input data, parameters in json (e.g. pile rpd cords, envelope size)
 
 		static PileGradingFunction()
 		{
 			// The relative folder resolves against the process current directory, not against the
 			// assembly location.
-			mcrWrapper = new MCRWrapper(Directory() + @"\pileMarking.exe");
+			mcrWrapper = new MCRWrapper(Path.Combine(Directory(), "pileMarking.exe"));
 		}
 
 		public PileGradingFunction(IFileWrapper fileWrapper)
@@ -78,7 +78,7 @@ namespace GroundGrading.MCRWrappers
 
 		private static string Directory()
 		{
-			return @"..\Resources\MatlabFunctions";
+			return Path.Combine("..", "Resources", "MatlabFunctions");
 		}
 	}
 }

@@ -17,12 +17,12 @@ namespace GroundGrading.MCRWrappers
 		private void SetTemporaryFilesFolder(string path) => temporaryFilesFolder = path;
 
 		private string GetInputTemporaryFilePath()
-			=> this.GetTemporaryFilesFolder() + @"\piles_grids.json"; //path to file with input data, parameters in json
+			=> Path.Combine(this.GetTemporaryFilesFolder(), "piles_grids.json"); //path to file with input data, parameters in json
 
 		static RackGradingFunction()
 		{
 			// This uses the same executable as pile grading.
-			mcrWrapper = new MCRWrapper(Directory() + @"\pileMarking.exe");
+			mcrWrapper = new MCRWrapper(Path.Combine(Directory(), "pileMarking.exe"));
 		}
 
 		public RackGradingFunction(IFileWrapper fileWrapper)
@@ -54,7 +54,7 @@ namespace GroundGrading.MCRWrappers
 
 		private static string Directory()
 		{
-			return @"..\Resources\MatlabFunctions";
+			return Path.Combine("..", "Resources", "MatlabFunctions");
 		}
 	}
 }

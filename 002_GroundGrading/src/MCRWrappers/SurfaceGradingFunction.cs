@@ -17,12 +17,12 @@ namespace GroundGrading.MCRWrappers
 		private void SetTemporaryFilesFolder(string path) => temporaryFilesFolder = path;
 
 		private string GetInputTemporaryFilePath()
-			=> this.GetTemporaryFilesFolder() + @"\surface_landscape.json"; //path to file with input data, parameters in json
+			=> Path.Combine(this.GetTemporaryFilesFolder(), "surface_landscape.json"); //path to file with input data, parameters in json
 
 		static SurfaceGradingFunction()
 		{
 			// The path is relative to the process current directory.
-			mcrWrapper = new MCRWrapper(Directory() + @"\surfaceLandscape.exe");
+			mcrWrapper = new MCRWrapper(Path.Combine(Directory(), "surfaceLandscape.exe"));
 		}
 
 		public SurfaceGradingFunction(IFileWrapper fileWrapper)
@@ -54,7 +54,7 @@ namespace GroundGrading.MCRWrappers
 
 		private static string Directory()
 		{
-			return @"..\Resources\MatlabFunctions";
+			return Path.Combine("..", "Resources", "MatlabFunctions");
 		}
 	}
 }

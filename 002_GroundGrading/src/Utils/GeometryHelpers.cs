@@ -25,5 +25,10 @@ namespace GroundGrading.Utils
 
 			return ans;
 		}
+
+		public static Coordinate[] GetCoordinates(this Triangle triangle)
+		{
+			return new[] { triangle.P0, triangle.P1, triangle.P2 };
+		}
 	}
 }
