@@ -19,9 +19,9 @@ internal abstract class DelegateKeepAlive : IBindingSource
 
     public abstract bool TrySetValue(object value);
 
-    public bool HandlesAllChanges => false;
+    public bool IsReadable() => false;
 
-    public BindingMode Mode => BindingMode.OneWay;
+    public BindingMode GetDefaultMode() => BindingMode.OneWay;
 
     public void Refresh()
     {

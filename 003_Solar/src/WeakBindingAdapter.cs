@@ -17,9 +17,9 @@ internal sealed class WeakBindingAdapter : IBindingSource
         _target = new WeakReference<BindingObject>(target);
     }
 
-    public bool HandlesAllChanges => true;
+    public bool IsReadable() => true;
 
-    public BindingMode Mode => BindingMode.TwoWay;
+    public BindingMode GetDefaultMode() => BindingMode.TwoWay;
 
     public void Refresh()
     {

@@ -167,9 +167,6 @@ namespace AsyncBridge
                 {
                     async void ExecuteInternal()
                     {
-                        // Counted when the posted start runs, not when Run is called.
-                        Increment();
-
                         try
                         {
                             // Continuations resume through the installed context, so the callback
@@ -193,7 +190,10 @@ namespace AsyncBridge
                     ExecuteInternal();
                 }
 
-                // Posted so the task is awaited inside the message loop with this context current.
+                // Counted when Run is called, so the loop cannot end before every posted start has
+                // run. Posted so the task is awaited inside the message loop with this context
+                // current.
+                Increment();
                 _context.Post(Execute, null);
             }
 

@@ -41,6 +41,7 @@ namespace Solar.Standalone
             {
                 case "400":
                 case "0400":
+                case "4/0":
                     return 107;
                 case "350":
                 case "0350":
@@ -48,7 +49,6 @@ namespace Solar.Standalone
                 case "266":
                 case "0266":
                     return 67.4;
-                case "4/0":
                 case "0":
                     return 53.5;
             }

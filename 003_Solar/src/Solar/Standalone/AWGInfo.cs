@@ -10,7 +10,7 @@ namespace Solar.Standalone
     /// </summary>
     public class AWGInfo
     {
-        private static readonly Regex AmpacityRegex = new Regex("([0-9]*)A", RegexOptions.IgnoreCase);
+        private static readonly Regex AmpacityRegex = new Regex("([0-9]+)A", RegexOptions.IgnoreCase);
         private readonly string inputString;
         private readonly int? numberOfZeroes;
         private readonly int? numberValue;

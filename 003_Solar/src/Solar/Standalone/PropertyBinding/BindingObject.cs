@@ -115,7 +115,7 @@ namespace Solar.Standalone.PropertyBinding
             // needs a writable target.
             if (target.IsReadOnly) throw new InvalidOperationException("Cannot set target, it is read-only.");
 
-            _handler = new BindingObjectLink(target);
+            _handler = new WeakBindingAdapter(target);
             BindingMode targetBindingMode;
 
             // The target gets the mirror of this mode, so both ends agree on which way values
@@ -140,7 +140,7 @@ namespace Solar.Standalone.PropertyBinding
             }
 
             target._mode = targetBindingMode;
-            target._handler = new BindingObjectLink(this);  // setting the connection
+            target._handler = new WeakBindingAdapter(this);  // setting the connection
         }
 
         private static Exception notSupported()
@@ -265,7 +265,8 @@ namespace Solar.Standalone.PropertyBinding
             {
                 case BindingMode.TwoWay:
                     // Only TwoWay and OneWay listen for changes on this end; OneTime and
-                    // OneWayToSource attach nothing, so _isBinded stays false for them.
+                    // OneWayToSource attach nothing, but are marked bound so Unbind still commits
+                    // the handler.
                     this._isBinded = BindInternal();
                     break;
                 case BindingMode.OneWay:
@@ -276,6 +277,7 @@ namespace Solar.Standalone.PropertyBinding
                     throw notSupported();
                 case BindingMode.OneTime:
                 case BindingMode.OneWayToSource:
+                    this._isBinded = true;
                     break;
             }
         }

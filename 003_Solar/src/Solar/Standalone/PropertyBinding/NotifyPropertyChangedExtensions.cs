@@ -11,7 +11,7 @@ namespace Solar.Standalone.PropertyBinding
         /// </summary>
         public static BindingObject Binding(this INotifyPropertyChanged source, string propertyName)
         {
-            return new PropertyChangeBinding(source, propertyName);
+            return new ObjectPropertyBinding(source, propertyName);
         }
     }
 }

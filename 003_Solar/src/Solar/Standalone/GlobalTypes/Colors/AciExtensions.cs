@@ -277,9 +277,9 @@ namespace Solar.Standalone.GlobalTypes.Colors
 
         public static Color AsColor(this Aci index)
         {
-            // This range check relies on Invalid and WhiteBlack being the lowest and highest enum
+            // This range check relies on Invalid and ByLayer being the lowest and highest enum
             // values.
-            if (index < Aci.Invalid || index > Aci.WhiteBlack)
+            if (index < Aci.Invalid || index > Aci.ByLayer)
             {
                 throw new InvalidEnumArgumentException();
             }

@@ -1,0 +1,24 @@
+using System;
+
+/// <summary>
+/// Calls a callback on each value without passing the value on. The callback is held weakly; once
+/// its target is collected, values are refused.
+/// </summary>
+internal sealed class CallbackBinding2 : DelegateKeepAlive
+{
+    private readonly WeakReference<Action> _callback;
+
+    public CallbackBinding2(Action callback) : base(callback)
+    {
+        _callback = new WeakReference<Action>(callback);
+    }
+
+    public override bool TrySetValue(object value)
+    {
+        if (!_callback.TryGetTarget(out var callback))
+            return false;
+
+        callback();
+        return true;
+    }
+}
