@@ -5,7 +5,7 @@ using Solar.Standalone;
 using Solar.Standalone.Geometry;
 using Xunit;
 
-namespace SolarTests
+namespace Tests.Solar
 {
     public class GeometryTests
     {

@@ -11,7 +11,7 @@ using Solar.Standalone.SolarMath;
 using Solar.Standalone.Utilities;
 using Xunit;
 
-namespace SolarTests
+namespace Tests.Solar
 {
     public class StandaloneTests
     {
