@@ -9,6 +9,8 @@ using SolarRooftop.Ribbon;
 using SolarRooftop.Windows;
 using SolarRooftop.Windows.SystemConfguration;
 
+using Exception = System.Exception;
+
 namespace SolarRooftop.Commands
 {
     internal static class CommandSystemConfig

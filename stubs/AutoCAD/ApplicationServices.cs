@@ -1,0 +1,83 @@
+// Stand-in for the CAD application services (Autodesk.AutoCAD.ApplicationServices and .Core): the
+// open document with its drawing and editor, the document manager, and modal windows.
+using System;
+using System.IO;
+using System.Windows;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public class Document
+    {
+        internal Document(Database database, TextReader input, TextWriter output)
+        {
+            Database = database;
+            Editor = new Editor(this, input, output);
+        }
+
+        public Database Database { get; }
+        public Editor Editor { get; }
+        public TransactionManager TransactionManager => Database.TransactionManager;
+
+        /// <summary>
+        /// Commands here run one at a time, so the lock guards against nothing.
+        /// </summary>
+        public DocumentLock LockDocument()
+        {
+            return new DocumentLock();
+        }
+    }
+
+    public sealed class DocumentLock : IDisposable
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
+
+    public class DocumentCollectionEventArgs : EventArgs
+    {
+        internal DocumentCollectionEventArgs(Document document)
+        {
+            Document = document;
+        }
+
+        public Document Document { get; }
+    }
+
+    public class DocumentCollection
+    {
+        public Document MdiActiveDocument { get; private set; }
+
+        public event DocumentCollectionEventHandler DocumentBecameCurrent;
+
+        /// <summary>
+        /// Opens the drawing file, or starts a new drawing when there is no such file, and makes it
+        /// the current document. Its editor reads the answers to prompts from input and writes
+        /// prompts and messages to output.
+        /// </summary>
+        public Document Open(string fileName, TextReader input, TextWriter output)
+        {
+            MdiActiveDocument = new Document(File.Exists(fileName) ? Database.Open(fileName) : new Database(), input, output);
+            DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(MdiActiveDocument));
+            return MdiActiveDocument;
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    public static class Application
+    {
+        public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        public static bool? ShowModalWindow(Window owner, Window formToShow)
+        {
+            formToShow.Owner = owner;
+            return formToShow.ShowDialog();
+        }
+    }
+}

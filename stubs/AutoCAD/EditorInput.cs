@@ -1,0 +1,263 @@
+// Stand-in for the CAD command line (Autodesk.AutoCAD.EditorInput). Nobody clicks here: each
+// prompt reads its answer as a line of text, a point as x,y or x,y,z, an entity as its handle in
+// hexadecimal, a keyword as its word. An empty line is Enter, and the end of the input cancels.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public enum PromptStatus
+    {
+        None,
+        OK,
+        Cancel,
+    }
+
+    public abstract class PromptOptions
+    {
+        protected PromptOptions(string message)
+        {
+            Message = message;
+        }
+
+        public string Message { get; set; }
+        public bool AllowNone { get; set; }
+    }
+
+    public class PromptPointOptions : PromptOptions
+    {
+        public PromptPointOptions(string message)
+            : base(message)
+        {
+        }
+
+        public Point3d BasePoint { get; set; }
+        public bool UseBasePoint { get; set; }
+    }
+
+    public class PromptEntityOptions : PromptOptions
+    {
+        private readonly List<(Type Type, bool ExactMatch)> allowed = new List<(Type, bool)>();
+        private string rejectMessage;
+
+        public PromptEntityOptions(string message)
+            : base(message)
+        {
+        }
+
+        public void SetRejectMessage(string message)
+        {
+            rejectMessage = message;
+        }
+
+        public void AddAllowedClass(Type type, bool exactMatch)
+        {
+            allowed.Add((type, exactMatch));
+        }
+
+        /// <summary>
+        /// Null when the entity may be picked, else the message that turns it down.
+        /// </summary>
+        internal string Reject(Entity entity)
+        {
+            var ok = allowed.Count == 0 || allowed.Any(a => a.ExactMatch ? entity.GetType() == a.Type : a.Type.IsInstanceOfType(entity));
+            return ok ? null : rejectMessage ?? "\nThe object is not allowed.";
+        }
+    }
+
+    public class KeywordCollection : Collection<string>
+    {
+        public string Default { get; set; }
+    }
+
+    public class PromptKeywordOptions : PromptOptions
+    {
+        public PromptKeywordOptions(string message)
+            : base(message)
+        {
+        }
+
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
+        public bool AppendKeywordsToMessage { get; set; }
+    }
+
+    public class PromptResult
+    {
+        internal PromptResult(PromptStatus status, string stringResult)
+        {
+            Status = status;
+            StringResult = stringResult;
+        }
+
+        public PromptStatus Status { get; }
+        public string StringResult { get; }
+    }
+
+    public class PromptPointResult : PromptResult
+    {
+        internal PromptPointResult(PromptStatus status, Point3d value)
+            : base(status, null)
+        {
+            Value = value;
+        }
+
+        public Point3d Value { get; }
+    }
+
+    public class PromptEntityResult : PromptResult
+    {
+        internal PromptEntityResult(PromptStatus status, ObjectId objectId)
+            : base(status, null)
+        {
+            ObjectId = objectId;
+        }
+
+        public ObjectId ObjectId { get; }
+    }
+
+    public class Editor
+    {
+        private readonly Document document;
+        private readonly TextReader input;
+        private readonly TextWriter output;
+
+        internal Editor(Document document, TextReader input, TextWriter output)
+        {
+            this.document = document;
+            this.input = input;
+            this.output = output;
+        }
+
+        public void WriteMessage(string message)
+        {
+            output.Write(message);
+        }
+
+        public PromptPointResult GetPoint(PromptPointOptions options)
+        {
+            Point3d point = default;
+            var status = Ask(options.Message, options.AllowNone, answer =>
+            {
+                var numbers = answer.Split(',').Select(n => double.TryParse(n, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : (double?)null).ToList();
+                if (numbers.Count < 2 || numbers.Count > 3 || numbers.Contains(null))
+                {
+                    return "\nThe point must be x,y or x,y,z.";
+                }
+
+                point = new Point3d(numbers[0].Value, numbers[1].Value, numbers.Count == 3 ? numbers[2].Value : 0);
+                return null;
+            });
+            return new PromptPointResult(status, point);
+        }
+
+        public PromptEntityResult GetEntity(PromptEntityOptions options)
+        {
+            var id = ObjectId.Null;
+            var status = Ask(options.Message, options.AllowNone, answer =>
+            {
+                var entity = long.TryParse(answer, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var handle)
+                    ? document.Database.Find(new ObjectId(handle)) as Entity
+                    : null;
+                if (entity == null || entity.erased)
+                {
+                    return "\nNo entity has that handle.";
+                }
+
+                id = entity.ObjectId;
+                return options.Reject(entity);
+            });
+            return new PromptEntityResult(status, id);
+        }
+
+        /// <summary>
+        /// A keyword is given by its whole word or a start only it has, whatever the case. Enter
+        /// gives the default keyword when there is one.
+        /// </summary>
+        public PromptResult GetKeywords(PromptKeywordOptions options)
+        {
+            var keywords = options.Keywords;
+            var message = options.Message;
+            if (options.AppendKeywordsToMessage)
+            {
+                message += " [" + string.Join("/", keywords) + "]" + (keywords.Default == null ? "" : " <" + keywords.Default + ">");
+            }
+
+            string keyword = null;
+            var status = Ask(message, options.AllowNone || keywords.Default != null, answer =>
+            {
+                var found = keywords.Where(k => k.Equals(answer, StringComparison.OrdinalIgnoreCase)).ToList();
+                if (found.Count == 0)
+                {
+                    found = keywords.Where(k => k.StartsWith(answer, StringComparison.OrdinalIgnoreCase)).ToList();
+                }
+
+                keyword = found.Count == 1 ? found[0] : null;
+                return keyword == null ? "\nInvalid option keyword." : null;
+            });
+            if (status == PromptStatus.None && keywords.Default != null)
+            {
+                return new PromptResult(PromptStatus.OK, keywords.Default);
+            }
+
+            return new PromptResult(status, status == PromptStatus.None ? "" : keyword);
+        }
+
+        /// <summary>
+        /// Nothing is drawn here, so there is nothing to regenerate.
+        /// </summary>
+        public void Regen()
+        {
+        }
+
+        /// <summary>
+        /// Nothing is drawn here, so there is no screen to update.
+        /// </summary>
+        public void UpdateScreen()
+        {
+        }
+
+        /// <summary>
+        /// Writes the prompt and reads answers until accept takes one (it returns null) or gives
+        /// up; an answer it turns down is told with the message it returns and asked again.
+        /// </summary>
+        private PromptStatus Ask(string message, bool allowNone, Func<string, string> accept)
+        {
+            while (true)
+            {
+                output.Write(message + " ");
+                var answer = input.ReadLine();
+                output.WriteLine(answer);
+                if (answer == null)
+                {
+                    return PromptStatus.Cancel;
+                }
+
+                answer = answer.Trim();
+                if (answer.Length == 0)
+                {
+                    if (allowNone)
+                    {
+                        return PromptStatus.None;
+                    }
+
+                    continue;
+                }
+
+                var refusal = accept(answer);
+                if (refusal == null)
+                {
+                    return PromptStatus.OK;
+                }
+
+                output.WriteLine(refusal.TrimStart('\n'));
+            }
+        }
+    }
+}

@@ -1,0 +1,300 @@
+// Stand-in for the CAD entities (Autodesk.AutoCAD.DatabaseServices): the drawn objects the
+// plug-in makes, each with its real geometry, moved and turned by a matrix and measured by the
+// box around it.
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Autodesk.AutoCAD.Colors;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum Poly3dType
+    {
+        SimplePoly,
+    }
+
+    public abstract class Entity : DBObject
+    {
+        [JsonProperty("Linetype")]
+        private string linetype = "ByLayer";
+
+        [JsonProperty(Order = -2)]
+        public ObjectId LayerId { get; set; }
+
+        [JsonProperty]
+        public Color Color { get; set; } = Color.ByLayer;
+
+        [JsonProperty]
+        public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
+
+        /// <summary>
+        /// The layer's name; setting a name the drawing has no layer for throws.
+        /// </summary>
+        public string Layer
+        {
+            get => Drawing.Get<LayerTableRecord>(LayerId)?.Name;
+            set => LayerId = Drawing.Get<LayerTable>(Drawing.LayerTableId)[value];
+        }
+
+        /// <summary>
+        /// Setting a linetype the drawing has not loaded throws.
+        /// </summary>
+        public string Linetype
+        {
+            get => linetype;
+            set => linetype = Drawing.Get<LinetypeTableRecord>(Drawing.Get<LinetypeTable>(Drawing.LinetypeTableId)[value]).Name;
+        }
+
+        /// <summary>
+        /// Throws when the entity has no geometry to measure.
+        /// </summary>
+        public Extents3d GeometricExtents => Extents3d.Of(Points()) ?? throw new Runtime.Exception("eInvalidExtents");
+
+        /// <summary>
+        /// An entity outside any drawing looks its names up in the current document's drawing.
+        /// </summary>
+        private Database Drawing => database ?? Database.Working;
+
+        public abstract void TransformBy(Matrix3d transform);
+
+        public void SetDatabaseDefaults(Database database)
+        {
+            LayerId = database.Clayer;
+            Color = Color.ByLayer;
+            linetype = "ByLayer";
+            LineWeight = LineWeight.ByLayer;
+        }
+
+        /// <summary>
+        /// The points in world coordinates whose box is the entity's extents.
+        /// </summary>
+        internal abstract IEnumerable<Point3d> Points();
+
+        internal override IEnumerable<ObjectId> References()
+        {
+            var linetypes = database.Get<LinetypeTable>(database.LinetypeTableId);
+            return new[] { LayerId, linetypes.Has(linetype) ? linetypes[linetype] : ObjectId.Null };
+        }
+    }
+
+    /// <summary>
+    /// A flat polyline: its vertices are 2d points in its own plane, which the plane matrix
+    /// carries into the world. Extents are taken over the vertices; arcs and widths are kept but
+    /// not measured.
+    /// </summary>
+    public class Polyline : Entity
+    {
+        [JsonProperty("Vertices")]
+        private List<Vertex> vertices = new List<Vertex>();
+
+        [JsonProperty("Plane")]
+        private Matrix3d plane = Matrix3d.Identity;
+
+        public void AddVertexAt(int index, Point2d point, double bulge, double startWidth, double endWidth)
+        {
+            vertices.Insert(index, new Vertex { X = point.X, Y = point.Y, Bulge = bulge, StartWidth = startWidth, EndWidth = endWidth });
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            plane = Matrix3d.Multiply(transform, plane);
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            return vertices.Select(v => new Point3d(v.X, v.Y, 0).TransformBy(plane));
+        }
+
+        private class Vertex
+        {
+            public double X { get; set; }
+            public double Y { get; set; }
+            public double Bulge { get; set; }
+            public double StartWidth { get; set; }
+            public double EndWidth { get; set; }
+        }
+    }
+
+    public class Polyline3d : Entity
+    {
+        [JsonProperty("Type")]
+        private Poly3dType type;
+
+        [JsonProperty("Closed")]
+        private bool closed;
+
+        [JsonProperty("Vertices")]
+        private List<Point3d> vertices = new List<Point3d>();
+
+        private Polyline3d()
+        {
+        }
+
+        public Polyline3d(Poly3dType type, Point3dCollection vertices, bool closed)
+        {
+            this.type = type;
+            this.vertices = vertices.ToList();
+            this.closed = closed;
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            vertices = vertices.Select(p => p.TransformBy(transform)).ToList();
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            return vertices;
+        }
+    }
+
+    public class Line : Entity
+    {
+        [JsonProperty("StartPoint")]
+        private Point3d start;
+
+        [JsonProperty("EndPoint")]
+        private Point3d end;
+
+        private Line()
+        {
+        }
+
+        public Line(Point3d pointer1, Point3d pointer2)
+        {
+            start = pointer1;
+            end = pointer2;
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            start = start.TransformBy(transform);
+            end = end.TransformBy(transform);
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            return new[] { start, end };
+        }
+    }
+
+    /// <summary>
+    /// A solid kept as the corners of its faces; a new solid has none until a shape is made.
+    /// </summary>
+    public class Solid3d : Entity
+    {
+        [JsonProperty("Corners")]
+        private List<Point3d> corners = new List<Point3d>();
+
+        /// <summary>
+        /// A box centred on the origin.
+        /// </summary>
+        public void CreateBox(double xLen, double yLen, double zLen)
+        {
+            corners = new List<Point3d>();
+            foreach (var x in new[] { -xLen / 2, xLen / 2 })
+            {
+                foreach (var y in new[] { -yLen / 2, yLen / 2 })
+                {
+                    foreach (var z in new[] { -zLen / 2, zLen / 2 })
+                    {
+                        corners.Add(new Point3d(x, y, z));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The box centred on the origin cut in half along the diagonal plane that runs from its
+        /// top edge at -x down to its bottom edge at +x, leaving the upright face at -x.
+        /// </summary>
+        public void CreateWedge(double xLen, double yLen, double zLen)
+        {
+            CreateBox(xLen, yLen, zLen);
+            corners.RemoveAll(p => p.X > 0 && p.Z > 0);
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            corners = corners.Select(p => p.TransformBy(transform)).ToList();
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            return corners;
+        }
+    }
+
+    public class Face : Entity
+    {
+        [JsonProperty("Corners")]
+        private Point3d[] corners;
+
+        [JsonProperty("EdgesVisible")]
+        private bool[] edgesVisible;
+
+        private Face()
+        {
+        }
+
+        public Face(Point3d pointer1, Point3d pointer2, Point3d pointer3, Point3d pointer4, bool edge1Visibility, bool edge2Visibility, bool edge3Visibility, bool edge4Visibility)
+        {
+            corners = new[] { pointer1, pointer2, pointer3, pointer4 };
+            edgesVisible = new[] { edge1Visibility, edge2Visibility, edge3Visibility, edge4Visibility };
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            corners = corners.Select(p => p.TransformBy(transform)).ToArray();
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            return corners;
+        }
+    }
+
+    /// <summary>
+    /// An insert of a block definition: the block's entities carried by the insert's matrix.
+    /// </summary>
+    public class BlockReference : Entity
+    {
+        [JsonProperty("Block", Order = -2)]
+        private ObjectId block;
+
+        [JsonProperty("Transform")]
+        private Matrix3d transform;
+
+        private BlockReference()
+        {
+        }
+
+        public BlockReference(Point3d position, ObjectId blockTableRecord)
+        {
+            block = blockTableRecord;
+            transform = Matrix3d.Displacement(position - new Point3d());
+        }
+
+        public Point3d Position => new Point3d().TransformBy(transform);
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            this.transform = Matrix3d.Multiply(transform, this.transform);
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            var drawing = database ?? Database.Working;
+            var definition = drawing.Get<BlockTableRecord>(block);
+            return definition.Cast<ObjectId>()
+                .SelectMany(id => drawing.Get<Entity>(id).Points())
+                .Select(p => p.TransformBy(transform));
+        }
+
+        internal override IEnumerable<ObjectId> References()
+        {
+            return base.References().Append(block);
+        }
+    }
+}
