@@ -27,6 +27,14 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             return new DocumentLock();
         }
+
+        /// <summary>
+        /// Commands here run one at a time and to their end, so the text finds no command to
+        /// cancel and nothing is run.
+        /// </summary>
+        public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
+        {
+        }
     }
 
     public sealed class DocumentLock : IDisposable
@@ -78,6 +86,14 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
         {
             formToShow.Owner = owner;
             return formToShow.ShowDialog();
+        }
+
+        /// <summary>
+        /// There is no screen for a dialog, so the message goes where the prompts go.
+        /// </summary>
+        public static void ShowAlertDialog(string message)
+        {
+            DocumentManager.MdiActiveDocument?.Editor.WriteMessage("\n" + message + "\n");
         }
     }
 }

@@ -32,6 +32,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         NotApplicable,
     }
 
+    public enum UnitsValue
+    {
+        Undefined = 0,
+        Inches = 1,
+        Feet = 2,
+        Millimeters = 4,
+        Centimeters = 5,
+        Meters = 6,
+        Yards = 10,
+    }
+
     [JsonObject(MemberSerialization.OptIn)]
     public struct Transparency
     {
@@ -143,6 +154,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [JsonProperty]
         public AnnotativeStates Annotative { get; set; }
 
+        /// <summary>
+        /// The dictionary of the object's own values; null until it is created.
+        /// </summary>
+        [JsonProperty]
+        public ObjectId ExtensionDictionary { get; private set; }
+
+        public void CreateExtensionDictionary()
+        {
+            if (ExtensionDictionary.IsNull)
+            {
+                database.Touch(this);
+                ExtensionDictionary = database.Add(new DBDictionary());
+            }
+        }
+
         public void Erase()
         {
             database?.Touch(this);
@@ -157,6 +183,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var copy = (DBObject)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(this, typeof(DBObject), Database.Json), typeof(DBObject), Database.Json);
             copy.handle = 0;
             copy.erased = false;
+            copy.ExtensionDictionary = ObjectId.Null;
             return copy;
         }
 
@@ -172,7 +199,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// </summary>
         internal virtual IEnumerable<ObjectId> References()
         {
-            return Enumerable.Empty<ObjectId>();
+            return new[] { ExtensionDictionary };
         }
     }
 
@@ -215,6 +242,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [JsonProperty]
         public ObjectId Dimstyle { get; private set; }
 
+        [JsonProperty]
+        public ObjectId NamedObjectsDictionaryId { get; private set; }
+
+        /// <summary>
+        /// The drawing's units; a new drawing is in millimetres.
+        /// </summary>
+        [JsonProperty]
+        public UnitsValue Insunits { get; set; } = UnitsValue.Millimeters;
+
         /// <summary>
         /// A new drawing: layer 0, the ByLayer, ByBlock and Continuous linetypes, model space and
         /// the Standard text and dimension styles.
@@ -237,6 +273,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ((TextStyleTable)objects[TextStyleTableId.Value]).Add(new TextStyleTableRecord { Name = "Standard" });
             DimStyleTableId = Add(new DimStyleTable());
             Dimstyle = ((DimStyleTable)objects[DimStyleTableId.Value]).Add(new DimStyleTableRecord { Name = "Standard" });
+            NamedObjectsDictionaryId = Add(new DBDictionary());
         }
 
         [JsonConstructor]
@@ -281,6 +318,24 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void SaveAs(string fileName)
         {
             File.WriteAllText(fileName, JsonConvert.SerializeObject(this, Json));
+        }
+
+        /// <summary>
+        /// The stand-in's linetype file holds the standard dashed and border patterns alone; any
+        /// other name is not in it.
+        /// </summary>
+        public void LoadLineTypeFile(string lineTypeName, string fileName)
+        {
+            if (!new[] { "DASHED", "DASHED2", "BORDER", "BORDER2" }.Contains(lineTypeName, StringComparer.OrdinalIgnoreCase))
+            {
+                throw new Runtime.Exception("eUndefinedLineType");
+            }
+
+            var linetypes = Get<LinetypeTable>(LinetypeTableId);
+            if (!linetypes.Has(lineTypeName))
+            {
+                linetypes.Add(new LinetypeTableRecord { Name = lineTypeName.ToUpperInvariant() });
+            }
         }
 
         /// <summary>

@@ -91,9 +91,27 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [JsonProperty("Plane")]
         private Matrix3d plane = Matrix3d.Identity;
 
+        [JsonProperty]
+        public bool Closed { get; set; }
+
+        public int NumberOfVertices => vertices.Count;
+
         public void AddVertexAt(int index, Point2d point, double bulge, double startWidth, double endWidth)
         {
             vertices.Insert(index, new Vertex { X = point.X, Y = point.Y, Bulge = bulge, StartWidth = startWidth, EndWidth = endWidth });
+        }
+
+        public void RemoveVertexAt(int index)
+        {
+            vertices.RemoveAt(index);
+        }
+
+        /// <summary>
+        /// The vertex in world coordinates.
+        /// </summary>
+        public Point3d GetPoint3dAt(int index)
+        {
+            return new Point3d(vertices[index].X, vertices[index].Y, 0).TransformBy(plane);
         }
 
         public override void TransformBy(Matrix3d transform)
@@ -136,6 +154,31 @@ namespace Autodesk.AutoCAD.DatabaseServices
             this.type = type;
             this.vertices = vertices.ToList();
             this.closed = closed;
+        }
+
+        public bool Closed => closed;
+
+        public double StartParam => 0;
+
+        /// <summary>
+        /// Each vertex lies at a whole parameter; a closed polyline ends back at its first vertex.
+        /// </summary>
+        public double EndParam => closed ? vertices.Count : vertices.Count - 1;
+
+        /// <summary>
+        /// The point that far along the segments, a whole parameter giving a vertex.
+        /// </summary>
+        public Point3d GetPointAtParameter(double value)
+        {
+            var index = (int)System.Math.Floor(value);
+            var start = vertices[index % vertices.Count];
+            if (index == value)
+            {
+                return start;
+            }
+
+            var end = vertices[(index + 1) % vertices.Count];
+            return start + (end - start).MultiplyBy(value - index);
         }
 
         public override void TransformBy(Matrix3d transform)

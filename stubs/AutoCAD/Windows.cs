@@ -86,6 +86,7 @@ namespace Autodesk.Windows
     public class RibbonTab
     {
         public string Id { get; set; }
+        public string Title { get; set; }
         public bool IsEnabled { get; set; } = true;
     }
 }

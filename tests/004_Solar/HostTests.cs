@@ -5,7 +5,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Host;
 using Solar.Core;
-using SolarRooftop.Ribbon;
+using Solar.Plugin;
 using Xunit;
 
 namespace Tests.Solar004
@@ -29,7 +29,8 @@ namespace Tests.Solar004
             var output = new StringWriter();
             new Session(typeof(PluginStart).Assembly, new StringReader("Prirador_NoSuchCommand\n"), output).Run(file);
 
-            Assert.Contains("Loading SolarRooftop.Ribbon.PluginStart", output.ToString());
+            Assert.Contains("Loading Solar.Plugin.PluginStart", output.ToString());
+            Assert.Contains("Ribbon tab PRIRADOR.CAD (active)", output.ToString());
             Assert.Contains("Unknown command \"Prirador_NoSuchCommand\".", output.ToString());
             var reopened = Database.Open(file);
             using var reading = reopened.TransactionManager.StartTransaction();

@@ -149,11 +149,11 @@ namespace Solar.Core
         /// </summary>
         public static string UpdateInstanceId(this Entity ent, Transaction trans)
         {
-            var instanceId = AcadAttributesWorker.GetValue(ent.ObjectId, Constants.AtrInstanceId, trans);
+            var instanceId = AcadAttributesWorker.GetValue(ent.ObjectId, AttributeNames.InstanceId, trans);
             if (string.IsNullOrEmpty(instanceId))
             {
                 instanceId = GuidTool.GenGuid();
-                AcadAttributesWorker.AddValue(ent.ObjectId, new AcadAttribute(Constants.AtrInstanceId, instanceId), trans);
+                AcadAttributesWorker.AddValue(ent.ObjectId, new AcadAttribute(AttributeNames.InstanceId, instanceId), trans);
             }
             return instanceId;
         }

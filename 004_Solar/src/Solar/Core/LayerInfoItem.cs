@@ -21,7 +21,7 @@ namespace Solar.Core
 		/// </summary>
 		private LayerInfoItem()
 		{
-			LineType = Constants.DefaultLineTypeName;
+			LineType = Constants.LineTypes.Continuous;
 			_sourceColor = IndexableColor.WhiteBlack;
 			LineWeight = LineWeight.LineWeight009;
 		}

@@ -21,7 +21,7 @@ namespace SolarRooftop.MountingSystems.Talnotia.Json
         { }
 
         [JsonProperty(PropertyName = "id")]
-        public String Id { get => id; set => id = value; }
+        public string Id { get => id; set => id = value; }
         [JsonProperty(PropertyName = "tilt")]
         public double Tilt { get => tilt; set => tilt = value; }
         [JsonProperty(PropertyName = "pitch")]

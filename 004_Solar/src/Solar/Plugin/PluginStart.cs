@@ -1,6 +1,9 @@
 using Autodesk.AutoCAD.Runtime;
+using Solar.Core;
+using Solar.Standalone;
+using SolarRooftop.Ribbon;
 
-namespace SolarRooftop.Ribbon
+namespace Solar.Plugin
 {
     /// <summary>
     /// The class the CAD program calls when it loads the plug-in.
@@ -9,7 +12,8 @@ namespace SolarRooftop.Ribbon
     {
         public void Initialize()
         {
-            // RibbonManager.Init() is called here once RibbonManager compiles.
+            VSUnitsconverter.CurrentUnits = DrawingUnitsManager.Instance;
+            RibbonManager.Init();
         }
 
         public void Terminate()

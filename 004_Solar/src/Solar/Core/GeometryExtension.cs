@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Geo.Geometry;
+using NetTopologySuite.Geometries;
+using Polygon = NetTopologySuite.Geometries.Polygon;
+using AcadPolyline = Autodesk.AutoCAD.DatabaseServices.Polyline;
+
+namespace Solar.Core
+{
+    /// <summary>
+    /// Conversions between the CAD points and polylines and the geometry libraries' types. A
+    /// coordinate without Z comes to the CAD side at height 0.
+    /// </summary>
+    public static class GeometryExtension
+    {
+        public static Coordinate ToNetTopo(this Point3d point)
+        {
+            return new CoordinateZ(point.X, point.Y, point.Z);
+        }
+
+        public static Point3d ToPoint3d(this Coordinate coordinate)
+        {
+            return new Point3d(coordinate.X, coordinate.Y, double.IsNaN(coordinate.Z) ? 0 : coordinate.Z);
+        }
+
+        public static Vertex ToGeoVertex(this Coordinate coordinate)
+        {
+            return new Vertex(coordinate.X, coordinate.Y, double.IsNaN(coordinate.Z) ? 0 : coordinate.Z);
+        }
+
+        public static Point3d ToPoint3d(this Vertex vertex)
+        {
+            return new Point3d(vertex.X, vertex.Y, vertex.Z);
+        }
+
+        public static Vector3d ToVector3d(this Point3d point)
+        {
+            return new Vector3d(point.X, point.Y, point.Z);
+        }
+
+        /// <summary>
+        /// Replaces the vertices with the points, in the polyline's plane.
+        /// </summary>
+        public static void SetPoints(this AcadPolyline polyline, List<Point3d> points)
+        {
+            while (polyline.NumberOfVertices > 0)
+            {
+                polyline.RemoveVertexAt(0);
+            }
+
+            for (var i = 0; i < points.Count; i++)
+            {
+                polyline.AddVertexAt(i, new Point2d(points[i].X, points[i].Y), 0, 0, 0);
+            }
+        }
+
+        /// <summary>
+        /// The vertices as a line string, ending where it began when the polyline is closed.
+        /// </summary>
+        public static LineString ToNetTopo(this AcadPolyline polyline, bool withZ = false)
+        {
+            var points = Enumerable.Range(0, polyline.NumberOfVertices).Select(polyline.GetPoint3dAt).ToList();
+            if (polyline.Closed && points.Count > 0)
+            {
+                points.Add(points[0]);
+            }
+
+            return new LineString(points.Select(p => ToCoordinate(p, withZ)).ToArray());
+        }
+
+        /// <summary>
+        /// The area the polyline encloses, closed whether or not the polyline is.
+        /// </summary>
+        public static Polygon ToNetTopoPolygon(this AcadPolyline polyline, bool withZ)
+        {
+            var coordinates = polyline.ToNetTopo(withZ).Coordinates.ToList();
+            if (!coordinates[0].Equals2D(coordinates[coordinates.Count - 1]))
+            {
+                coordinates.Add(coordinates[0].Copy());
+            }
+
+            return new Polygon(new LinearRing(coordinates.ToArray()));
+        }
+
+        public static LineString ToNetTopo(this Polyline3d polyline, bool withZ = false)
+        {
+            var points = new List<Point3d>();
+            for (var param = polyline.StartParam; param <= polyline.EndParam; param++)
+            {
+                points.Add(polyline.GetPointAtParameter(param));
+            }
+
+            return new LineString(points.Select(p => ToCoordinate(p, withZ)).ToArray());
+        }
+
+        private static Coordinate ToCoordinate(Point3d point, bool withZ)
+        {
+            return withZ ? point.ToNetTopo() : new Coordinate(point.X, point.Y);
+        }
+    }
+}
