@@ -96,6 +96,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public int NumberOfVertices => vertices.Count;
 
+        /// <summary>
+        /// The width of every segment; setting it gives each vertex that width at both ends.
+        /// </summary>
+        public double ConstantWidth
+        {
+            get => vertices.Count == 0 ? 0 : vertices[0].StartWidth;
+            set => vertices.ForEach(v => v.StartWidth = v.EndWidth = value);
+        }
+
         public void AddVertexAt(int index, Point2d point, double bulge, double startWidth, double endWidth)
         {
             vertices.Insert(index, new Vertex { X = point.X, Y = point.Y, Bulge = bulge, StartWidth = startWidth, EndWidth = endWidth });
@@ -319,6 +328,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             transform = Matrix3d.Displacement(position - new Point3d());
         }
 
+        [JsonProperty("Scale")]
+        public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
+
         public Point3d Position => new Point3d().TransformBy(transform);
 
         public override void TransformBy(Matrix3d transform)
@@ -332,12 +344,86 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var definition = drawing.Get<BlockTableRecord>(block);
             return definition.Cast<ObjectId>()
                 .SelectMany(id => drawing.Get<Entity>(id).Points())
-                .Select(p => p.TransformBy(transform));
+                .Select(p => new Point3d(p.X * ScaleFactors.X, p.Y * ScaleFactors.Y, p.Z * ScaleFactors.Z).TransformBy(transform));
         }
 
         internal override IEnumerable<ObjectId> References()
         {
             return base.References().Append(block);
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum HatchPatternType
+    {
+        UserDefined,
+        PreDefined,
+        CustomDefined,
+    }
+
+    public enum HatchLoopTypes
+    {
+        Default = 0,
+        External = 1,
+        Outermost = 16,
+    }
+
+    /// <summary>
+    /// A hatch filling the area its boundary entities enclose with a named pattern. Its extents
+    /// are those of its boundaries; the pattern lines themselves are not worked out.
+    /// </summary>
+    public class Hatch : Entity
+    {
+        [JsonProperty("Loops")]
+        private List<ObjectId[]> loops = new List<ObjectId[]>();
+
+        [JsonProperty]
+        public HatchPatternType PatternType { get; private set; }
+
+        [JsonProperty]
+        public string PatternName { get; private set; }
+
+        [JsonProperty]
+        public double PatternScale { get; set; } = 1;
+
+        [JsonProperty]
+        public bool Associative { get; set; }
+
+        public int NumberOfLoops => loops.Count;
+
+        public void SetHatchPattern(HatchPatternType patternType, string patternName)
+        {
+            PatternType = patternType;
+            PatternName = patternName;
+        }
+
+        public void AppendLoop(HatchLoopTypes loopType, ObjectIdCollection dbObjectIds)
+        {
+            loops.Add(dbObjectIds.ToArray());
+        }
+
+        public void EvaluateHatch(bool underestimateNumLines)
+        {
+        }
+
+        /// <summary>
+        /// The hatch follows its boundary entities, which move on their own.
+        /// </summary>
+        public override void TransformBy(Matrix3d transform)
+        {
+        }
+
+        internal override IEnumerable<Point3d> Points()
+        {
+            var drawing = database ?? Database.Working;
+            return loops.SelectMany(loop => loop).SelectMany(id => drawing.Get<Entity>(id).Points());
+        }
+
+        internal override IEnumerable<ObjectId> References()
+        {
+            return base.References().Concat(loops.SelectMany(loop => loop));
         }
     }
 }

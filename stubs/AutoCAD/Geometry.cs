@@ -246,6 +246,26 @@ namespace Autodesk.AutoCAD.Geometry
         }
     }
 
+    public struct Scale3d
+    {
+        public Scale3d(double factor)
+            : this(factor, factor, factor)
+        {
+        }
+
+        [JsonConstructor]
+        public Scale3d(double x, double y, double z)
+        {
+            X = x;
+            Y = y;
+            Z = z;
+        }
+
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
+    }
+
     public class Point3dCollection : Collection<Point3d>
     {
         public Point3dCollection(Point3d[] points)

@@ -95,6 +95,16 @@ namespace Solar.Core
             return new LineString(points.Select(p => ToCoordinate(p, withZ)).ToArray());
         }
 
+        /// <summary>
+        /// A closed polyline through the ring's points.
+        /// </summary>
+        public static AcadPolyline ToPolyline(this LineString ring)
+        {
+            var polyline = new AcadPolyline { Closed = true };
+            polyline.SetPoints(ring.Coordinates.Take(ring.NumPoints - 1).Select(c => c.ToPoint3d()).ToList());
+            return polyline;
+        }
+
         private static Coordinate ToCoordinate(Point3d point, bool withZ)
         {
             return withZ ? point.ToNetTopo() : new Coordinate(point.X, point.Y);

@@ -65,6 +65,7 @@ namespace Solar.Core
         public LayerInfoItem SunbeamBallastTray { get; } = new LayerInfoItem("Syrarel_Sunbeam_Ballast_Tray", IndexableColor.FromIndex(Aci.LightGray));
         public LayerInfoItem SunbeamKeepOutZone { get; } = new LayerInfoItem("Syrarel_Sunbeam_Keep_Out_Zone", IndexableColor.FromIndex(Aci.Red), LineTypes.Dashed);
         public LayerInfoItem SunbeamRoofZone { get; } = new LayerInfoItem("Syrarel_Sunbeam_Roof_Zone", IndexableColor.FromIndex(Aci.Orange));
+        public LayerInfoItem KeepOutZone { get; } = new LayerInfoItem("Syrarel_Keep_Out_Zone", IndexableColor.FromIndex(Aci.Red), LineTypes.Dashed);
         public LayerInfoItem ESGBallast { get; } = new LayerInfoItem("Syrarel_ESG_Ballast", IndexableColor.FromIndex(Aci.Gray));
 
         /// <summary>

@@ -23,9 +23,8 @@ namespace SolarRooftop.Commands
                     return;
                 }
                 DrawingUnits units = DrawingUnitsManager.CurrentUnits;
-                // The 50 mm size is rounded in current drawing units. Name and message are passed
-                // in the opposite order from the utility-pole command.
-                CivilDrawBlockRef entity = new CivilDrawBlockRef(AcadUtility.ActiveDocument, LayersInformation.Instance.CivilBollards, VSUnitsconverter.ConvertMMRounded(50, units), AppConstants.PnName_CivilBollards, AppConstants.MsgDrawCivilBollards);
+                // The 50 mm size is rounded in current drawing units.
+                CivilDrawBlockRef entity = new CivilDrawBlockRef(AcadUtility.ActiveDocument, LayersInformation.Instance.CivilBollards, VSUnitsconverter.ConvertMMRounded(50, units), AppConstants.MsgDrawCivilBollards, AppConstants.PnName_CivilBollards);
                 entity.Execute();
             }
             catch (System.Exception ex)
