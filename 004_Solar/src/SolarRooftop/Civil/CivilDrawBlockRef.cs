@@ -1,11 +1,9 @@
-using System.Collections.Generic;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Solar.Core;
 using Solar.Core.Constants;
-using AcadPolyline = Autodesk.AutoCAD.DatabaseServices.Polyline;
 
 namespace SolarRooftop
 {
@@ -84,11 +82,7 @@ namespace SolarRooftop
             var block = new BlockTableRecord { Name = name };
             var id = blockTable.Add(block);
             tr.AddNewlyCreatedDBObject(block, true);
-            var square = new AcadPolyline { Closed = true };
-            square.SetPoints(new List<Point3d>
-            {
-                new Point3d(-0.5, -0.5, 0), new Point3d(0.5, -0.5, 0), new Point3d(0.5, 0.5, 0), new Point3d(-0.5, 0.5, 0)
-            });
+            var square = EntityConstructor.CreatePolylineRectangle(new Point3d(0, 0, 0), 1, 1, AcadColors.ByLayer);
             block.AppendEntity(square);
             tr.AddNewlyCreatedDBObject(square, true);
             return id;
