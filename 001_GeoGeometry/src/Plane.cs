@@ -70,15 +70,13 @@ namespace Geo.Geometry
             return other.Normal.CrossProduct(Normal).Length > double.Epsilon;
         }
 
-        /// <summary>
-        /// The out parameters are plain references assigned inside, so callers never receive the
-        /// computed line.
-        /// </summary>
-        public bool GetIntersectionWithPlane(Plane other, Vertex outLinePoint, Vertex outLineVect)
+        public bool GetIntersectionWithPlane(Plane other, out Vertex outLinePoint, out Vertex outLineVect)
         {
-            var a = Normal.Length;
+            outLinePoint = null;
+            outLineVect = null;
+            var a = Normal.LengthSQ;
             var normalsDot = Normal.DotProduct(other.Normal);
-            var b = other.Normal.Length;
+            var b = other.Normal.LengthSQ;
             // Gram determinant of the two normals; it drops to zero when they are parallel.
             var determinant = a * b - normalsDot * normalsDot;
             if (Math.Abs(determinant) < double.Epsilon)

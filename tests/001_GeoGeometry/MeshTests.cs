@@ -29,6 +29,23 @@ namespace Tests.GeoGeometry
         }
 
         [Fact]
+        public void PlanesWithLongNormalsMeetInALineOnBoth()
+        {
+            var level = new Plane(new Vertex(0, 0, 2), new Vertex(0, 0, 3));
+            var wall = new Plane(new Vertex(1, 0, 0), new Vertex(2, 0, 0));
+            Assert.True(level.GetIntersectionWithPlane(wall, out var point, out var direction));
+            Assert.Equal(0, level.GetDistanceTo(point), 9);
+            Assert.Equal(0, wall.GetDistanceTo(point), 9);
+            Assert.Equal(0, direction.X, 9);
+            Assert.Equal(0, direction.Z, 9);
+            Assert.NotEqual(0, direction.Y);
+
+            var ceiling = new Plane(new Vertex(0, 0, 5), new Vertex(0, 0, 1));
+            Assert.False(level.GetIntersectionWithPlane(ceiling, out point, out direction));
+            Assert.Null(point);
+        }
+
+        [Fact]
         public void TriangleBoxAndRayHit()
         {
             var triangle = new Triangle(new Vertex(0, 0, 2), new Vertex(4, 0, 2), new Vertex(0, 4, 3));
