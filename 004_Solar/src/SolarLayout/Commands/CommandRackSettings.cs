@@ -37,20 +37,16 @@ internal static class CommandRackSettings
                 }
 
 
-                foreach (var rack in window.Racks)
+                // Only saves when the duplicate check passes, otherwise the loop shows the dialog
+                // again with the edited racks, the duplicates renamed.
+                var edited = window.Racks;
+                if (storage.SaveRacks(edited))
                 {
-                    // A spacing of zero is stored as -1, the marker for "not set".
-                    if (rack.ModuleBetweenDistance == 0)
-                        rack.ModuleBetweenDistance = -1;
-                }
-
-                // Only saves when the duplicate check returns true, otherwise the loop shows the
-                // dialog again.
-                if (Audit.CheckAndRenameDuplicates(window.Racks, true))
-                {
-                    storage.Racks = window.Racks;
-                    storage.Save();
                     finish = true;
+                }
+                else
+                {
+                    racks = edited;
                 }
 
             }

@@ -43,7 +43,7 @@ namespace SolarLayout.Preview
 
             switch (type)
             {
-                case PreviewType.Plan:
+                case PreviewType.Left:
                     return GetPlanDimEntities(rack);
                 case PreviewType.Front:
                     return GetFrontDimEntities(rack);

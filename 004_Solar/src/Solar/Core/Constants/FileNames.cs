@@ -19,6 +19,11 @@ namespace Solar.Core.Constants
         public const string CryptlexAutoActivation = "licensekey.txt";
         public const string CryptlexOfflineActivationRequest = "Syrarel_offline_activation_request.txt";
 
+        /// <summary>
+        /// The device catalogue: modules, racks, transformers, cabinets, inverters and the rest.
+        /// </summary>
+        public const string Database = "PriradorDatabase.json";
+
         public const string LayoutSettings = "SolarLayoutSettings.xml";
         public const string RadianceSettings = "SolarRadianceSettings.xml";
         public const string RooftopSettings = "SolarRooftopSettings.xml";

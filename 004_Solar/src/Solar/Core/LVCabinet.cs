@@ -1,0 +1,9 @@
+namespace Solar.Core
+{
+    /// <summary>
+    /// A low-voltage cabinet.
+    /// </summary>
+    public class LVCabinet : Device
+    {
+    }
+}
