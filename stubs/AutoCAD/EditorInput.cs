@@ -18,6 +18,7 @@ namespace Autodesk.AutoCAD.EditorInput
         None,
         OK,
         Cancel,
+        Keyword,
     }
 
     public abstract class PromptOptions
@@ -51,6 +52,11 @@ namespace Autodesk.AutoCAD.EditorInput
             : base(message)
         {
         }
+
+        /// <summary>
+        /// Words the user may answer instead of picking.
+        /// </summary>
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
 
         public void SetRejectMessage(string message)
         {
@@ -113,13 +119,19 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public class PromptEntityResult : PromptResult
     {
-        internal PromptEntityResult(PromptStatus status, ObjectId objectId)
-            : base(status, null)
+        internal PromptEntityResult(PromptStatus status, ObjectId objectId, Point3d pickedPoint, string keyword)
+            : base(status, keyword)
         {
             ObjectId = objectId;
+            PickedPoint = pickedPoint;
         }
 
         public ObjectId ObjectId { get; }
+
+        /// <summary>
+        /// Nobody clicks here, so the entity is taken as picked at the centre of its extents.
+        /// </summary>
+        public Point3d PickedPoint { get; }
     }
 
     public class Editor
@@ -157,11 +169,22 @@ namespace Autodesk.AutoCAD.EditorInput
             return new PromptPointResult(status, point);
         }
 
+        /// <summary>
+        /// An answer that is one of the keywords, whatever its case, gives that keyword.
+        /// </summary>
         public PromptEntityResult GetEntity(PromptEntityOptions options)
         {
             var id = ObjectId.Null;
+            var picked = new Point3d();
+            string keyword = null;
             var status = Ask(options.Message, options.AllowNone, answer =>
             {
+                keyword = options.Keywords.FirstOrDefault(k => k.Equals(answer, StringComparison.OrdinalIgnoreCase));
+                if (keyword != null)
+                {
+                    return null;
+                }
+
                 var entity = long.TryParse(answer, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var handle)
                     ? document.Database.Find(new ObjectId(handle)) as Entity
                     : null;
@@ -171,9 +194,11 @@ namespace Autodesk.AutoCAD.EditorInput
                 }
 
                 id = entity.ObjectId;
+                var box = Extents3d.Of(entity.Points());
+                picked = box == null ? new Point3d() : box.Value.MinPoint + (box.Value.MaxPoint - box.Value.MinPoint).MultiplyBy(0.5);
                 return options.Reject(entity);
             });
-            return new PromptEntityResult(status, id);
+            return new PromptEntityResult(keyword != null && status == PromptStatus.OK ? PromptStatus.Keyword : status, id, picked, keyword);
         }
 
         /// <summary>

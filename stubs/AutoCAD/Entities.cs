@@ -296,6 +296,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
             edgesVisible = new[] { edge1Visibility, edge2Visibility, edge3Visibility, edge4Visibility };
         }
 
+        /// <summary>
+        /// A corner, 0 to 3; a three-sided face repeats its last corner.
+        /// </summary>
+        public Point3d GetVertexAt(short index)
+        {
+            return corners[index];
+        }
+
         public override void TransformBy(Matrix3d transform)
         {
             corners = corners.Select(p => p.TransformBy(transform)).ToArray();
@@ -333,6 +341,30 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Point3d Position => new Point3d().TransformBy(transform);
 
+        public ObjectId BlockTableRecord => block;
+
+        /// <summary>
+        /// The name of the block definition.
+        /// </summary>
+        public string Name => (database ?? Database.Working).Get<BlockTableRecord>(block).Name;
+
+        /// <summary>
+        /// The radians the insert is turned by about Z: the direction its x axis points in plan.
+        /// </summary>
+        public double Rotation
+        {
+            get
+            {
+                var x = transform * Vector3d.XAxis;
+                return System.Math.Atan2(x.Y, x.X);
+            }
+        }
+
+        /// <summary>
+        /// Carries the block's own coordinates into the drawing; the scale is not part of it.
+        /// </summary>
+        public Matrix3d BlockTransform => transform;
+
         public override void TransformBy(Matrix3d transform)
         {
             this.transform = Matrix3d.Multiply(transform, this.transform);
@@ -356,6 +388,68 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
+    public class MeshFaceterData
+    {
+    }
+
+    /// <summary>
+    /// A mesh as vertices and faces; each face is its vertex count followed by that many indices
+    /// into the vertices.
+    /// </summary>
+    public class MeshDataCollection
+    {
+        internal MeshDataCollection(Point3dCollection vertexArray, Int32Collection faceArray)
+        {
+            VertexArray = vertexArray;
+            FaceArray = faceArray;
+        }
+
+        public Point3dCollection VertexArray { get; }
+
+        public Int32Collection FaceArray { get; }
+    }
+
+    public static class SubDMesh
+    {
+        /// <summary>
+        /// The faces of a solid as triangles, each turned so that its normal points out of the
+        /// solid. The stand-in's solids are boxes and wedges, which are convex, so a face is every
+        /// triangle of corners that has all the others on its inner side.
+        /// </summary>
+        public static MeshDataCollection GetObjectMesh(Entity entity, MeshFaceterData faceterData)
+        {
+            var corners = entity.Points().ToList();
+            var centre = new Point3d(corners.Average(p => p.X), corners.Average(p => p.Y), corners.Average(p => p.Z));
+            var faces = new Int32Collection();
+            for (var i = 0; i < corners.Count; i++)
+            {
+                for (var j = i + 1; j < corners.Count; j++)
+                {
+                    for (var k = j + 1; k < corners.Count; k++)
+                    {
+                        var normal = (corners[j] - corners[i]).CrossProduct(corners[k] - corners[i]);
+                        if (normal.Length < 1e-9)
+                        {
+                            continue;
+                        }
+
+                        var sides = corners.Select(p => (p - corners[i]).DotProduct(normal) / normal.Length).ToList();
+                        var outward = (centre - corners[i]).DotProduct(normal) < 0;
+                        if (sides.All(d => outward ? d < 1e-9 : d > -1e-9))
+                        {
+                            foreach (var index in outward ? new[] { 3, i, j, k } : new[] { 3, i, k, j })
+                            {
+                                faces.Add(index);
+                            }
+                        }
+                    }
+                }
+            }
+
+            return new MeshDataCollection(new Point3dCollection(corners.ToArray()), faces);
+        }
+    }
+
     public enum HatchPatternType
     {
         UserDefined,

@@ -220,6 +220,14 @@ namespace Autodesk.AutoCAD.Geometry
         }
 
         /// <summary>
+        /// The product applies the right matrix first, then the left one.
+        /// </summary>
+        public static Matrix3d operator *(Matrix3d first, Matrix3d second)
+        {
+            return Multiply(first, second);
+        }
+
+        /// <summary>
         /// The product applies second first, then first.
         /// </summary>
         internal static Matrix3d Multiply(Matrix3d first, Matrix3d second)
@@ -268,10 +276,18 @@ namespace Autodesk.AutoCAD.Geometry
 
     public class Point3dCollection : Collection<Point3d>
     {
+        public Point3dCollection()
+        {
+        }
+
         public Point3dCollection(Point3d[] points)
             : base(new List<Point3d>(points))
         {
         }
+    }
+
+    public class Int32Collection : Collection<int>
+    {
     }
 
     public struct Extents3d

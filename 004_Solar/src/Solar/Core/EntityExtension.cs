@@ -158,6 +158,15 @@ namespace Solar.Core
             return instanceId;
         }
 
+        /// <summary>
+        /// An entity is seen unless its layer is off or frozen.
+        /// </summary>
+        public static bool IsVisible(this Entity ent, Transaction trans)
+        {
+            var layer = (LayerTableRecord)trans.GetObject(ent.LayerId, OpenMode.ForRead);
+            return !layer.IsOff && !layer.IsFrozen;
+        }
+
         public static Color GetColor(this Entity ent, Transaction trans)
         {
             Color col;

@@ -75,13 +75,7 @@ namespace Solar.Core
         /// </summary>
         public static Polygon ToNetTopoPolygon(this AcadPolyline polyline, bool withZ)
         {
-            var coordinates = polyline.ToNetTopo(withZ).Coordinates.ToList();
-            if (!coordinates[0].Equals2D(coordinates[coordinates.Count - 1]))
-            {
-                coordinates.Add(coordinates[0].Copy());
-            }
-
-            return new Polygon(new LinearRing(coordinates.ToArray()));
+            return polyline.ToNetTopo(withZ).ToPolygon();
         }
 
         public static LineString ToNetTopo(this Polyline3d polyline, bool withZ = false)
@@ -93,6 +87,20 @@ namespace Solar.Core
             }
 
             return new LineString(points.Select(p => ToCoordinate(p, withZ)).ToArray());
+        }
+
+        /// <summary>
+        /// The area the line string encloses, closed back to its first point when it is open.
+        /// </summary>
+        public static Polygon ToPolygon(this LineString line)
+        {
+            var coordinates = line.Coordinates.ToList();
+            if (!coordinates[0].Equals2D(coordinates[coordinates.Count - 1]))
+            {
+                coordinates.Add(coordinates[0].Copy());
+            }
+
+            return new Polygon(new LinearRing(coordinates.ToArray()));
         }
 
         /// <summary>

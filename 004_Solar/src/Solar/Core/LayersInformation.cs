@@ -60,6 +60,12 @@ namespace Solar.Core
         public LayerInfoItem SolarModulesSouth { get; } = new LayerInfoItem("Syrarel_Solar_Modules_South", IndexableColor.FromIndex(Aci.Blue));
         public LayerInfoItem SolarModulesEast { get; } = new LayerInfoItem("Syrarel_Solar_Modules_East", IndexableColor.FromIndex(Aci.Cyan));
         public LayerInfoItem SolarModulesWest { get; } = new LayerInfoItem("Syrarel_Solar_Modules_West", IndexableColor.FromIndex(Aci.Magenta));
+        public LayerInfoItem SolarPiles { get; } = new LayerInfoItem("Syrarel_Solar_Piles", IndexableColor.FromIndex(Aci.Gray));
+
+        /// <summary>
+        /// The ground the racks stand on, as 3D faces.
+        /// </summary>
+        public LayerInfoItem Terrain { get; } = new LayerInfoItem("Syrarel_Terrain", IndexableColor.FromIndex(Aci.DarkOliveGreen));
 
         public LayerInfoItem SunbeamBallast { get; } = new LayerInfoItem("Syrarel_Sunbeam_Ballast", IndexableColor.FromIndex(Aci.Gray));
         public LayerInfoItem SunbeamBallastTray { get; } = new LayerInfoItem("Syrarel_Sunbeam_Ballast_Tray", IndexableColor.FromIndex(Aci.LightGray));

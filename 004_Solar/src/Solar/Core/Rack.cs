@@ -42,6 +42,12 @@ namespace Solar.Core
         [JsonProperty("HeightBottomSide")]
         private double _heightBottomSide;
 
+        [JsonProperty("RackBetweenDistance")]
+        private double _rackBetweenDistance;
+
+        [JsonProperty("RowPitch")]
+        private double _rowPitch;
+
         private Module _module;
 
         public string DatabaseId { get; set; } = GuidTool.GenGuid();
@@ -212,6 +218,27 @@ namespace Solar.Core
         {
             get => UnitsSettings.ConvertMMUnrounded(_heightBottomSide);
             set => _heightBottomSide = UnitsSettings.ConvertToMMUnrounded(value);
+        }
+
+        /// <summary>
+        /// The gap between neighbouring racks of a row in a layout.
+        /// </summary>
+        [JsonIgnore]
+        public double RackBetweenDistance
+        {
+            get => UnitsSettings.ConvertMMUnrounded(_rackBetweenDistance);
+            set => _rackBetweenDistance = UnitsSettings.ConvertToMMUnrounded(value);
+        }
+
+        /// <summary>
+        /// From the front of one row of a layout to the front of the next; a pitch shorter than
+        /// the rack's depth in plan puts the rows back to back.
+        /// </summary>
+        [JsonIgnore]
+        public double RowPitch
+        {
+            get => UnitsSettings.ConvertMMUnrounded(_rowPitch);
+            set => _rowPitch = UnitsSettings.ConvertToMMUnrounded(value);
         }
 
         [JsonIgnore]

@@ -2,6 +2,7 @@ using Geo.Geometry;
 using NetTopologySuite.Geometries;
 using Solar.Core;
 using System.Collections.Generic;
+using Triangle = Geo.Geometry.Triangle;
 
 namespace SolarLayout.Builder {
 

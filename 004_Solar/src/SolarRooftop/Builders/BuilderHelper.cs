@@ -33,9 +33,10 @@ internal class BuilderHelper
         });
         var moduleFrameGeom = moduleFrame.ToNetTopo().ToPolygon();
         // Angles are sampled along the left edge (for X) and along the bottom edge (for Y), each
-        // starting from the lower-left corner.
+        // starting from the lower-left corner. A turn about Y by a positive angle lowers +X, so
+        // the rise along X turns the module by its negative.
         var angleX = surfaceManager.GetSurfaceAngle(envelope.MinX, envelope.MinY, envelope.MinX, envelope.MaxY);
-        var angleY = surfaceManager.GetSurfaceAngle(envelope.MinX, envelope.MinY, envelope.MaxX, envelope.MinY);
+        var angleY = -surfaceManager.GetSurfaceAngle(envelope.MinX, envelope.MinY, envelope.MaxX, envelope.MinY);
         rotation = new Vertex(angleX, angleY);
         var offsetCentral = new Point3d(left + module.Length / 2, bottom, 0);
         moduleFrame.RotateAtX(angleX, offsetCentral);
