@@ -90,6 +90,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string TextString { get; set; }
 
         [JsonProperty]
+        public ObjectId TextStyleId { get; set; }
+
+        [JsonProperty]
         public double Height { get; set; }
 
         [JsonProperty]
@@ -108,6 +111,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal override IEnumerable<Point3d> Points()
         {
             return new[] { Position };
+        }
+
+        internal override IEnumerable<ObjectId> References()
+        {
+            return base.References().Append(TextStyleId);
         }
     }
 

@@ -399,6 +399,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         /// <summary>
+        /// The block that holds the entity, null for none.
+        /// </summary>
+        internal BlockTableRecord OwnerBlock(ObjectId id)
+        {
+            return objects.Values.OfType<BlockTableRecord>().FirstOrDefault(b => !b.erased && b.Cast<ObjectId>().Contains(id));
+        }
+
+        /// <summary>
+        /// The references that show the block, in handle order.
+        /// </summary>
+        internal IEnumerable<BlockReference> References(BlockTableRecord block)
+        {
+            return objects.Values.OfType<BlockReference>().Where(r => !r.erased && r.BlockTableRecord == block.ObjectId && OwnerBlock(r.ObjectId) != null).OrderBy(r => r.handle);
+        }
+
+        /// <summary>
         /// Names the types of the drawing objects by their short names in the file.
         /// </summary>
         private class ShortTypeNames : DefaultSerializationBinder

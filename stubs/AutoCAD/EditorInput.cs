@@ -78,6 +78,14 @@ namespace Autodesk.AutoCAD.EditorInput
         }
     }
 
+    public class PromptNestedEntityOptions : PromptOptions
+    {
+        public PromptNestedEntityOptions(string message)
+            : base(message)
+        {
+        }
+    }
+
     public class KeywordCollection : Collection<string>
     {
         public string Default { get; set; }
@@ -132,6 +140,26 @@ namespace Autodesk.AutoCAD.EditorInput
         /// Nobody clicks here, so the entity is taken as picked at the centre of its extents.
         /// </summary>
         public Point3d PickedPoint { get; }
+    }
+
+    public class PromptNestedEntityResult : PromptEntityResult
+    {
+        private readonly ObjectId[] containers;
+
+        internal PromptNestedEntityResult(PromptStatus status, ObjectId objectId, Point3d pickedPoint, ObjectId[] containers)
+            : base(status, objectId, pickedPoint, null)
+        {
+            this.containers = containers;
+        }
+
+        /// <summary>
+        /// The block references the entity is picked through, innermost first; none for an entity
+        /// of model space.
+        /// </summary>
+        public ObjectId[] GetContainers()
+        {
+            return containers;
+        }
     }
 
     public class Editor
@@ -199,6 +227,31 @@ namespace Autodesk.AutoCAD.EditorInput
                 return options.Reject(entity);
             });
             return new PromptEntityResult(keyword != null && status == PromptStatus.OK ? PromptStatus.Keyword : status, id, picked, keyword);
+        }
+
+        /// <summary>
+        /// An entity inside a block is picked by its own handle; it is taken as picked through the
+        /// first reference of model space that shows its block.
+        /// </summary>
+        public PromptNestedEntityResult GetNestedEntity(PromptNestedEntityOptions options)
+        {
+            var result = GetEntity(new PromptEntityOptions(options.Message) { AllowNone = options.AllowNone });
+            var containers = new List<ObjectId>();
+            var db = document.Database;
+            var owner = result.Status == PromptStatus.OK ? db.OwnerBlock(result.ObjectId) : null;
+            while (owner != null && owner.Name != BlockTableRecord.ModelSpace)
+            {
+                var reference = db.References(owner).FirstOrDefault();
+                if (reference == null)
+                {
+                    break;
+                }
+
+                containers.Add(reference.ObjectId);
+                owner = db.OwnerBlock(reference.ObjectId);
+            }
+
+            return new PromptNestedEntityResult(result.Status, result.ObjectId, result.PickedPoint, containers.ToArray());
         }
 
         /// <summary>

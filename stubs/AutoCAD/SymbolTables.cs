@@ -109,6 +109,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class TextStyleTableRecord : SymbolTableRecord
     {
+        /// <summary>
+        /// The font file; the stand-in has no fonts, so it is only kept.
+        /// </summary>
+        [JsonProperty]
+        public string FileName { get; set; }
+
+        /// <summary>
+        /// The fixed height of the style's texts; 0 lets each text give its own.
+        /// </summary>
+        [JsonProperty]
+        public double TextSize { get; set; }
     }
 
     public class DimStyleTable : SymbolTable

@@ -5,9 +5,7 @@ using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using NetTopologySuite.Geometries;
-using Host;
 using Solar.Core;
-using Solar.Plugin;
 using SolarLayout.Builder;
 using Solar.Standalone;
 using SolarRooftop.Builders;
@@ -118,17 +116,6 @@ namespace Tests.Solar004
             }
         }
     
-        /// <summary>
-        /// Runs the script in the host on the drawing, and opens what the host saved.
-        /// </summary>
-        private static Database Run(Autodesk.AutoCAD.ApplicationServices.Document doc, string script, StringWriter output)
-        {
-            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            doc.Database.SaveAs(file);
-            new Session(typeof(PluginStart).Assembly, new StringReader(script), output).Run(file);
-            return Database.Open(file);
-        }
-
         [Fact]
         public void ModuleBlockUpdateRemakesBlocksFromTheCatalogue()
         {
@@ -148,7 +135,7 @@ namespace Tests.Solar004
             storage.Modules.Add(wider);
             storage.Save();
 
-            var db = Run(doc, "Prirador_Moduleblockupdate\n", new StringWriter());
+            var db = Layouts.Run(doc, "Prirador_Moduleblockupdate\n", new StringWriter());
             using var reading = db.TransactionManager.StartTransaction();
             var module = (BlockReference)reading.GetObject(ModuleInstance.GetFromDrawing(db, reading, true)[0].ObjectId, OpenMode.ForRead);
             var face = (Face)reading.GetObject(((BlockTableRecord)reading.GetObject(module.BlockTableRecord, OpenMode.ForRead)).Cast<ObjectId>().Single(), OpenMode.ForRead);
@@ -171,7 +158,7 @@ namespace Tests.Solar004
             }
 
             var output = new StringWriter();
-            var db = Run(doc, $"Prirador_RecoverLayoutBoundary\n{Layouts.Handle(doc, empty)}\n{Layouts.Handle(doc, turned)}\n", output);
+            var db = Layouts.Run(doc, $"Prirador_RecoverLayoutBoundary\n{Layouts.Handle(doc, empty)}\n{Layouts.Handle(doc, turned)}\n", output);
             using var reading = db.TransactionManager.StartTransaction();
             Assert.Equal(racks, LayoutBoundary.CreateFromEntity(turned, reading).RackInstanceIds);
             Assert.Contains("LAYOUT RECOVERY FAILED", output.ToString());

@@ -5,9 +5,11 @@ using System.Linq;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using Host;
 using Solar.Core;
 using Solar.Core.Constants;
 using Solar.Standalone;
+using Solar.Plugin;
 using SolarLayout.Builder;
 using AcadPolyline = Autodesk.AutoCAD.DatabaseServices.Polyline;
 
@@ -103,9 +105,58 @@ namespace Tests.Solar004
             return doc;
         }
 
+        /// <summary>
+        /// Two 10000 by 6000 boundaries on a wide flat roof, each with its compass, the second
+        /// turned 30°; each holds 4 rows of 5 modules facing south.
+        /// </summary>
+        public static Document Roofs(out ObjectId straight, out ObjectId turned)
+        {
+            VSUnitsconverter.CurrentUnits = DrawingUnitsManager.Instance;
+            var doc = Drawing.Open();
+            var db = doc.Database;
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                var roof = EntityConstructor.CreateCubeSolid(new Point3d(30000, 10000, 3000), 100000, 60000, 6000, AcadColors.ByLayer);
+                roof.LayerId = LayersInformation.Instance.RoofSurface.Create(db, tr);
+                roof.AddToDatabase(db, tr);
+                tr.Commit();
+            }
+
+            straight = Boundary(doc, new Point3d(0, 0, 0), 10000, 6000);
+            turned = Boundary(doc, new Point3d(40000, 0, 0), 10000, 6000, 30);
+            LinkCompass(doc, straight, 0);
+            LinkCompass(doc, turned, 30);
+            new SolarRooftop.Builders.RooftopBuilder(doc).Build(Module(), 10, 500, 0, new[] { straight, turned }, false);
+            return doc;
+        }
+
+        /// <summary>
+        /// The point in the frame of a compass turned by angle degrees.
+        /// </summary>
+        public static Point3d Along(Point3d point, double angle)
+        {
+            return point.TransformBy(Matrix3d.Rotation(-angle * Math.PI / 180, new Vector3d(0, 0, 1), new Point3d()));
+        }
+
+        /// <summary>
+        /// Runs the script in the host on the drawing, and opens what the host saved.
+        /// </summary>
+        public static Database Run(Document doc, string script, StringWriter output = null)
+        {
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            doc.Database.SaveAs(file);
+            new Session(typeof(PluginStart).Assembly, new StringReader(script), output ?? new StringWriter()).Run(file);
+            return Database.Open(file);
+        }
+
         public static string Handle(Document doc, ObjectId id)
         {
-            using var tr = doc.TransactionManager.StartTransaction();
+            return Handle(doc.Database, id);
+        }
+
+        public static string Handle(Database db, ObjectId id)
+        {
+            using var tr = db.TransactionManager.StartTransaction();
             return tr.GetObject(id, OpenMode.ForRead).Handle.ToString();
         }
 

@@ -85,5 +85,11 @@ namespace Solar.Core
     public static class Str
     {
         public static string SelectRackToResetModules => "\nSelect the racks whose omitted modules are restored: ";
+        public static string SelectRacksOrModules => "\nSelect a rack or a module <done>: ";
+        public static string SelectInstanceToCopy => "\nSelect the instance to copy: ";
+        public static string SelectInstanceToReplace => "\nSelect the instance to replace: ";
+        public static string SelectGridFirstCorner => "\nFirst corner of the grid to replace: ";
+        public static string SelectGridOppositeCorner => "\nOpposite corner: ";
+        public static string SelectBoundaryToNumber => "\nSelect a layout boundary to number <done>: ";
     }
 }

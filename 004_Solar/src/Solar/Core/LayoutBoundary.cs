@@ -215,6 +215,23 @@ namespace Solar.Core
         }
 
         /// <summary>
+        /// The layout boundary of that id, null for none.
+        /// </summary>
+        public static LayoutBoundary Find(Database db, Transaction tr, string id)
+        {
+            return GetBoundaries(db, tr, false, false).FirstOrDefault(b => b.Id == id);
+        }
+
+        /// <summary>
+        /// The record holds the new instance id in place of the old one.
+        /// </summary>
+        public void ReplaceInstance(string oldInstanceId, string newInstanceId, Transaction tr)
+        {
+            string Replaced(string id) => id == oldInstanceId ? newInstanceId : id;
+            SetLayout(RackInstanceIds.Select(Replaced).ToList(), ModuleInstanceIds.Select(Replaced).ToList(), tr);
+        }
+
+        /// <summary>
         /// Replaces the record of what the boundary's layout holds.
         /// </summary>
         public void SetLayout(IEnumerable<string> rackInstanceIds, IEnumerable<string> moduleInstanceIds, Transaction tr)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using Newtonsoft.Json;
 
 namespace Solar.Core
 {
@@ -82,6 +83,15 @@ namespace Solar.Core
 
             modules.Clear();
             modules.AddRange(sorted);
+        }
+
+        /// <summary>
+        /// The module its block was made from.
+        /// </summary>
+        public Module GetModule(Transaction tr)
+        {
+            var block = ((BlockReference)tr.GetObject(ObjectId, OpenMode.ForRead)).BlockTableRecord;
+            return JsonConvert.DeserializeObject<Module>(AcadAttributesWorker.GetValue(block, AttributeNames.SerializableInfo, tr));
         }
 
         public Point3d GetCenter(Transaction tr)

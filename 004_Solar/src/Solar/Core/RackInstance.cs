@@ -5,6 +5,7 @@ using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Newtonsoft.Json;
+using Solar.Standalone;
 using Solar.Standalone.Utilities;
 using SolarRooftop.Builders;
 
@@ -21,7 +22,7 @@ namespace Solar.Core
     {
         private const string BlockPrefix = "Syrarel_Rack_";
 
-        private RackInstance(ObjectId objectId, string instanceId, Rack rack, double pitch, string boundaryId, List<RackModule> omitted)
+        private RackInstance(ObjectId objectId, string instanceId, Rack rack, double pitch, string boundaryId, List<RackModule> omitted, string label, string number)
         {
             ObjectId = objectId;
             InstanceId = instanceId;
@@ -29,6 +30,8 @@ namespace Solar.Core
             Pitch = pitch;
             SolarBoundaryOwnerId = boundaryId;
             OmittedModules = omitted;
+            Label = label;
+            Number = number;
         }
 
         public ObjectId ObjectId { get; }
@@ -50,6 +53,16 @@ namespace Solar.Core
         public List<RackModule> OmittedModules { get; private set; }
 
         /// <summary>
+        /// The text of the rack's label: what the label tag composer wrote, else the rack's text.
+        /// </summary>
+        public string Label { get; private set; }
+
+        /// <summary>
+        /// The number the numbering gave the rack, null before.
+        /// </summary>
+        public string Number { get; }
+
+        /// <summary>
         /// The module places that hold a module.
         /// </summary>
         public List<RackModule> Modules
@@ -67,11 +80,12 @@ namespace Solar.Core
 
         /// <summary>
         /// Puts a new instance of the rack, with all its modules, into model space: the block's
-        /// origin goes where the transform takes it. The instance goes on the rack's outline layer.
+        /// origin goes where the transform takes it. The instance goes on the rack's outline layer,
+        /// under a new instance id unless one is given.
         /// </summary>
-        public static RackInstance Create(Rack rack, double pitch, Matrix3d transform, string boundaryId, Database db, Transaction tr)
+        public static RackInstance Create(Rack rack, double pitch, Matrix3d transform, string boundaryId, Database db, Transaction tr, string instanceId = null)
         {
-            var instanceId = GuidTool.GenGuid();
+            instanceId ??= GuidTool.GenGuid();
             var layerId = new LayerInfoItem(rack.GetOutlineLayerName(), rack.ColorBase).Create(db, tr);
             var blockTable = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
             var block = new BlockTableRecord { Name = BlockPrefix + instanceId };
@@ -117,7 +131,9 @@ namespace Solar.Core
             omitted.ForEach(m => m.RackInstanceId = instanceId);
             return new RackInstance(id, instanceId, data.Rack,
                 double.Parse(AcadAttributesWorker.GetValue(id, AttributeNames.TiltAngle, tr), CultureInfo.InvariantCulture),
-                AcadAttributesWorker.GetValue(id, AttributeNames.SolarBoundaryOwnerId, tr), omitted);
+                AcadAttributesWorker.GetValue(id, AttributeNames.SolarBoundaryOwnerId, tr), omitted,
+                AcadAttributesWorker.GetValue(id, RackBlockAttributeNames.Text, tr) ?? data.Rack.TextParameter,
+                AcadAttributesWorker.GetValue(id, AttributeNames.Index, tr));
         }
 
         /// <summary>
@@ -144,6 +160,16 @@ namespace Solar.Core
         }
 
         /// <summary>
+        /// The label shows the text from now on.
+        /// </summary>
+        public void SetLabel(string text, Database db, Transaction tr)
+        {
+            Label = text;
+            AcadAttributesWorker.AddValue(ObjectId, new AcadAttribute(RackBlockAttributeNames.Text, text), tr);
+            Draw(db, tr);
+        }
+
+        /// <summary>
         /// Takes the instance and its block out of the drawing.
         /// </summary>
         public void Erase(Transaction tr)
@@ -160,8 +186,8 @@ namespace Solar.Core
         }
 
         /// <summary>
-        /// Fills the instance's block anew: the outline of the rack in plan at its foot, and each
-        /// module on the tilted face, marked with the place it holds.
+        /// Fills the instance's block anew: the outline of the rack in plan at its foot, its label
+        /// in the middle, and each module on the tilted face, marked with the place it holds.
         /// </summary>
         private void Draw(Database db, Transaction tr)
         {
@@ -177,6 +203,13 @@ namespace Solar.Core
             outline.Layer = "0";
             block.AppendEntity(outline);
             tr.AddNewlyCreatedDBObject(outline, true);
+            if (!string.IsNullOrEmpty(Label))
+            {
+                var label = new DBText { TextString = Label, Height = VSUnitsconverter.ConvertMMRounded(400, DrawingUnitsManager.CurrentUnits), Color = AcadColors.ByLayer };
+                label.Layer = "0";
+                block.AppendEntity(label);
+                tr.AddNewlyCreatedDBObject(label, true);
+            }
 
             var moduleBlock = RegenerateModuleBlocks.GetOrCreateBlock(Rack.Module, false, false, db, tr);
             foreach (var place in Modules)

@@ -83,7 +83,7 @@ namespace SolarRooftop.Commands
             TextStyleTableRecord style = TextStyleWorker.CreateDefaultStyle(db, tr);
             using (MText mt = new MText())
             {
-                mt.Contents = string.Format(CultureInfo.InvariantCulture, "|\\fArial|C0|b0|i0|p46;\\H3.0;\\S{0};", index);
+                mt.Contents = string.Format(CultureInfo.InvariantCulture, "|\\fArial|C0|b0|i0|p46;\\S{0};", index);
                 mt.TextStyleId = style.ObjectId;
                 mt.TextHeight = VSUnitsconverter.ConvertMMRounded(400, DrawingUnitsManager.CurrentUnits);
                 mt.Layer = "0";
