@@ -236,6 +236,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [JsonProperty]
         public ObjectId ArrowSymbolId { get; set; }
 
+        [JsonProperty]
+        public ObjectId MLeaderStyle { get; set; }
+
+        [JsonProperty]
+        public ObjectId TextStyleId { get; set; }
+
         /// <summary>
         /// The leader keeps a copy of the text it is given.
         /// </summary>
@@ -273,6 +279,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
             lines[leaderLineIndex].Add(point);
         }
 
+        public Point3d GetFirstVertex(int leaderLineIndex)
+        {
+            return lines[leaderLineIndex][0];
+        }
+
+        public Point3d GetLastVertex(int leaderLineIndex)
+        {
+            return lines[leaderLineIndex][lines[leaderLineIndex].Count - 1];
+        }
+
         public void SetFirstVertex(int leaderLineIndex, Point3d point)
         {
             lines[leaderLineIndex][0] = point;
@@ -307,12 +323,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal override IEnumerable<ObjectId> References()
         {
-            return base.References().Append(ArrowSymbolId);
+            return base.References().Append(ArrowSymbolId).Append(MLeaderStyle).Append(TextStyleId);
         }
     }
 
     public class MLeaderStyle : DBObject
     {
+        [JsonProperty]
+        public string Name { get; set; }
+
+        [JsonProperty]
+        public ObjectId TextStyleId { get; set; }
     }
 
     /// <summary>

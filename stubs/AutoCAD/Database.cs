@@ -246,6 +246,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId NamedObjectsDictionaryId { get; private set; }
 
         /// <summary>
+        /// The multileader styles by name.
+        /// </summary>
+        [JsonProperty]
+        public ObjectId MLeaderStyleDictionaryId { get; private set; }
+
+        /// <summary>
         /// The drawing's units; a new drawing is in millimetres.
         /// </summary>
         [JsonProperty]
@@ -274,6 +280,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             DimStyleTableId = Add(new DimStyleTable());
             Dimstyle = ((DimStyleTable)objects[DimStyleTableId.Value]).Add(new DimStyleTableRecord { Name = "Standard" });
             NamedObjectsDictionaryId = Add(new DBDictionary());
+            MLeaderStyleDictionaryId = Add(new DBDictionary());
         }
 
         [JsonConstructor]

@@ -116,8 +116,8 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public class PromptPointResult : PromptResult
     {
-        internal PromptPointResult(PromptStatus status, Point3d value)
-            : base(status, null)
+        internal PromptPointResult(PromptStatus status, Point3d value, string keyword = null)
+            : base(status, keyword)
         {
             Value = value;
         }
@@ -178,6 +178,49 @@ namespace Autodesk.AutoCAD.EditorInput
         public void WriteMessage(string message)
         {
             output.Write(message);
+        }
+
+        /// <summary>
+        /// Points are given in world coordinates here, so the user's system is the world's.
+        /// </summary>
+        public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
+
+        /// <summary>
+        /// Runs the jig once: its sampler reads the next answer, and the jig takes it.
+        /// </summary>
+        public PromptResult Drag(Jig jig)
+        {
+            var prompts = new JigPrompts(this);
+            jig.Run(prompts);
+            return prompts.Result;
+        }
+
+        /// <summary>
+        /// Reads a point, or one of the keywords, as GetPoint and GetKeywords read them.
+        /// </summary>
+        internal PromptPointResult AcquirePoint(JigPromptPointOptions options)
+        {
+            var point = new Point3d();
+            string keyword = null;
+            var message = options.Message + (options.Keywords.Count == 0 ? "" : " [" + string.Join("/", options.Keywords) + "]");
+            var status = Ask(message, true, answer =>
+            {
+                keyword = options.Keywords.FirstOrDefault(k => k.Equals(answer, StringComparison.OrdinalIgnoreCase));
+                if (keyword != null)
+                {
+                    return null;
+                }
+
+                var numbers = answer.Split(',').Select(n => double.TryParse(n, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : (double?)null).ToList();
+                if (numbers.Count < 2 || numbers.Count > 3 || numbers.Contains(null))
+                {
+                    return "\nThe point must be x,y or x,y,z.";
+                }
+
+                point = new Point3d(numbers[0].Value, numbers[1].Value, numbers.Count == 3 ? numbers[2].Value : 0);
+                return null;
+            });
+            return new PromptPointResult(keyword != null && status == PromptStatus.OK ? PromptStatus.Keyword : status, point, keyword);
         }
 
         public PromptPointResult GetPoint(PromptPointOptions options)
@@ -336,6 +379,74 @@ namespace Autodesk.AutoCAD.EditorInput
 
                 output.WriteLine(refusal.TrimStart('\n'));
             }
+        }
+    }
+
+    public enum SamplerStatus
+    {
+        OK,
+        NoChange,
+        Cancel,
+    }
+
+    /// <summary>
+    /// A drag the user answers: nothing is drawn while dragging here, so each drag takes one
+    /// answer.
+    /// </summary>
+    public abstract class Jig
+    {
+        protected abstract SamplerStatus Sampler(JigPrompts prompts);
+
+        protected abstract bool Update();
+
+        internal void Run(JigPrompts prompts)
+        {
+            if (Sampler(prompts) == SamplerStatus.OK)
+            {
+                Update();
+            }
+        }
+    }
+
+    public abstract class EntityJig : Jig
+    {
+        protected EntityJig(Entity entity)
+        {
+            Entity = entity;
+        }
+
+        protected Entity Entity { get; }
+    }
+
+    public class JigPromptPointOptions : PromptOptions
+    {
+        public JigPromptPointOptions(string message)
+            : base(message)
+        {
+        }
+
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
+    }
+
+    public class JigPrompts
+    {
+        private readonly Editor editor;
+
+        internal JigPrompts(Editor editor)
+        {
+            this.editor = editor;
+        }
+
+        /// <summary>
+        /// The answer of the last prompt, which the drag gives back.
+        /// </summary>
+        internal PromptResult Result { get; private set; }
+
+        public PromptPointResult AcquirePoint(JigPromptPointOptions options)
+        {
+            var result = editor.AcquirePoint(options);
+            Result = result;
+            return result;
         }
     }
 }

@@ -146,7 +146,7 @@ namespace Autodesk.AutoCAD.Geometry
             this.elements = elements;
         }
 
-        internal static Matrix3d Identity => new Matrix3d(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
+        public static Matrix3d Identity => new Matrix3d(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
 
         private double[] E => elements ?? Identity.elements;
 

@@ -88,5 +88,41 @@ namespace Autodesk.Windows
         public string Id { get; set; }
         public string Title { get; set; }
         public bool IsEnabled { get; set; } = true;
+        public Collection<RibbonPanel> Panels { get; } = new Collection<RibbonPanel>();
+    }
+
+    public class RibbonPanel
+    {
+        public RibbonPanelSource Source { get; set; }
+    }
+
+    public class RibbonPanelSource
+    {
+        public string Title { get; set; }
+        public Collection<RibbonItem> Items { get; } = new Collection<RibbonItem>();
+    }
+
+    public class RibbonItem
+    {
+        public string Id { get; set; }
+        public string Text { get; set; }
+        public bool IsEnabled { get; set; } = true;
+    }
+
+    /// <summary>
+    /// A button runs the command its parameter names; nobody clicks here.
+    /// </summary>
+    public class RibbonButton : RibbonItem
+    {
+        public object CommandParameter { get; set; }
+    }
+
+    /// <summary>
+    /// A list of items of which one is current.
+    /// </summary>
+    public class RibbonCombo : RibbonItem
+    {
+        public Collection<object> Items { get; } = new Collection<object>();
+        public object Current { get; set; }
     }
 }

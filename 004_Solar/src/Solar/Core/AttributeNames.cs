@@ -97,6 +97,10 @@ public struct AttributeNames
     public const string CompassFaceDirection = "CompassFaceDirection";
 
     public const string CrossSectionId = "CrossSectionId";
+
+    public const string CableTrayType = "CableTrayType";
+    public const string TrayName = "TrayName";
+    public const string PolarityType = "PolarityType";
     
     /// <summary>
     /// This is the only key with underscores, and it must be kept exactly as written.

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Geo.Geometry;
 using NetTopologySuite.Geometries;
@@ -38,6 +40,27 @@ namespace Solar.Core
         public static Vector3d ToVector3d(this Point3d point)
         {
             return new Vector3d(point.X, point.Y, point.Z);
+        }
+
+        /// <summary>
+        /// The point turned by the degrees about the Z axis through the origin.
+        /// </summary>
+        public static Point3d RotateAtZ(this Point3d point, double angle)
+        {
+            return point.TransformBy(Matrix3d.Rotation(angle * Math.PI / 180, new Vector3d(0, 0, 1), new Point3d()));
+        }
+
+        /// <summary>
+        /// A point the user gave, in the user's coordinate system, in world coordinates.
+        /// </summary>
+        public static Point3d ConvertToWCS(this Point3d point, Editor editor)
+        {
+            return point.TransformBy(editor.CurrentUserCoordinateSystem);
+        }
+
+        public static Point3d ConvertToUCS(this Point3d point, Editor editor)
+        {
+            return point.TransformBy(editor.CurrentUserCoordinateSystem.Inverse());
         }
 
         /// <summary>

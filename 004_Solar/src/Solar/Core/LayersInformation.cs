@@ -57,6 +57,7 @@ namespace Solar.Core
 
         public LayerInfoItem RoofSurface { get; } = new LayerInfoItem("Syrarel_Roof_Surface", IndexableColor.FromIndex(Aci.LightGray));
         public LayerInfoItem RoofWall { get; } = new LayerInfoItem("Syrarel_Roof_Wall", IndexableColor.FromIndex(Aci.Gray));
+        public LayerInfoItem RoofObstacle { get; } = new LayerInfoItem("Syrarel_Roof_Obstacle", IndexableColor.FromIndex(Aci.DarkBrown));
         public LayerInfoItem SolarModulesSouth { get; } = new LayerInfoItem("Syrarel_Solar_Modules_South", IndexableColor.FromIndex(Aci.Blue));
         public LayerInfoItem SolarModulesEast { get; } = new LayerInfoItem("Syrarel_Solar_Modules_East", IndexableColor.FromIndex(Aci.Cyan));
         public LayerInfoItem SolarModulesWest { get; } = new LayerInfoItem("Syrarel_Solar_Modules_West", IndexableColor.FromIndex(Aci.Magenta));

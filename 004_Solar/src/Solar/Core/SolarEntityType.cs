@@ -7,6 +7,8 @@ namespace Solar.Core
     public sealed class SolarEntityType
     {
         public static readonly SolarEntityType CableRouting = new SolarEntityType(nameof(CableRouting));
+        public static readonly SolarEntityType CableTrayPath = new SolarEntityType(nameof(CableTrayPath));
+        public static readonly SolarEntityType Trench = new SolarEntityType(nameof(Trench));
         public static readonly SolarEntityType CableCountLeader = new SolarEntityType(nameof(CableCountLeader));
         public static readonly SolarEntityType MappingString = new SolarEntityType(nameof(MappingString));
         public static readonly SolarEntityType Polarity = new SolarEntityType(nameof(Polarity));

@@ -24,6 +24,45 @@ namespace Solar.Core
         }
 
         /// <summary>
+        /// The multileader style of that name, made when the drawing lacks it.
+        /// </summary>
+        public static MLeaderStyle CreateMLeaderStyle(string name, Database db, Transaction tr)
+        {
+            var styles = (DBDictionary)tr.GetObject(db.MLeaderStyleDictionaryId, OpenMode.ForWrite);
+            if (styles.Contains(name))
+            {
+                return (MLeaderStyle)tr.GetObject(styles.GetAt(name), OpenMode.ForWrite);
+            }
+
+            var style = new MLeaderStyle { Name = name };
+            styles.SetAt(name, style);
+            tr.AddNewlyCreatedDBObject(style, true);
+            return style;
+        }
+
+        /// <summary>
+        /// The leader takes the style, and its text the text style, which the style takes too.
+        /// </summary>
+        public static void SetLeaderStyle(MLeader leader, MLeaderStyle style, TextStyleTableRecord textStyle, Database db)
+        {
+            style.TextStyleId = textStyle.ObjectId;
+            leader.MLeaderStyle = style.ObjectId;
+            leader.TextStyleId = textStyle.ObjectId;
+        }
+
+        /// <summary>
+        /// The block of the arrow head of that name, null when the drawing has no such block.
+        /// </summary>
+        public static ObjectId GetArrowObjectId(Database db, string arrowName)
+        {
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                return blocks.Has(arrowName) ? blocks[arrowName] : ObjectId.Null;
+            }
+        }
+
+        /// <summary>
         /// The plug-in's default text style, each text giving its own height.
         /// </summary>
         public static TextStyleTableRecord CreateDefaultStyle(Database db, Transaction tr)

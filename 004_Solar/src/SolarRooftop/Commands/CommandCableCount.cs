@@ -173,7 +173,7 @@ namespace SolarRooftop.Commands
                         // Tags the leader so other solar commands can find it by type.
                         acadEntity.SolarEntityType = SolarEntityType.CableCountLeader.CurrentName;
                         // Возвращаем на место
-                        entity.RotateAtZ(angle);
+                        entity.RotateAtZ(angle, new Point3d());
                         transaction.Commit();
                     }
                 }

@@ -1,0 +1,14 @@
+namespace Solar.Core
+{
+    public static class Polarity
+    {
+        /// <summary>
+        /// The pole a cable runs from.
+        /// </summary>
+        public enum PolarityType
+        {
+            Plus,
+            Minus,
+        }
+    }
+}
