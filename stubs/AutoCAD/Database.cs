@@ -147,6 +147,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public ObjectId ObjectId => database == null ? ObjectId.Null : new ObjectId(handle);
+        public bool IsErased => erased;
         public ObjectId Id => ObjectId;
         public Handle Handle => new Handle(handle);
         public Database Database => database;
@@ -403,6 +404,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal T Get<T>(ObjectId id) where T : DBObject
         {
             return Find(id) as T;
+        }
+
+        /// <summary>
+        /// False when the drawing has no object of that handle, erased or not.
+        /// </summary>
+        public bool TryGetObjectId(Handle handle, out ObjectId id)
+        {
+            id = objects.ContainsKey(handle.Value) ? new ObjectId(handle.Value) : ObjectId.Null;
+            return !id.IsNull;
         }
 
         /// <summary>

@@ -54,6 +54,15 @@ namespace Solar.Core.Constants
         public const string ClearanceErrorIndicator = "Prirador_Clearance_Error_Indicator";
 
         /// <summary>
+        /// The electrical devices of the system configuration, in plan.
+        /// </summary>
+        public const string Transformer = "Syrarel_Transformer";
+        public const string LVCabinet = "Syrarel_LV_Cabinet";
+        public const string Inverter = "Syrarel_Inverter";
+        public const string StringCombinerBox = "Syrarel_String_Combiner_Box";
+        public const string YConnector = "Syrarel_Y_Connector";
+
+        /// <summary>
         /// Symbol blocks for single line diagrams; these names use an SLD_ prefix and lowercase
         /// words.
         /// </summary>

@@ -123,17 +123,12 @@ namespace SolarRooftop.Windows.SystemConfguration
                     }
                 }
                 var childs = new Dictionary<BaseConfigItem, List<BaseConfigItem>>();
-                foreach (var item in details)
+                // Alike sets of several selected items overlap, so each item is taken once, with
+                // its own subtree.
+                foreach (var item in details.Distinct().ToList())
                 {
-                    // Each entry receives the whole collected set with all descendants, not just
-                    // this item's own subtree. So the string check below gives the same answer on
-                    // every pass.
-                    var children = new List<BaseConfigItem>();
-                    foreach (var baseConfigItem in details)
-                    {
-                        children.Add(baseConfigItem);
-                        children.AddRange(baseConfigItem.GetAllChildren());
-                    }
+                    var children = new List<BaseConfigItem> { item };
+                    children.AddRange(item.GetAllChildren());
 
                     var containArr = children.OfType<StringConfigItem>().Any(a => a.IsPlacedToDrawing);
                     
@@ -155,8 +150,7 @@ namespace SolarRooftop.Windows.SystemConfguration
 						return;
                     }
                 }
-                // One entry already covers the full set, so this list holds everything to erase,
-                // possibly with repeats.
+                // The entries together hold everything to erase, possibly with repeats.
                 var allChilds = childs.Values.SelectMany(a => a).ToList();
                 using (_document.LockDocument())
                 {
@@ -306,31 +300,10 @@ namespace SolarRooftop.Windows.SystemConfguration
 				resultLvCabinet.RefreshCount();
 				// The new cabinet is recorded as a copy of the source cabinet.
 				resultLvCabinet.DuplicationId = lv.Id;
-				foreach (var alikeTransformer in TransformerConfigItem.GetAlikeTransformers(parentTransformer, _doc))
-				{
-					// An alike transformer that holds the source cabinet gets a copy linked to it.
-					// Otherwise the copy links to that transformer's cabinet with the same Number,
-					// and if no cabinet has that Number, nothing is added there.
-					if (alikeTransformer.LVCabinets.Any(a => a.Id == resultLvCabinet.DuplicationId))
-					{
-						var newResultLvCabinet = (LVCabinetConfigItem)resultLvCabinet.Clone();
-						newResultLvCabinet.UpdateIds();
-                        alikeTransformer.AddNewLVCabinet(newResultLvCabinet, false);
-					}
-					else
-					{
-						var subLv = alikeTransformer.LVCabinets.ToList()
-							.Find(a => a.Number == lv.Number);
-						if (subLv != null)
-						{
-							var newResultLvCabinet = (LVCabinetConfigItem)resultLvCabinet.Clone();
-							newResultLvCabinet.UpdateIds();
-							newResultLvCabinet.DuplicationId = subLv.Id;
-							alikeTransformer.AddNewLVCabinet(newResultLvCabinet, false);
-						}
-					}
-                    // Remaps inverter links inside the new cabinet by index, in the same way as
-                    // for transformers.
+                // Remaps inverter links inside a copy by index, once the copy has its own ids and
+                // before it is added, in the same way as for transformers.
+                void RemapInverters(LVCabinetConfigItem copy)
+                {
                     for (var i = 0; i < lv.Inverters.Count; i++)
 					{
                         var inv = lv.Inverters[i];
@@ -342,11 +315,37 @@ namespace SolarRooftop.Windows.SystemConfguration
 							    var index = lv.Inverters.IndexOf(subinv);
 							    if (index != -1)
 							    {
-								    resultLvCabinet.Inverters[i].DuplicationId = resultLvCabinet.Inverters[index].Id;
+								    copy.Inverters[i].DuplicationId = copy.Inverters[index].Id;
 							    }
 						    }
 					    }
                     }
+                }
+				foreach (var alikeTransformer in TransformerConfigItem.GetAlikeTransformers(parentTransformer, _doc))
+				{
+					// An alike transformer that holds the source cabinet gets a copy linked to it.
+					// Otherwise the copy links to that transformer's cabinet with the same Number,
+					// and if no cabinet has that Number, nothing is added there.
+					if (alikeTransformer.LVCabinets.Any(a => a.Id == resultLvCabinet.DuplicationId))
+					{
+						var newResultLvCabinet = (LVCabinetConfigItem)resultLvCabinet.Clone();
+						newResultLvCabinet.UpdateIds();
+                        RemapInverters(newResultLvCabinet);
+                        alikeTransformer.AddNewLVCabinet(newResultLvCabinet, false);
+					}
+					else
+					{
+						var subLv = alikeTransformer.LVCabinets.ToList()
+							.Find(a => a.Number == lv.Number);
+						if (subLv != null)
+						{
+							var newResultLvCabinet = (LVCabinetConfigItem)resultLvCabinet.Clone();
+							newResultLvCabinet.UpdateIds();
+                            RemapInverters(newResultLvCabinet);
+							newResultLvCabinet.DuplicationId = subLv.Id;
+							alikeTransformer.AddNewLVCabinet(newResultLvCabinet, false);
+						}
+					}
 				}
 
 				result = resultLvCabinet;

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Solar.Core;
+using Solar.Standalone;
+
+namespace SolarRooftop
+{
+    /// <summary>
+    /// Places all the devices of a kind that are not placed yet by itself, in the caller's
+    /// transaction: each in a row to the right of the device it feeds, a metre apart. An inverter
+    /// goes beside its LV cabinet, a string combiner box beside its inverter, a Y-connector
+    /// beside its string combiner box or, without one, its inverter. A device whose neighbour is
+    /// not placed is not placed either, and that is told.
+    /// </summary>
+    public class DevicePlacerAuto
+    {
+        private readonly Document _doc;
+        private readonly Transaction _tr;
+
+        public DevicePlacerAuto(Document doc, Transaction tr)
+        {
+            _doc = doc;
+            _tr = tr;
+        }
+
+        public enum DeviceType
+        {
+            Inverter,
+            StringCombinerBox,
+            YConnector,
+        }
+
+        public void PlaceAll(DeviceType type)
+        {
+            var db = _doc.Database;
+            var config = SystemConfig.Load(db, _tr);
+            var kind = type == DeviceType.Inverter ? DevicePlacer.Inverters : type == DeviceType.StringCombinerBox ? DevicePlacer.StringCombinerBoxes : DevicePlacer.YConnectors;
+            var unplaced = kind.Items(config).Where(i => string.IsNullOrEmpty(kind.GetHandle(i))).ToList();
+            if (unplaced.Count == 0)
+            {
+                Logger.Error(ErrorMessages.AllDevicesAlreadyPlaced(kind.Name));
+                return;
+            }
+
+            var gap = VSUnitsconverter.ConvertMMUnrounded(1000, DrawingUnitsManager.CurrentUnits);
+            var rowEnds = new Dictionary<string, double>();
+            foreach (var item in unplaced)
+            {
+                var (handle, missing) = GetNeighbour(item, type);
+                if (string.IsNullOrEmpty(handle) || !db.TryGetObjectId(new Handle(System.Convert.ToInt64(handle, 16)), out var neighbourId))
+                {
+                    Logger.Error(missing);
+                    continue;
+                }
+
+                var neighbour = (BlockReference)_tr.GetObject(neighbourId, OpenMode.ForRead);
+                var (width, _) = kind.GetSize(item);
+                if (!rowEnds.TryGetValue(handle, out var end))
+                {
+                    end = neighbour.Position.X + neighbour.ScaleFactors.X / 2;
+                }
+
+                kind.Insert(item, new Point3d(end + gap + width / 2, neighbour.Position.Y, neighbour.Position.Z), db, _tr);
+                rowEnds[handle] = end + gap + width;
+            }
+
+            config.Save(db, _tr);
+        }
+
+        /// <summary>
+        /// The handle of the placed device the item goes beside, and what to tell when there is
+        /// none.
+        /// </summary>
+        private static (string Handle, string Missing) GetNeighbour(BaseConfigItem item, DeviceType type)
+        {
+            var inverter = SystemConfig.GetInverterForChild(item);
+            switch (type)
+            {
+                case DeviceType.Inverter:
+                    return (item.Parent?.PlacedHandle, ErrorMessages.NoLVCabinet);
+                case DeviceType.StringCombinerBox:
+                    return (inverter?.PlacedHandle, ErrorMessages.NoInverter);
+                default:
+                    return item.Parent is MPPInput { StringCombinerBox: not null } input
+                        ? (input.StringCombinerBoxHandle, ErrorMessages.NoStringCombinerBox)
+                        : (inverter?.PlacedHandle, ErrorMessages.NoInverter);
+            }
+        }
+    }
+}
