@@ -54,10 +54,9 @@ namespace Tests.Solar004
         [Fact]
         public void CableTabIsMadeShownAndListsTheCableTypes()
         {
-            var active = ComponentManager.Ribbon.ActiveTab;
             Layouts.Run(Drawing.Open(), "Prirador_CableCivilTab\n");
             Assert.Equal(RibbonTabIds.CableCivil, ComponentManager.Ribbon.ActiveTab.Id);
-            ComponentManager.Ribbon.ActiveTab = active;
+            ComponentManager.Ribbon.ActiveTab = RibbonMain.Tab;
             var types = RibbonCableCivilTab.Tab.Panels.SelectMany(p => p.Source.Items).OfType<RibbonCombo>().Single();
             Assert.Equal(7, types.Items.Count);
             Assert.Equal(LayersInformation.Instance.TrayNameRoofNotSelectedForDisplay, RibbonCableCivilTab.GetCurrentLayerText());

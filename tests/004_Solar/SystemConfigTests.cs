@@ -159,10 +159,9 @@ namespace Tests.Solar004
         [Fact]
         public void SystemConfigTabIsShownWithItsInsertsAsTheDrawingNeedsThem()
         {
-            var active = ComponentManager.Ribbon.ActiveTab;
             Layouts.Run(Drawing(Config()), "Prirador_SystemConfigTab\n");
             Assert.Equal(RibbonTabIds.SystemConfig, ComponentManager.Ribbon.ActiveTab.Id);
-            ComponentManager.Ribbon.ActiveTab = active;
+            ComponentManager.Ribbon.ActiveTab = RibbonMain.Tab;
             var buttons = RibbonSystemConfig.Tab.Panels.SelectMany(p => p.Source.Items).ToList();
             Assert.True(buttons.Single(b => b.Id == CommandNames.InsertTransformers).IsEnabled);
             Assert.True(buttons.Single(b => b.Id == CommandNames.NewSystemConfig).IsEnabled);

@@ -91,5 +91,6 @@ namespace Solar.Core
         public static string SelectGridFirstCorner => "\nFirst corner of the grid to replace: ";
         public static string SelectGridOppositeCorner => "\nOpposite corner: ";
         public static string SelectBoundaryToNumber => "\nSelect a layout boundary to number <done>: ";
+        public static string SelectStartModule => "\nSelect the module the string starts at: ";
     }
 }

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using StringMappingMode = SolarRooftop.Modes.StringsMapping.StringMappingMode;
 
 namespace Solar.Core
 {
@@ -42,8 +41,21 @@ namespace Solar.Core
         }
     }
 
+    /// <summary>
+    /// How strings are wired onto the modules: in rows (Horizontal) or columns, from the top
+    /// (Down) or the bottom, and with Snake each row or column back the other way. The line width
+    /// is what mapping strings are drawn with while highlighted, in drawing units.
+    /// </summary>
     public class StringMappingSettings
     {
-        public StringMappingMode MappingMode { get; set; } = StringMappingMode.Standard;
+        public SolarRooftop.Modes.StringsMapping.StringMappingMode MappingMode { get; set; } = SolarRooftop.Modes.StringsMapping.StringMappingMode.Standard;
+
+        public StringMappingMode WiringType { get; set; } = StringMappingMode.Standard;
+
+        public StringMappingConnection Connection { get; set; }
+
+        public DirectionStringMapping Direction { get; set; }
+
+        public double HighlightWidth { get; set; } = 50;
     }
 }

@@ -54,6 +54,7 @@ namespace Solar.Core
         public LayerInfoItem TrayCCTV { get; } = new LayerInfoItem("Syrarel_Tray_CCTV", IndexableColor.FromIndex(Aci.Green), LineWeight.LineWeight050);
         public LayerInfoItem TrayLVCOMM { get; } = new LayerInfoItem("Syrarel_Tray_LV_COMM", IndexableColor.FromIndex(Aci.Cyan), LineWeight.LineWeight050);
         public LayerInfoItem CableCount { get; } = new LayerInfoItem("Syrarel_Cable_Count", IndexableColor.WhiteBlack);
+        public LayerInfoItem StringMapping { get; } = new LayerInfoItem("Syrarel_String_Mapping", IndexableColor.FromIndex(Aci.Magenta));
         public LayerInfoItem ElectricalDevices { get; } = new LayerInfoItem("Syrarel_Electrical_Devices", IndexableColor.FromIndex(Aci.Orange));
 
         public LayerInfoItem RoofSurface { get; } = new LayerInfoItem("Syrarel_Roof_Surface", IndexableColor.FromIndex(Aci.LightGray));

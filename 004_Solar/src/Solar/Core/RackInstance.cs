@@ -170,6 +170,27 @@ namespace Solar.Core
         }
 
         /// <summary>
+        /// The centre of the module of a place, in the drawing.
+        /// </summary>
+        public Point3d GetModuleCenter(RackModule place, Transaction tr)
+        {
+            var reference = (BlockReference)tr.GetObject(ObjectId, OpenMode.ForRead);
+            var depth = Rack.DepthProjectionHorz * (Rack.IsEastWest ? 2 : 1);
+            return new Point3d(Rack.ModuleLength / 2, 0, 0).TransformBy(GetModuleTransform(place, depth)).TransformBy(reference.BlockTransform);
+        }
+
+        /// <summary>
+        /// The module reference of a place in the instance's block, null when it is omitted.
+        /// </summary>
+        public ObjectId GetModuleId(RackModule place, Transaction tr)
+        {
+            var reference = (BlockReference)tr.GetObject(ObjectId, OpenMode.ForRead);
+            var index = place.Row.ToString(CultureInfo.InvariantCulture) + "," + place.Column.ToString(CultureInfo.InvariantCulture);
+            return ((BlockTableRecord)tr.GetObject(reference.BlockTableRecord, OpenMode.ForRead)).Cast<ObjectId>()
+                .FirstOrDefault(id => AcadAttributesWorker.GetValue(id, AttributeNames.Index, tr) == index);
+        }
+
+        /// <summary>
         /// Takes the instance and its block out of the drawing.
         /// </summary>
         public void Erase(Transaction tr)

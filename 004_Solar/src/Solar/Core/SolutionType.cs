@@ -8,4 +8,8 @@ public enum SolutionType
     Undefined,
     West,
     East,
+    /// <summary>
+    /// What a set of modules of more than one solution, or of none, has.
+    /// </summary>
+    Empty,
 }

@@ -58,7 +58,7 @@ namespace SolarRooftop.Commands
                 // The ground-mount check is made before selection and passed on to the changer.
                 bool flag = GroundMappingWorker.IsGroundMountSystem(doc);
 
-                var ids = AcadUtility.SelectSolarObjects(doc, AppConstants.MsgSelectMappingString, new Type[] { typeof(BlockReference), typeof(Autodesk.AutoCAD.DatabaseServices.Polyline) }, new() { SolarEntityType.MappingString, SolarEntityType.Polarity});
+                var ids = AcadUtility.SelectSolarObjects(doc, AppConstants.MsgSelectMappingString, new Type[] { typeof(BlockReference), typeof(Autodesk.AutoCAD.DatabaseServices.Polyline) }, new System.Collections.Generic.List<SolarEntityType> { SolarEntityType.MappingString, SolarEntityType.Polarity});
                 // An empty or cancelled selection ends the command without changes or a ribbon
                 // refresh.
                 if (ids == null || ids.Length == 0)

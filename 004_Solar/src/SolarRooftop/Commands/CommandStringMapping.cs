@@ -138,8 +138,8 @@ namespace SolarRooftop.Commands
             {
                 FeatureUsage.OnFeatureUsed(FeatureRemote.Options.Feature.StringMappingAuto);
 
-                // Automatic wiring skips the null-document check and strict-mode preparation. It
-                // calls the workers directly, without a CommandRunner.
+                // Automatic wiring skips the null-document check and strict-mode preparation; the
+                // workers run through a CommandRunner, as in the other modes.
                 var currentString = StringPlacementSettings.GetCurrentString();
                 if (currentString == null)
                 {
@@ -154,9 +154,9 @@ namespace SolarRooftop.Commands
                 }
 
                 if (GroundMappingWorker.IsGroundMountSystem(AcadUtility.ActiveDocument))
-                    GroundMappingWorker.ExecuteAuto();
+                    new CommandRunner(new Func<Task>(GroundMappingWorker.ExecuteAuto)).Execute(false);
                 else
-                    RooftopMappingWorker.ExecuteAuto();
+                    new CommandRunner(new Func<Task>(RooftopMappingWorker.ExecuteAuto)).Execute(false);
 
                 RibbonMappingStringTab.FullUpdate();
             }
@@ -206,6 +206,14 @@ namespace SolarRooftop.Commands
             if (DrawingSettingsManager.CurrentDrawingSettings.StringMappingSettings.MappingMode != Modes.StringsMapping.StringMappingMode.StrictWiring)
                 return true;
 
+            return AskForWiring(doc);
+        }
+
+        /// <summary>
+        /// Kept apart from PrepareForMapping, so that only strict wiring needs the windows loaded.
+        /// </summary>
+        private static bool AskForWiring(Autodesk.AutoCAD.ApplicationServices.Document doc)
+        {
             var wiringTypeResult = UIUtility.ShowModalWindow(new Windows.StringParams.WindowWiringType());
             if (wiringTypeResult != true)
                 return false;

@@ -1,11 +1,30 @@
+using System.Threading.Tasks;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Solar.Core;
 
 namespace SolarRooftop
 {
+    /// <summary>
+    /// Wires strings onto the module places of ground racks.
+    /// </summary>
     public static class GroundMappingWorker
     {
+        public static Task ExecuteManual()
+        {
+            return StringMapping.StringWiring.ExecuteManual(true);
+        }
+
+        public static Task ExecuteSemiAuto()
+        {
+            return StringMapping.StringWiring.ExecuteSemiAuto(true);
+        }
+
+        public static Task ExecuteAuto()
+        {
+            return StringMapping.StringWiring.ExecuteAuto(true);
+        }
+
         /// <summary>
         /// A drawing whose layout holds racks is a ground-mount system; one without is a rooftop
         /// system.

@@ -16,9 +16,9 @@ namespace SolarRooftop.StringMapping
         /// A module listed by more than one string appears once per string, so the result can hold
         /// duplicates.
         /// </summary>
-        public static List<String> GetMappedModules(Database db)
+        public static List<string> GetMappedModules(Database db)
         {
-            var result = new List<String> ();
+            var result = new List<string> ();
             // Transaction is never committed, so it is only used for reading and disposing it
             // discards nothing.
             using (var t = db.TransactionManager.StartTransaction())
@@ -42,7 +42,7 @@ namespace SolarRooftop.StringMapping
         {
             using (var t = db.TransactionManager.StartTransaction())
             {
-                var ids = new List<String>();
+                var ids = new List<string>();
                 foreach (var id in ents)
                 {
                     
@@ -75,7 +75,7 @@ namespace SolarRooftop.StringMapping
         {
             using (var t = db.TransactionManager.StartTransaction())
             {
-                var ids = new List<String>();
+                var ids = new List<string>();
                 foreach (var moduleInstance in ents)
                 {
                     ids.Add(moduleInstance.UniqueKey());
