@@ -2,6 +2,7 @@
 // open document with its drawing and editor, the document manager, and modal windows.
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
@@ -65,12 +66,35 @@ namespace Autodesk.AutoCAD.ApplicationServices
         /// <summary>
         /// Opens the drawing file, or starts a new drawing when there is no such file, and makes it
         /// the current document. Its editor reads the answers to prompts from input and writes
-        /// prompts and messages to output.
+        /// prompts and messages to output. An error that escapes a handler of the change of
+        /// document is written there too, and the other handlers still hear of it. The CAD program
+        /// raises the event from its own loop, so the handlers run outside the caller's
+        /// synchronization context.
         /// </summary>
         public Document Open(string fileName, TextReader input, TextWriter output)
         {
             MdiActiveDocument = new Document(File.Exists(fileName) ? Database.Open(fileName) : new Database(), input, output);
-            DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(MdiActiveDocument));
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                foreach (var handler in DocumentBecameCurrent?.GetInvocationList() ?? Array.Empty<Delegate>())
+                {
+                    try
+                    {
+                        ((DocumentCollectionEventHandler)handler)(this, new DocumentCollectionEventArgs(MdiActiveDocument));
+                    }
+                    catch (System.Exception e)
+                    {
+                        output.WriteLine("; error: " + e.GetType().FullName + ": " + e.Message);
+                    }
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+
             return MdiActiveDocument;
         }
     }

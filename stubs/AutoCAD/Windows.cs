@@ -29,7 +29,11 @@ namespace Autodesk.AutoCAD.Windows
 
     public class PaletteSet
     {
-        private readonly List<(string Name, Visual Control)> palettes = new List<(string, Visual)>();
+        /// <summary>
+        /// Kept as objects, so that a palette set can be made where the window libraries cannot
+        /// load; only adding a visual needs them.
+        /// </summary>
+        private readonly List<(string Name, object Control)> palettes = new List<(string, object)>();
         private bool visible;
 
         public PaletteSet(string name, string cmd, Guid toolID)
@@ -115,6 +119,14 @@ namespace Autodesk.Windows
     public class RibbonButton : RibbonItem
     {
         public object CommandParameter { get; set; }
+    }
+
+    /// <summary>
+    /// A button that stays pressed or not.
+    /// </summary>
+    public class RibbonToggleButton : RibbonButton
+    {
+        public bool IsChecked { get; set; }
     }
 
     /// <summary>

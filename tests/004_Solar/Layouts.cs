@@ -139,6 +139,35 @@ namespace Tests.Solar004
         }
 
         /// <summary>
+        /// Two inverters, each with a tracker of 10 modules a string and an input through a string
+        /// combiner box of 3 and of 2 strings; the first inverter's strings are in group A.
+        /// </summary>
+        public static SystemConfig Strings()
+        {
+            var cabinet = new LVCabinetConfigItem();
+            foreach (var strings in new[] { 3, 2 })
+            {
+                var input = new MPPInput { StringCombinerBox = new StringCombinerBox() };
+                for (var i = 0; i < strings; i++)
+                {
+                    input.AddNewString(new StringConfigItem { GroupName = strings == 3 ? "A" : "" });
+                }
+
+                var tracker = new MPPTracker { ModuleCountPerString = 10 };
+                tracker.AddNewInput(input);
+                var inverter = new InverterConfigItem();
+                inverter.AddNewTracker(tracker);
+                cabinet.AddNewInverter(inverter, true);
+            }
+
+            var transformer = new TransformerConfigItem();
+            transformer.AddNewLVCabinet(cabinet, true);
+            var config = new SystemConfig();
+            config.AddNewTransformer(transformer, true);
+            return config;
+        }
+
+        /// <summary>
         /// Runs the script in the host on the drawing, and opens what the host saved.
         /// </summary>
         public static Database Run(Document doc, string script, StringWriter output = null)

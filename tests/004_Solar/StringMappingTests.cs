@@ -13,39 +13,10 @@ namespace Tests.Solar004
 {
     public class StringMappingTests
     {
-        /// <summary>
-        /// Two inverters, each with a tracker of 10 modules a string and an input through a string
-        /// combiner box of 3 and of 2 strings; the first inverter's strings are in group A.
-        /// </summary>
-        private static SystemConfig Config()
-        {
-            var cabinet = new LVCabinetConfigItem();
-            foreach (var strings in new[] { 3, 2 })
-            {
-                var input = new MPPInput { StringCombinerBox = new StringCombinerBox() };
-                for (var i = 0; i < strings; i++)
-                {
-                    input.AddNewString(new StringConfigItem { GroupName = strings == 3 ? "A" : "" });
-                }
-
-                var tracker = new MPPTracker { ModuleCountPerString = 10 };
-                tracker.AddNewInput(input);
-                var inverter = new InverterConfigItem();
-                inverter.AddNewTracker(tracker);
-                cabinet.AddNewInverter(inverter, true);
-            }
-
-            var transformer = new TransformerConfigItem();
-            transformer.AddNewLVCabinet(cabinet, true);
-            var config = new SystemConfig();
-            config.AddNewTransformer(transformer, true);
-            return config;
-        }
-
         private static Document Roof()
         {
             var doc = Layouts.Roof(false, out _);
-            Config().Save(doc.Database);
+            Layouts.Strings().Save(doc.Database);
             return doc;
         }
 
@@ -98,7 +69,7 @@ namespace Tests.Solar004
         public void SemiAutomaticAndAutomaticWiringFollowTheRows()
         {
             var doc = Layouts.Ground(out _, out _);
-            Config().Save(doc.Database);
+            Layouts.Strings().Save(doc.Database);
             RackInstance rack;
             ObjectId start;
             using (var tr = doc.TransactionManager.StartTransaction())
@@ -167,7 +138,7 @@ namespace Tests.Solar004
             }
 
             var ground = Layouts.Ground(out _, out _);
-            Config().Save(ground.Database);
+            Layouts.Strings().Save(ground.Database);
             var groundDb = Layouts.Run(ground, "Prirador_MappingStringReset\nPrirador_MappingStringAuto\n");
             string groundHandle;
             using (var tr = groundDb.TransactionManager.StartTransaction())

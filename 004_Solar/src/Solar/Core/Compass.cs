@@ -49,6 +49,33 @@ namespace Solar.Core
             return useDrawingCompass ? GetAngle(db, tr) : 0;
         }
 
+        /// <summary>
+        /// An azimuth, clockwise from north in degrees, as the compass type counts it: clockwise
+        /// from north, counter-clockwise from north (NonClockwise1) or counter-clockwise from
+        /// south (NonClockwise2); always from 0 up to 360.
+        /// </summary>
+        public static double ConvertAngleToCompassType(double azimuth, CompassAzimuthType azimuthType)
+        {
+            var converted = azimuthType == CompassAzimuthType.NonClockwise1 ? -azimuth
+                : azimuthType == CompassAzimuthType.NonClockwise2 ? 180 - azimuth
+                : azimuth;
+            converted %= 360;
+            return converted < 0 ? converted + 360 : converted;
+        }
+
+        /// <summary>
+        /// How the boundary's compass counts azimuths, by its block.
+        /// </summary>
+        public static CompassAzimuthType GetAzimuthType(Database db, Transaction tr, LayoutBoundary boundary)
+        {
+            var compasses = GetCompasses(db, tr).ToList();
+            var compass = compasses.FirstOrDefault(c => AcadAttributesWorker.GetValue(c.ObjectId, AttributeNames.InstanceId, tr) == boundary.CompassInstanceId) ?? compasses.FirstOrDefault();
+            return compass == null ? CompassAzimuthType.Clockwise
+                : compass.Name.Equals(BlockNames.CompassNonClockwise1, StringComparison.OrdinalIgnoreCase) ? CompassAzimuthType.NonClockwise1
+                : compass.Name.Equals(BlockNames.CompassNonClockwise2, StringComparison.OrdinalIgnoreCase) ? CompassAzimuthType.NonClockwise2
+                : CompassAzimuthType.Clockwise;
+        }
+
         private static System.Collections.Generic.IEnumerable<BlockReference> GetCompasses(Database db, Transaction tr)
         {
             return db.GetEntities<BlockReference>(tr).Where(r => BlockNamesOfCompasses.Contains(r.Name, StringComparer.OrdinalIgnoreCase));

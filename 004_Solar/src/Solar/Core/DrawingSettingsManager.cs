@@ -26,9 +26,28 @@ namespace Solar.Core
         public StringMappingSettings StringMappingSettings { get; set; } = new StringMappingSettings();
     }
 
+    /// <summary>
+    /// How far keep-out zones reach, kept in millimetres and read in the units of UnitsSettings:
+    /// beyond the obstacles on a roof, and in from the roof's edges. A distance of 0 makes no zone.
+    /// </summary>
     public class KeepOutSettings : IUnitsSupport
     {
+        private double _obstacleDistance = 500;
+        private double _roofEdgeDistance = 1000;
+
         public UnitsSettings UnitsSettings { get; private set; } = new UnitsSettings();
+
+        public double ObstacleDistance
+        {
+            get => UnitsSettings.ConvertMMUnrounded(_obstacleDistance);
+            set => _obstacleDistance = UnitsSettings.ConvertToMMUnrounded(value);
+        }
+
+        public double RoofEdgeDistance
+        {
+            get => UnitsSettings.ConvertMMUnrounded(_roofEdgeDistance);
+            set => _roofEdgeDistance = UnitsSettings.ConvertToMMUnrounded(value);
+        }
 
         /// <summary>
         /// The copy has units settings of its own, so changing them leaves these alone.

@@ -17,6 +17,7 @@ namespace Solar.Core
         public static readonly SolarEntityType SolarPile = new SolarEntityType(nameof(SolarPile));
         public static readonly SolarEntityType RackNumber = new SolarEntityType(nameof(RackNumber));
         public static readonly SolarEntityType StringLabel = new SolarEntityType(nameof(StringLabel));
+        public static readonly SolarEntityType KeepOutZone = new SolarEntityType(nameof(KeepOutZone));
         public static readonly SolarEntityType ElectricalDevice = new SolarEntityType(nameof(ElectricalDevice));
         public static readonly SolarEntityType LayoutBoundary = new SolarEntityType(nameof(LayoutBoundary));
         public static readonly SolarEntityType RooftopRoofZone = new SolarEntityType(nameof(RooftopRoofZone));

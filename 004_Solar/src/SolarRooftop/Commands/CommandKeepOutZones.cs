@@ -35,8 +35,8 @@ namespace SolarRooftop.Commands
                     return;
                 }
                 var keepOut = DrawingSettingsManager.CurrentDrawingSettings.KeepOutSettings;
-                // Work on a copy so that forcing inches below never changes the stored drawing
-                // settings.
+                // Work on a copy, in the drawing's own units, so that switching its units below
+                // never changes the stored drawing settings.
                 keepOut = keepOut.Clone();
                 keepOut.UnitsSettings.UseMM = false;
 

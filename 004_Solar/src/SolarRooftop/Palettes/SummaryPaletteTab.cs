@@ -1,0 +1,10 @@
+namespace SolarRooftop.Palettes
+{
+    public enum SummaryPaletteTab
+    {
+        None,
+        Modules,
+        Racks,
+        AC,
+    }
+}
