@@ -40,6 +40,11 @@ namespace Autodesk.AutoCAD.Geometry
             return transform.Apply(this, 1);
         }
 
+        public double DistanceTo(Point3d point)
+        {
+            return (this - point).Length;
+        }
+
         public static Point3d operator +(Point3d point, Vector3d vector)
         {
             return new Point3d(point.X + vector.X, point.Y + vector.Y, point.Z + vector.Z);

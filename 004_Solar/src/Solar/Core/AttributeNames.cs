@@ -101,6 +101,8 @@ public struct AttributeNames
     public const string CableTrayType = "CableTrayType";
     public const string TrayName = "TrayName";
     public const string PolarityType = "PolarityType";
+    public const string CableRoutingType = "CableRoutingType";
+    public const string CableId = "CableId";
     
     /// <summary>
     /// This is the only key with underscores, and it must be kept exactly as written.

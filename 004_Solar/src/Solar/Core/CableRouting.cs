@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
 
 namespace Solar.Core
 {
@@ -21,6 +22,26 @@ namespace Solar.Core
         }
 
         public Polarity.PolarityType PolarityType { get; }
+
+        /// <summary>
+        /// Draws a route through the points, from the item the cable starts at, of the polarity;
+        /// the cable of the catalogue it needs is kept with it, when there is one.
+        /// </summary>
+        public static CableRouting Create(List<Point3d> points, Polarity.PolarityType polarity, string fromItemId, CableRoutingType type, Standalone.Classes.Cable cable, Database db, Transaction tr)
+        {
+            var line = new Polyline3d(Poly3dType.SimplePoly, new Point3dCollection(points.ToArray()), false);
+            line.SetDatabaseDefaults(db);
+            var id = line.AddToDatabase(db, tr);
+            id.AddValues(new List<AcadAttribute>
+            {
+                new AcadAttribute(AttributeNames.SolarEntityType, SolarEntityType.CableRouting.CurrentName),
+                new AcadAttribute(AttributeNames.PolarityType, polarity.ToString()),
+                new AcadAttribute(AttributeNames.OwnerId, fromItemId),
+                new AcadAttribute(AttributeNames.CableRoutingType, type.ToString()),
+                new AcadAttribute(AttributeNames.CableId, cable?.DatabaseId ?? string.Empty),
+            }, tr);
+            return new CableRouting(id, tr, polarity);
+        }
 
         /// <summary>
         /// Null when the entity is no cable routing.

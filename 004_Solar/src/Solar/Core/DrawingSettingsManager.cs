@@ -24,6 +24,8 @@ namespace Solar.Core
         public KeepOutSettings KeepOutSettings { get; set; } = new KeepOutSettings();
 
         public StringMappingSettings StringMappingSettings { get; set; } = new StringMappingSettings();
+
+        public DCCalcSettings DCCalcSettings { get; set; } = new DCCalcSettings();
     }
 
     /// <summary>
