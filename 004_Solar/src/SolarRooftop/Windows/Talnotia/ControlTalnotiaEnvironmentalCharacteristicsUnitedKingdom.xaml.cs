@@ -5,10 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Solar.Filters;
-using Solar.Internal;
 using Solar.Standalone;
-using Solar.Windows.ViewModels;
 
 namespace SolarRooftop.Windows.Talnotia
 {
