@@ -84,6 +84,23 @@ namespace Tests.Solar004
         }
 
         [Fact]
+        public void DuplicatedTrackerCopiesHaveIdsOfTheirOwn()
+        {
+            var config = Config();
+            var inverter = config.Transformers[0].LVCabinets[0].Inverters[0];
+            config.DublicateItem(inverter.Trackers[0]);
+
+            var ids = config.GetAllItems().Select(i => i.Id).ToList();
+            Assert.Equal(2, inverter.Trackers.Count);
+            Assert.Equal(ids.Count, ids.Distinct().Count());
+            // Taking out a copy's string leaves the original's.
+            var copyString = inverter.Trackers[1].Inputs[0].YConnectors[0].Strings[0];
+            config.FindAndRemoveItem(copyString);
+            Assert.Equal(2, inverter.Trackers[0].Inputs[0].YConnectors[0].Strings.Count);
+            Assert.Single(inverter.Trackers[1].Inputs[0].YConnectors[0].Strings);
+        }
+
+        [Fact]
         public void ConfigurationStaysWithTheDrawingAndRemovingErasesWhatIsPlaced()
         {
             var doc = Drawing(Config(), "0,0\n");
@@ -133,7 +150,18 @@ namespace Tests.Solar004
         [Fact]
         public void AutomaticInsertsPlaceEachDeviceBesideTheOneItFeeds()
         {
-            var doc = Drawing(Config());
+            var config = Config();
+            foreach (var cabinet in config.GetAllItems().OfType<LVCabinetConfigItem>())
+            {
+                // A second inverter, alike to the first, whose input has no string combiner box.
+                var copy = (InverterConfigItem)cabinet.Inverters[0].Clone();
+                copy.UpdateIds();
+                copy.DuplicationId = cabinet.Inverters[0].Id;
+                copy.Trackers[0].Inputs[0].StringCombinerBox = null;
+                cabinet.AddNewInverter(copy, false);
+            }
+
+            var doc = Drawing(config);
             var output = new StringWriter();
             var db = Layouts.Run(doc, string.Join("\n",
                 "Prirador_InsertInvertersAuto",
@@ -144,16 +172,20 @@ namespace Tests.Solar004
             // Before the cabinets stand, the inverters have nothing to go beside.
             Assert.Contains(ErrorMessages.NoLVCabinet.Split("||")[1], output.ToString());
             Assert.Contains("All inverters were placed already", output.ToString());
-            var config = SystemConfig.Load(db);
+            config = SystemConfig.Load(db);
             using var tr = db.TransactionManager.StartTransaction();
             BlockReference Block(string handle) => (BlockReference)tr.GetObject(db.TryGetObjectId(new Handle(System.Convert.ToInt64(handle, 16)), out var id) ? id : ObjectId.Null, OpenMode.ForRead);
             var inverter = config.Transformers[1].LVCabinets[0].Inverters[0];
             var input = inverter.Trackers[0].Inputs[0];
-            // A cabinet 1000 wide at 0,10000, a metre, an inverter 800 wide, a metre, a box 600 wide,
-            // a metre and a Y-connector without sizes, taken as a metre wide.
+            // A cabinet 1000 wide at 0,10000, a metre, an inverter 800 wide, a metre, the other
+            // inverter, a metre, a box 600 wide, a metre and a Y-connector without sizes, taken as
+            // a metre wide; the other inverter's Y-connector after it.
             Assert.True(Block(inverter.PlacedHandle).Position == new Point3d(1900, 10000, 0));
-            Assert.True(Block(input.StringCombinerBoxHandle).Position == new Point3d(3600, 10000, 0));
-            Assert.True(Block(input.YConnectors[0].PlacedHandle).Position == new Point3d(5400, 10000, 0));
+            Assert.True(Block(input.StringCombinerBoxHandle).Position == new Point3d(5400, 10000, 0));
+            Assert.True(Block(input.YConnectors[0].PlacedHandle).Position == new Point3d(7200, 10000, 0));
+            var blocks = EntitySelector.GetSolarEntitiesByType<BlockReference>(SolarEntityType.ElectricalDevice, db, tr).Select(b => b.GeometricExtents).ToList();
+            Assert.Equal(12, blocks.Count);
+            Assert.Empty(blocks.SelectMany((a, i) => blocks.Skip(i + 1).Where(b => a.MinPoint.X < b.MaxPoint.X && b.MinPoint.X < a.MaxPoint.X && a.MinPoint.Y < b.MaxPoint.Y && b.MinPoint.Y < a.MaxPoint.Y)));
         }
 
         [Fact]

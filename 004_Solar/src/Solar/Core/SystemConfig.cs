@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Newtonsoft.Json;
+using Solar.Standalone.Exceptions;
+
+using aj = SolarRooftop.String.StringManager;
 
 namespace Solar.Core
 {
@@ -178,6 +181,327 @@ namespace Solar.Core
             }
 
             return parent as InverterConfigItem;
+        }
+
+        /// <summary>
+        /// Duplicates an item and adds a copy under every parent alike to the given one. The parent
+        /// defaults to the item's own parent. Returns null when the item, a required parent, or a
+        /// database match is missing. Y connectors, and strings not under a Y connector, throw a
+        /// user-facing error.
+        /// </summary>
+        internal object DublicateItem(BaseConfigItem item, BaseConfigItem parent = null)
+        {// метод дублирования объектов
+            if (item == null)
+            {
+                return null;
+            }
+
+            if (parent == null)
+            {
+                parent = item.Parent;
+            }
+
+            object result = null;
+
+            if (item is TransformerConfigItem)
+            {
+                var tr = item as TransformerConfigItem;
+                tr = FindDatabaseItem(tr) as TransformerConfigItem;
+                if (tr == null) return null;
+                // The copy is taken from the database instance rather than the tree item. Its
+                // cleared duplication id makes it a new original and not a copy of the source.
+                var resultTransformer = (TransformerConfigItem)tr.Clone();
+                resultTransformer.ForceShow = true;
+                resultTransformer.RefreshCount();
+                resultTransformer.DuplicationId = string.Empty;
+                resultTransformer.UpdateIds();
+                AddNewTransformer(resultTransformer, false);
+
+                // Duplication links inside the clone are remapped by position. For example, if
+                // source inverters are [A, B] and B points to A, then clone inverter 1 is pointed
+                // at clone inverter 0. This relies on the clone keeping the source's order and
+                // count.
+                for (var j = 0; j < tr.LVCabinets.Count; j++)
+                {
+                    var LVcab = tr.LVCabinets[j];
+                    for (var i = 0; i < LVcab.Inverters.Count; i++)
+                    {
+                        var inv = LVcab.Inverters[i];
+                        if (!string.IsNullOrEmpty(LVcab.Inverters[i].DuplicationId))
+                        {
+                            var subinv =
+                                LVcab.Inverters.FirstOrDefault(a => a.Id == inv.DuplicationId);
+                            if (subinv != null)
+                            {
+                                var index = LVcab.Inverters.IndexOf(subinv);
+                                if (index != -1)
+                                {
+                                    resultTransformer.LVCabinets[j].Inverters[i].DuplicationId = resultTransformer.LVCabinets[j].Inverters[index].Id;
+                                }
+                            }
+                        }
+                    }
+                    if (!string.IsNullOrEmpty(LVcab.DuplicationId))
+                    {
+                        var sublv = tr.LVCabinets.FirstOrDefault(a => a.Id == LVcab.DuplicationId);
+                        if (sublv != null)
+                        {
+                            var index = tr.LVCabinets.IndexOf(sublv);
+                            if (index != -1)
+                            {
+                                resultTransformer.LVCabinets[j].DuplicationId = resultTransformer.LVCabinets[index].Id;
+                            }
+                        }
+                    }
+                }
+                result = resultTransformer;
+            }
+            else if (item is LVCabinetConfigItem)
+            {// LV cabinet copy
+                var parentTransformer = parent as TransformerConfigItem;
+                if (parentTransformer == null)
+                {
+                    return null;
+                }
+
+                parentTransformer = FindDatabaseItem(parentTransformer) as TransformerConfigItem;
+                var lv = item as LVCabinetConfigItem;
+                lv = FindDatabaseItem(lv) as LVCabinetConfigItem;
+                if (lv == null)
+                {
+                    return null;
+                }
+
+                var resultLvCabinet = (LVCabinetConfigItem)lv.Clone();
+                resultLvCabinet.ForceShow = true;
+                resultLvCabinet.RefreshCount();
+                // The new cabinet is recorded as a copy of the source cabinet.
+                resultLvCabinet.DuplicationId = lv.Id;
+                // Remaps inverter links inside a copy by index, once the copy has its own ids and
+                // before it is added, in the same way as for transformers.
+                void RemapInverters(LVCabinetConfigItem copy)
+                {
+                    for (var i = 0; i < lv.Inverters.Count; i++)
+                    {
+                        var inv = lv.Inverters[i];
+                        if (!string.IsNullOrEmpty(inv.DuplicationId))
+                        {
+                            var subinv = lv.Inverters.FirstOrDefault(a => a.Id == inv.DuplicationId);
+                            if (subinv != null)
+                            {
+                                var index = lv.Inverters.IndexOf(subinv);
+                                if (index != -1)
+                                {
+                                    copy.Inverters[i].DuplicationId = copy.Inverters[index].Id;
+                                }
+                            }
+                        }
+                    }
+                }
+                foreach (var alikeTransformer in TransformerConfigItem.GetAlikeTransformers(parentTransformer, this))
+                {
+                    // An alike transformer that holds the source cabinet gets a copy linked to it.
+                    // Otherwise the copy links to that transformer's cabinet with the same Number,
+                    // and if no cabinet has that Number, nothing is added there.
+                    if (alikeTransformer.LVCabinets.Any(a => a.Id == resultLvCabinet.DuplicationId))
+                    {
+                        var newResultLvCabinet = (LVCabinetConfigItem)resultLvCabinet.Clone();
+                        newResultLvCabinet.UpdateIds();
+                        RemapInverters(newResultLvCabinet);
+                        alikeTransformer.AddNewLVCabinet(newResultLvCabinet, false);
+                    }
+                    else
+                    {
+                        var subLv = alikeTransformer.LVCabinets.ToList()
+                            .Find(a => a.Number == lv.Number);
+                        if (subLv != null)
+                        {
+                            var newResultLvCabinet = (LVCabinetConfigItem)resultLvCabinet.Clone();
+                            newResultLvCabinet.UpdateIds();
+                            RemapInverters(newResultLvCabinet);
+                            newResultLvCabinet.DuplicationId = subLv.Id;
+                            alikeTransformer.AddNewLVCabinet(newResultLvCabinet, false);
+                        }
+                    }
+                }
+
+                result = resultLvCabinet;
+            }
+            else if (item is InverterConfigItem)
+            {
+                var parentLVCab = parent as LVCabinetConfigItem;
+                if (parentLVCab == null)
+                {
+                    return null;
+                }
+
+                parentLVCab = FindDatabaseItem(parentLVCab) as LVCabinetConfigItem;
+                var inv = item as InverterConfigItem;
+                if (inv == null)
+                {
+                    return null;
+                }
+                // If the inverter isn't found in the database, the tree item itself becomes the
+                // link target.
+                var inverter = FindDatabaseItem(inv) as InverterConfigItem;
+                if (inverter == null)
+                {
+                    inverter = inv;
+                }
+
+                var resultInverter = (InverterConfigItem)inv.Clone();
+                resultInverter.ForceShow = true;
+                resultInverter.RefreshCount();
+                resultInverter.DuplicationId = inverter.Id;
+                if ((item as InverterConfigItem).GroupName == aj.bro(-1231078032))
+                {
+                    resultInverter.SetGroupName(string.Empty, this);
+                }
+
+                // This position is the fallback match. If an alike cabinet lacks the source
+                // inverter, its inverter at the same index is used. For example, marker 2 needs at
+                // least 3 inverters, otherwise that cabinet is skipped.
+                var marker = parentLVCab.Inverters.IndexOf(inverter);
+                foreach (var alikeLv in LVCabinetConfigItem.GetAlikeLvCabinets(parentLVCab, this))
+                {
+                    // A copy is added to every alike cabinet. The copy is linked to the source
+                    // inverter when that cabinet contains it, otherwise to the positional match.
+                    if (alikeLv.Inverters.Any(a => a.Id == resultInverter.DuplicationId))
+                    {
+                        var newResultInverter = (InverterConfigItem)resultInverter.Clone();
+                        newResultInverter.UpdateIds();
+                        alikeLv.AddNewInverter(newResultInverter, false);
+                    }
+                    else if (marker != -1 && alikeLv.Inverters.Count > marker)
+                    {
+                        var subinv = alikeLv.Inverters[marker];
+                        var newResultInverter = (InverterConfigItem)resultInverter.Clone();
+                        newResultInverter.UpdateIds();
+                        newResultInverter.DuplicationId = subinv.Id;
+                        alikeLv.AddNewInverter(newResultInverter, false);
+                    }
+                }
+
+                result = resultInverter;
+            }
+            else if (item is MPPTracker)
+            {
+                var parentInv = parent as InverterConfigItem;
+                if (parentInv == null)
+                {
+                    return null;
+                }
+
+                parentInv = FindDatabaseItem(parentInv) as InverterConfigItem;
+                var mPPTracker = item as MPPTracker;
+                mPPTracker = FindDatabaseItem(mPPTracker) as MPPTracker;
+                if (mPPTracker == null)
+                {
+                    return null;
+                }
+
+                var resultTracker = (MPPTracker)mPPTracker.Clone();
+                if ((item as MPPTracker).GroupName == aj.bro(-1231078032))
+                {
+                    resultTracker.SetGroupName(string.Empty, this);
+                }
+
+                // Trackers are added to every alike inverter without any id or position matching.
+                // Each copy and all below it get their own ids through UpdateIds.
+                foreach (var alikeInv in InverterConfigItem.GetAlikeInverters(parentInv, this))
+                {
+                    // A fresh clone per parent, so no two parents share one instance.
+                    var newResultTracker = (MPPTracker)resultTracker.Clone();
+                    newResultTracker.UpdateIds();
+                    alikeInv.AddNewTracker(newResultTracker);
+                }
+
+                result = resultTracker;
+            }
+            else if (item is MPPInput)
+            {
+                var parentMPPTracker = parent as MPPTracker;
+                if (parentMPPTracker == null)
+                {
+                    return null;
+                }
+
+                var prnt = FindDatabaseItem(parentMPPTracker) as MPPTracker;
+                if (prnt != null)
+                {
+                    parentMPPTracker = (MPPTracker)prnt.Clone();
+                }
+
+                var mPPInput = item as MPPInput;
+                mPPInput = FindDatabaseItem(mPPInput) as MPPInput;
+                if (mPPInput == null)
+                {
+                    return null;
+                }
+
+                var resultInput = (MPPInput)mPPInput.Clone();
+                if ((item as MPPInput).GroupName == aj.bro(-1231078032))
+                {
+                    resultInput.SetGroupName(string.Empty, this);
+                }
+
+                // Alike trackers are looked up from the database tracker, not from the tree item.
+                foreach (var alikeMpp in MPPTracker.GetAlikeMpp(prnt, this))
+                {
+                    var newResultInput = (MPPInput)resultInput.Clone();
+                    newResultInput.UpdateIds();
+                    alikeMpp.AddNewInput(newResultInput);
+                }
+
+                result = resultInput;
+            }
+            else if (item is YConnectorConfigItem)
+            {
+                throw new UserException(ErrorMessages.NoMultiYConnectorsAdd);
+            }
+            else if (item is StringConfigItem)
+            {
+                if (parent is YConnectorConfigItem)
+                {
+                    var parentYConnector = parent as YConnectorConfigItem;
+                    if (parentYConnector == null)
+                    {
+                        return null;
+                    }
+
+                    // Alike Y connectors are found from the database instance of the parent.
+                    var yConnector = FindDatabaseItem(parentYConnector) as YConnectorConfigItem;
+                    if (yConnector != null)
+                    {
+                        parentYConnector = (YConnectorConfigItem)yConnector.Clone();
+                    }
+
+                    var str = item as StringConfigItem;
+                    // Prefers the database copy of the string as the clone source and as the
+                    // returned value.
+                    var conf = FindDatabaseItem(str) as StringConfigItem;
+                    if (conf != null)
+                    {
+                        str = conf;
+                    }
+
+                    foreach (var alikeYConnector in
+                        YConnectorConfigItem.GetAlikeYConnectors(yConnector, this))
+                    {
+                        var newStringCopy = (StringConfigItem)str.Clone();
+                        newStringCopy.UpdateIds();
+                        alikeYConnector.AddNewString(newStringCopy);
+                    }
+
+                    result = str;
+                }
+                else
+                {
+                    throw new UserException(ErrorMessages.NoMultiStringAdd);
+                }
+            }
+
+            return result;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -10,10 +9,10 @@ namespace SolarRooftop
 {
     /// <summary>
     /// Places all the devices of a kind that are not placed yet by itself, in the caller's
-    /// transaction: each in a row to the right of the device it feeds, a metre apart. An inverter
-    /// goes beside its LV cabinet, a string combiner box beside its inverter, a Y-connector
-    /// beside its string combiner box or, without one, its inverter. A device whose neighbour is
-    /// not placed is not placed either, and that is told.
+    /// transaction: each in the row of the device it feeds, to its right after what already stands
+    /// there, a metre apart. An inverter goes beside its LV cabinet, a string combiner box beside
+    /// its inverter, a Y-connector beside its string combiner box or, without one, its inverter. A
+    /// device whose neighbour is not placed is not placed either, and that is told.
     /// </summary>
     public class DevicePlacerAuto
     {
@@ -46,7 +45,6 @@ namespace SolarRooftop
             }
 
             var gap = VSUnitsconverter.ConvertMMUnrounded(1000, DrawingUnitsManager.CurrentUnits);
-            var rowEnds = new Dictionary<string, double>();
             foreach (var item in unplaced)
             {
                 var (handle, missing) = GetNeighbour(item, type);
@@ -57,17 +55,31 @@ namespace SolarRooftop
                 }
 
                 var neighbour = (BlockReference)_tr.GetObject(neighbourId, OpenMode.ForRead);
-                var (width, _) = kind.GetSize(item);
-                if (!rowEnds.TryGetValue(handle, out var end))
-                {
-                    end = neighbour.Position.X + neighbour.ScaleFactors.X / 2;
-                }
-
+                var (width, depth) = kind.GetSize(item);
+                var end = GetRowEnd(config, neighbour, depth);
                 kind.Insert(item, new Point3d(end + gap + width / 2, neighbour.Position.Y, neighbour.Position.Z), db, _tr);
-                rowEnds[handle] = end + gap + width;
             }
 
             config.Save(db, _tr);
+        }
+
+        /// <summary>
+        /// The right end of the neighbour and of the placed devices that stand in its row, as deep
+        /// as the device that goes there.
+        /// </summary>
+        private double GetRowEnd(SystemConfig config, BlockReference neighbour, double depth)
+        {
+            var end = neighbour.Position.X + neighbour.ScaleFactors.X / 2;
+            foreach (var handle in config.GetAllItems().SelectMany(i => new[] { i.PlacedHandle, (i as MPPInput)?.StringCombinerBoxHandle }).Where(h => !string.IsNullOrEmpty(h)))
+            {
+                if (_doc.Database.TryGetObjectId(new Handle(System.Convert.ToInt64(handle, 16)), out var id) && _tr.GetObject(id, OpenMode.ForRead) is BlockReference device
+                    && System.Math.Abs(device.Position.Y - neighbour.Position.Y) < (device.ScaleFactors.Y + depth) / 2)
+                {
+                    end = System.Math.Max(end, device.Position.X + device.ScaleFactors.X / 2);
+                }
+            }
+
+            return end;
         }
 
         /// <summary>
