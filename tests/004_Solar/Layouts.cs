@@ -22,7 +22,7 @@ namespace Tests.Solar004
     {
         public static Module Module()
         {
-            return new Module { Brand = "Sun", ModuleType = "S400", Width = 1000, Length = 2000, Thickness = 35, Power = 400 };
+            return new Module { Brand = "Sun", ModuleType = "S400", Width = 1000, Length = 2000, Thickness = 35, Power = 400, Impp = 11, Vmpp = 41 };
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace SolarRooftop.Routing
                 var network = paths.Select(p => p.Line).ToList();
                 network.AddRange(new LineString3DSnapper().Snap(network));
                 var complete = true;
-                foreach (var (from, to, type, module, count) in GetConnections(db, tr))
+                foreach (var (from, to, type, module, count, strings) in GetConnections(db, tr))
                 {
                     var pinned = _settings.IsAutomaticTrayDetection ? null : _settings.ManualAllocations.FirstOrDefault(a => a.ItemId == from.Item.Id);
                     var starts = pinned == null ? network : paths.Where(p => p.Handle == pinned.TrayPathHandle).Select(p => p.Line).ToList();
@@ -73,11 +73,20 @@ namespace SolarRooftop.Routing
                         continue;
                     }
 
-                    foreach (var (polarity, start) in legs)
+                    var ways = legs.Select(l => (Polarity: l.Item1, Way: FindWay(l.Item2, to, network, starts))).ToList();
+                    if (ways.Any(w => w.Way == null))
                     {
-                        var way = FindWay(start, to, network, starts);
-                        var length = Enumerable.Range(1, way.Count - 1).Sum(i => way[i].DistanceTo(way[i - 1]));
-                        routings.Add(CableRouting.Create(way, polarity, from.Item.Id, type, ChooseCable(length, module, count, type), db, tr));
+                        complete = false;
+                        Logger.Error(ErrorMessages.CableRoutingsInvalidCableTray);
+                        continue;
+                    }
+
+                    // One cable for both legs, sized on the loop of the two.
+                    var loop = ways.Sum(w => Enumerable.Range(1, w.Way.Count - 1).Sum(i => w.Way[i].DistanceTo(w.Way[i - 1])));
+                    var cable = ChooseCable(loop, module, count, strings, type);
+                    foreach (var (polarity, way) in ways)
+                    {
+                        routings.Add(CableRouting.Create(way, polarity, from.Item.Id, type, cable, db, tr));
                     }
                 }
 
@@ -87,11 +96,11 @@ namespace SolarRooftop.Routing
         }
 
         /// <summary>
-        /// The smallest cable of the settings, of their units, whose voltage drop over the length
-        /// stays within the limit of the step, at the cable temperature; the largest when none
-        /// does. The string's current is its module's Impp, its voltage its modules' Vmpp.
+        /// The smallest cable of the settings, of their units, whose voltage drop over the loop
+        /// length stays within the limit of the step, at the cable temperature; the largest when
+        /// none does. The current is the strings' Impp, the voltage a string's modules' Vmpp.
         /// </summary>
-        private Cable ChooseCable(double length, Module module, int modules, CableRoutingType type)
+        private Cable ChooseCable(double length, Module module, int modules, int strings, CableRoutingType type)
         {
             var cables = _settings.Cables.Where(c => c.IsImperial == _settings.UseImperial && c.CrossSection > 0).OrderBy(c => c.CrossSection).ToList();
             if (module == null || modules == 0)
@@ -103,15 +112,16 @@ namespace SolarRooftop.Routing
                 : type == CableRoutingType.StringCombinerBox ? _settings.MaxVoltageDropStringCombinerBox
                 : _settings.MaxVoltageDropInverter;
             var metres = length * _settings.UnitsSettings.ConvertToMMUnrounded(1) / 1000;
-            double Drop(Cable c) => metres * module.Impp * c.Resistance * (1 + c.TempCoefficient * (_settings.CableTemperature - 20)) / c.CrossSection / (modules * module.Vmpp) * 100;
+            double Drop(Cable c) => metres * strings * module.Impp * c.Resistance * (1 + c.TempCoefficient * (_settings.CableTemperature - 20)) / c.CrossSection / (modules * module.Vmpp) * 100;
             return cables.FirstOrDefault(c => Drop(c) <= limit) ?? cables.LastOrDefault();
         }
 
         /// <summary>
         /// What is cabled to what: the start item with its plus and minus points, the end point,
-        /// the step, and the module and module count of the string the cable carries.
+        /// the step, and the module and module count of the strings the cable carries, with the
+        /// number of those strings.
         /// </summary>
-        private List<((BaseConfigItem Item, Point3d Plus, Point3d Minus) From, Point3d To, CableRoutingType Type, Module Module, int Modules)> GetConnections(Database db, Transaction tr)
+        private List<((BaseConfigItem Item, Point3d Plus, Point3d Minus) From, Point3d To, CableRoutingType Type, Module Module, int Modules, int Strings)> GetConnections(Database db, Transaction tr)
         {
             var config = SystemConfig.Load(db, tr);
             var racks = RackInstance.GetFromDrawing(db, tr, false);
@@ -130,7 +140,7 @@ namespace SolarRooftop.Routing
                     : (Placed(SystemConfig.GetInverterForChild(item)?.PlacedHandle), CableRoutingType.Inverter);
             }
 
-            var connections = new List<((BaseConfigItem, Point3d, Point3d), Point3d, CableRoutingType, Module, int)>();
+            var connections = new List<((BaseConfigItem Item, Point3d, Point3d) From, Point3d, CableRoutingType, Module Module, int Modules, int)>();
             foreach (var mapping in MappingString.GetFromDrawing(db, tr))
             {
                 var item = config.GetAllItems().OfType<StringConfigItem>().FirstOrDefault(s => s.Id == mapping.Id);
@@ -143,16 +153,18 @@ namespace SolarRooftop.Routing
                     continue;
                 }
 
-                connections.Add(((item, centres[0].Center, centres[centres.Count - 1].Center), to.Value, type, centres[0].Module, centres.Count));
+                connections.Add(((item, centres[0].Center, centres[centres.Count - 1].Center), to.Value, type, centres[0].Module, centres.Count, 1));
             }
 
+            var wired = connections.ToList();
             foreach (var device in config.GetAllItems().Where(i => i is YConnectorConfigItem || (i is MPPInput { StringCombinerBox: not null })))
             {
                 var at = Placed(device is MPPInput input ? input.StringCombinerBoxHandle : device.PlacedHandle);
                 var (to, type) = Next(device);
+                var carried = wired.Where(c => device.GetAllChildren().Contains(c.From.Item)).ToList();
                 if (at != null && to != null)
                 {
-                    connections.Add(((device, at.Value, at.Value), to.Value, type, null, 0));
+                    connections.Add(((device, at.Value, at.Value), to.Value, type, carried.FirstOrDefault().Module, carried.FirstOrDefault().Modules, carried.Count));
                 }
             }
 
@@ -160,7 +172,9 @@ namespace SolarRooftop.Routing
         }
 
         /// <summary>
-        /// The way from the start onto the network, along it and off it to the end.
+        /// The way from the start onto the network, along it and off it to the end; null when the
+        /// network does not join the two. The lines are split where another line's vertex lies
+        /// on them, so connectors join them between their vertices.
         /// </summary>
         private static List<Point3d> FindWay(Point3d start, Point3d end, List<LineString> network, List<LineString> starts)
         {
@@ -168,12 +182,13 @@ namespace SolarRooftop.Routing
             var exit = Nearest(end, network).Point;
             var graph = new VSPlanarGraph();
             var tolerance = 1e-6;
+            var vertices = network.SelectMany(l => l.Coordinates).Append(entry).Append(exit).ToList();
             foreach (var line in network)
             {
                 for (var i = 1; i < line.NumPoints; i++)
                 {
                     var segment = new LineSegment(line.GetCoordinateN(i - 1), line.GetCoordinateN(i));
-                    var cuts = new[] { entry, exit }.Where(c => NearestPointComputer.GetNearestPointOnLineSegment(c, segment).Distance3D(c) < tolerance).OrderBy(c => segment.P0.Distance3D(c)).ToList();
+                    var cuts = vertices.Where(c => NearestPointComputer.GetNearestPointOnLineSegment(c, segment).Distance3D(c) < tolerance).OrderBy(c => segment.P0.Distance3D(c)).ToList();
                     var from = segment.P0;
                     foreach (var cut in cuts.Append(segment.P1))
                     {
@@ -186,12 +201,12 @@ namespace SolarRooftop.Routing
             graph.TryFindNode(entry, tolerance, out var first);
             graph.TryFindNode(exit, tolerance, out var last);
             var way = ShortestWay(first, last);
-            return way.Select(c => c.ToPoint3d()).Prepend(start).Append(end).ToList();
+            return way?.Select(c => c.ToPoint3d()).Prepend(start).Append(end).ToList();
         }
 
         /// <summary>
         /// Dijkstra's shortest way between two nodes, by the lengths of the connections; the
-        /// coordinates from the first node to the last, only the first when they are not joined.
+        /// coordinates from the first node to the last, null when they are not joined.
         /// </summary>
         private static List<Coordinate> ShortestWay(VSGraphNode first, VSGraphNode last)
         {
@@ -219,8 +234,13 @@ namespace SolarRooftop.Routing
                 }
             }
 
+            if (!previous.ContainsKey(last) && last != first)
+            {
+                return null;
+            }
+
             var way = new List<Coordinate>();
-            for (var node = previous.ContainsKey(last) || last == first ? last : first; node != null; node = previous.TryGetValue(node, out var before) ? before : null)
+            for (var node = last; node != null; node = previous.TryGetValue(node, out var before) ? before : null)
             {
                 way.Insert(0, node.Coordinate);
             }
