@@ -39,6 +39,36 @@ namespace Tests.Solar004
         }
 
         [Fact]
+        public void RacksOnGroundSlopingTwoWaysStayInsideTheirBoundary()
+        {
+            // Terrain rising along and across the rows of a boundary turned 45° with its compass.
+            VSUnitsconverter.CurrentUnits = DrawingUnitsManager.Instance;
+            var doc = Drawing.Open();
+            var db = doc.Database;
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                Point3d Ground(double x, double y) => new Point3d(x, y, 100 + 0.08 * x + 0.03 * y);
+                var face = new Face(Ground(-12000, -2000), Ground(26000, -2000), Ground(26000, 34000), Ground(-12000, 34000), true, true, true, true);
+                face.LayerId = LayersInformation.Instance.Terrain.Create(db, tr);
+                face.AddToDatabase(db, tr);
+                tr.Commit();
+            }
+
+            var boundaryId = Layouts.Boundary(doc, new Point3d(), 32000, 13000, 45);
+            Layouts.LinkCompass(doc, boundaryId, 45);
+            var rack = Layouts.Rack();
+            rack.Module.Width = 1100;
+            rack.Module.Length = 2300;
+            (rack.ModuleOrient, rack.ModuleHorizontalCount, rack.ModuleVerticalCount) = (ModuleOrientation.Landscape, 6, 3);
+            var racks = new LayoutBuilder(doc).Build(rack, new[] { boundaryId });
+
+            using var reading = db.TransactionManager.StartTransaction();
+            var area = LayoutBoundary.CreateFromEntity(boundaryId, reading).GetPolygon(reading).Buffer(1e-6);
+            Assert.NotEmpty(racks);
+            Assert.All(racks, r => Assert.All(Layouts.Outline(r, reading), p => Assert.True(area.Contains(new Point(p.X, p.Y)))));
+        }
+
+        [Fact]
         public void RebuildReplacesTheRacksOfBuiltBoundaries()
         {
             var doc = Layouts.Ground(out _, out _);

@@ -38,14 +38,24 @@ namespace Tests.Solar004
         }
 
         [Fact]
-        public void ManualWiringMapsThePickedModulesAndRefusesAUsedString()
+        public void ManualWiringMapsThePickedModulesAndRefusesAUsedStringOrAWrongCount()
         {
             var doc = Roof();
             Layouts.Run(doc, "Prirador_MappingStringReset\n");
-            string picks;
+            string picks, three;
             using (var tr = doc.TransactionManager.StartTransaction())
             {
                 picks = Handles(doc, ModuleInstance.GetFromDrawing(doc.Database, tr, true).Take(10).Select(m => m.ObjectId));
+                three = Handles(doc, ModuleInstance.GetFromDrawing(doc.Database, tr, true).Take(3).Select(m => m.ObjectId));
+            }
+
+            // The string's tracker takes 10 modules a string.
+            var refused = new StringWriter();
+            var unwired = Layouts.Run(doc, $"Prirador_MappingStringManual\n{three}\n\n", refused);
+            Assert.Contains("Set Modules count per String : 10", refused.ToString());
+            using (var tr = unwired.TransactionManager.StartTransaction())
+            {
+                Assert.Empty(MappingString.GetFromDrawing(unwired, tr));
             }
 
             var first = new StringWriter();

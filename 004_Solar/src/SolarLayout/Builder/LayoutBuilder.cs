@@ -119,6 +119,16 @@ namespace SolarLayout.Builder
                         * Matrix3d.Rotation(radians, new Vector3d(0, 0, 1), new Point3d())
                         * Matrix3d.Rotation(item.Rotation.X * Math.PI / 180, Vector3d.XAxis, new Point3d())
                         * Matrix3d.Rotation(-item.Rotation.Y * Math.PI / 180, Vector3d.YAxis, new Point3d());
+                    // Tilted both ways, on ground that slopes along and across the row, the
+                    // outline is skewed in plan; a rack whose corner then leaves the area is not
+                    // placed.
+                    var alongCompass = Matrix3d.Rotation(-radians, new Vector3d(0, 0, 1), new Point3d()) * transform;
+                    if (new[] { -1, 1 }.SelectMany(sx => new[] { -1, 1 }, (sx, sy) => new Point3d(sx * rack.Length / 2, sy * depth / 2, 0).TransformBy(alongCompass))
+                        .Any(c => area.Distance(new NetTopologySuite.Geometries.Point(c.X, c.Y)) > 1e-6))
+                    {
+                        continue;
+                    }
+
                     var instance = RackInstance.Create(rack, tilt, transform, boundary.Id, db, tr);
                     pilesBuilder.Build(instance, item.Position, transform, boundary.Id, false);
                     placed.Add(instance);

@@ -21,7 +21,8 @@ namespace SolarRooftop.StringMapping
     internal static class StringWiring
     {
         /// <summary>
-        /// The modules the user picks one by one, for the current string.
+        /// The modules the user picks one by one, for the current string, when its tracker allows
+        /// that many.
         /// </summary>
         public static Task ExecuteManual(bool ground)
         {
@@ -61,6 +62,12 @@ namespace SolarRooftop.StringMapping
                     var places = GetPlaces(db, tr, false);
                     picked = ids.Select(id => places.Single(p => p.Id == id)).ToList();
                 }
+            }
+
+            if (!current.FitsModuleCount(picked.Count))
+            {
+                Logger.Error(ErrorMessages.InvalidModulesCountMPP(current.Tracker ?? new MPPTracker()));
+                return Task.CompletedTask;
             }
 
             Wire(doc, current, picked);
