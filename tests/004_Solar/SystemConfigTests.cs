@@ -165,7 +165,7 @@ namespace Tests.Solar004
             var output = new StringWriter();
             var db = Layouts.Run(doc, string.Join("\n",
                 "Prirador_InsertInvertersAuto",
-                "Prirador_InsertLVCabinets", "0,0", "0,10000",
+                "Prirador_InsertLVCabinets", "0,10000", "30000,10000",
                 "Prirador_InsertInvertersAuto", "Prirador_InsertStringCombinerBoxesAuto", "Prirador_InsertYConnectorsAutomatic",
                 "Prirador_InsertInvertersAuto"), output);
 
@@ -175,14 +175,19 @@ namespace Tests.Solar004
             config = SystemConfig.Load(db);
             using var tr = db.TransactionManager.StartTransaction();
             BlockReference Block(string handle) => (BlockReference)tr.GetObject(db.TryGetObjectId(new Handle(System.Convert.ToInt64(handle, 16)), out var id) ? id : ObjectId.Null, OpenMode.ForRead);
-            var inverter = config.Transformers[1].LVCabinets[0].Inverters[0];
-            var input = inverter.Trackers[0].Inputs[0];
-            // A cabinet 1000 wide at 0,10000, a metre, an inverter 800 wide, a metre, the other
+            // Each cabinet 1000 wide, in one row: a metre, an inverter 800 wide, a metre, the other
             // inverter, a metre, a box 600 wide, a metre and a Y-connector without sizes, taken as
             // a metre wide; the other inverter's Y-connector after it.
-            Assert.True(Block(inverter.PlacedHandle).Position == new Point3d(1900, 10000, 0));
-            Assert.True(Block(input.StringCombinerBoxHandle).Position == new Point3d(5400, 10000, 0));
-            Assert.True(Block(input.YConnectors[0].PlacedHandle).Position == new Point3d(7200, 10000, 0));
+            foreach (var (cabinet, x) in config.Transformers.Select(t => t.LVCabinets[0]).Zip(new[] { 0, 30000 }))
+            {
+                var inverter = cabinet.Inverters[0];
+                var input = inverter.Trackers[0].Inputs[0];
+                Assert.True(Block(inverter.PlacedHandle).Position == new Point3d(x + 1900, 10000, 0));
+                Assert.True(Block(input.StringCombinerBoxHandle).Position == new Point3d(x + 5400, 10000, 0));
+                Assert.True(Block(input.YConnectors[0].PlacedHandle).Position == new Point3d(x + 7200, 10000, 0));
+                Assert.True(Block(cabinet.Inverters[1].Trackers[0].Inputs[0].YConnectors[0].PlacedHandle).Position == new Point3d(x + 9200, 10000, 0));
+            }
+
             var blocks = EntitySelector.GetSolarEntitiesByType<BlockReference>(SolarEntityType.ElectricalDevice, db, tr).Select(b => b.GeometricExtents).ToList();
             Assert.Equal(12, blocks.Count);
             Assert.Empty(blocks.SelectMany((a, i) => blocks.Skip(i + 1).Where(b => a.MinPoint.X < b.MaxPoint.X && b.MinPoint.X < a.MaxPoint.X && a.MinPoint.Y < b.MaxPoint.Y && b.MinPoint.Y < a.MaxPoint.Y)));

@@ -9,10 +9,11 @@ namespace SolarRooftop
 {
     /// <summary>
     /// Places all the devices of a kind that are not placed yet by itself, in the caller's
-    /// transaction: each in the row of the device it feeds, to its right after what already stands
-    /// there, a metre apart. An inverter goes beside its LV cabinet, a string combiner box beside
-    /// its inverter, a Y-connector beside its string combiner box or, without one, its inverter. A
-    /// device whose neighbour is not placed is not placed either, and that is told.
+    /// transaction: each in the row of the device it feeds, in the first place to its right that
+    /// stands a metre from what already stands there. An inverter goes beside its LV cabinet, a
+    /// string combiner box beside its inverter, a Y-connector beside its string combiner box or,
+    /// without one, its inverter. A device whose neighbour is not placed is not placed either, and
+    /// that is told.
     /// </summary>
     public class DevicePlacerAuto
     {
@@ -56,30 +57,40 @@ namespace SolarRooftop
 
                 var neighbour = (BlockReference)_tr.GetObject(neighbourId, OpenMode.ForRead);
                 var (width, depth) = kind.GetSize(item);
-                var end = GetRowEnd(config, neighbour, depth);
-                kind.Insert(item, new Point3d(end + gap + width / 2, neighbour.Position.Y, neighbour.Position.Z), db, _tr);
+                var left = GetRowPlace(config, neighbour, width, depth, gap);
+                kind.Insert(item, new Point3d(left + width / 2, neighbour.Position.Y, neighbour.Position.Z), db, _tr);
             }
 
             config.Save(db, _tr);
         }
 
         /// <summary>
-        /// The right end of the neighbour and of the placed devices that stand in its row, as deep
-        /// as the device that goes there.
+        /// The left end of the first place right of the neighbour, as wide and deep as the device
+        /// that goes there, that stands a gap from the placed devices in the neighbour's row.
         /// </summary>
-        private double GetRowEnd(SystemConfig config, BlockReference neighbour, double depth)
+        private double GetRowPlace(SystemConfig config, BlockReference neighbour, double width, double depth, double gap)
         {
-            var end = neighbour.Position.X + neighbour.ScaleFactors.X / 2;
+            var left = neighbour.Position.X + neighbour.ScaleFactors.X / 2 + gap;
+            var row = new System.Collections.Generic.List<BlockReference>();
             foreach (var handle in config.GetAllItems().SelectMany(i => new[] { i.PlacedHandle, (i as MPPInput)?.StringCombinerBoxHandle }).Where(h => !string.IsNullOrEmpty(h)))
             {
                 if (_doc.Database.TryGetObjectId(new Handle(System.Convert.ToInt64(handle, 16)), out var id) && _tr.GetObject(id, OpenMode.ForRead) is BlockReference device
                     && System.Math.Abs(device.Position.Y - neighbour.Position.Y) < (device.ScaleFactors.Y + depth) / 2)
                 {
-                    end = System.Math.Max(end, device.Position.X + device.ScaleFactors.X / 2);
+                    row.Add(device);
                 }
             }
 
-            return end;
+            // Taken from the left, a device too near the place moves it to a gap past that device.
+            foreach (var device in row.OrderBy(d => d.Position.X - d.ScaleFactors.X / 2))
+            {
+                if (device.Position.X - device.ScaleFactors.X / 2 < left + width + gap - 1e-6 && device.Position.X + device.ScaleFactors.X / 2 > left - gap + 1e-6)
+                {
+                    left = device.Position.X + device.ScaleFactors.X / 2 + gap;
+                }
+            }
+
+            return left;
         }
 
         /// <summary>
