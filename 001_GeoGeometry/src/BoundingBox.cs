@@ -608,12 +608,17 @@ namespace Geo.Geometry
         /// <param name="origin">旋转中心</param>
         public void RotateXYBy(double degrees, Vertex origin)
         {
-            // Only the two corners are rotated and then reordered, so the result is not the true
-            // bounding box of the rotated rectangle. For a 45° turn, the corners that are not
-            // rotated would fall outside it.
-            Min.RotateXYBy(degrees, origin);
-            Max.RotateXYBy(degrees, origin);
-            UpdateMinMax();
+            // All four corners are rotated and the box is taken around them, so for a 45° turn it
+            // still holds the whole rotated rectangle.
+            var corners = new[] { new Vertex(Min), new Vertex(Max.X, Min.Y, Min.Z), new Vertex(Max), new Vertex(Min.X, Max.Y, Max.Z) };
+            foreach (var corner in corners)
+            {
+                corner.RotateXYBy(degrees, origin);
+            }
+            Min.X = corners.Min(c => c.X);
+            Min.Y = corners.Min(c => c.Y);
+            Max.X = corners.Max(c => c.X);
+            Max.Y = corners.Max(c => c.Y);
         }
 
         /// <summary>

@@ -141,12 +141,12 @@ namespace Geo.Geometry
 
             if (index < 0)
             {
-                var test = (sourcePoints[1] - sourcePoints[0]).DotVector();
+                var test = (sourcePoints[0] - sourcePoints[1]).DotVector();
                 return sourcePoints[0] + test;
             }
             if (index >= count)
             {
-                var test = (sourcePoints[count - 2] - sourcePoints[count - 1]).DotVector();
+                var test = (sourcePoints[count - 1] - sourcePoints[count - 2]).DotVector();
                 return sourcePoints[count - 1] + test;
             }
             return sourcePoints[index];

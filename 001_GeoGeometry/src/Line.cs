@@ -277,8 +277,12 @@ namespace Geo.Geometry
         {
             Vertex c = point - StartPoint;
             Vertex v = EndPoint - StartPoint;
-            // A zero-length line makes d = 0 and the division gives NaN components.
+            // A zero-length line has only its start to offer.
             double d = v.Length;
+            if (d == 0)
+            {
+                return StartPoint.Clone();
+            }
             v = v / d;
 
             // t is the distance along the segment from StartPoint, not a 0..1 parameter, so it is
@@ -516,9 +520,7 @@ namespace Geo.Geometry
             //首先判断自身是一个垂直线段（长度为0也是其中之一）
             if (StartPoint.GetDistance2D(EndPoint) == 0)
             {
-                // Only the start is flattened; whether the vertex's own Z takes part depends on
-                // Vertex.GetDistance.
-                return start2d.GetDistance(vertex);
+                return start2d.GetDistance2D(vertex);
             }
             //转换为正常线段进行运算
             Line rotateLine = new Line(this);

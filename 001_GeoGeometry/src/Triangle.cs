@@ -42,10 +42,9 @@ namespace Geo.Geometry
         public Plane Plane => new Plane(P1, P2, P3);
 
         /// <summary>
-        /// Weights are 1/2, 1/4, 1/4, not the centroid's thirds. Example: (0,0),(4,0),(0,4) gives
-        /// (1,1), not (4/3,4/3).
+        /// The centroid. Example: (0,0),(4,0),(0,4) gives (4/3,4/3).
         /// </summary>
-        public Vertex Center => P1 / 2.0 + P2 / 4.0 + P3 / 4.0;
+        public Vertex Center => (P1 + P2 + P3) / 3.0;
 
         public double Area => Normal.Length / 2.0;
 

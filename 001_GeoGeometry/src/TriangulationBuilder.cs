@@ -979,10 +979,13 @@ namespace Geo.Geometry
             }
 
             // r receives the squared distance from the centre to vertex 2; callers compare it with
-            // squared distances.
-            double dx = x2 - xc;
-            double dy = y2 - yc;
-            r = dx * dx + dy * dy;
+            // squared distances. Collinear points keep double.MaxValue.
+            if (result)
+            {
+                double dx = x2 - xc;
+                double dy = y2 - yc;
+                r = dx * dx + dy * dy;
+            }
 
             return result;
         }

@@ -17,6 +17,11 @@ namespace Tests.GeoGeometry
             Assert.Equal(6, BoundingBox.Join(box, new BoundingBox(1, 1, 6, 3, 3, 7)).Depth);
             Assert.True(box.Intersects(new BoundingBox(2, 2, 3, 3)));
             Assert.False(box.Intersects(new BoundingBox(2.1, 0, 3, 1)));
+
+            // A quarter of a right angle about the centre reaches out to the rotated corners.
+            box.RotateXYBy(45, new Vertex(1, 1));
+            Assert.Equal(1 - System.Math.Sqrt(2), box.Min.X, 9);
+            Assert.Equal(1 + System.Math.Sqrt(2), box.Max.Y, 9);
         }
 
         [Fact]

@@ -89,13 +89,17 @@ namespace Tests.GeoGeometry
         }
 
         [Fact]
-        public void TrailingNearDuplicateIsDropped()
+        public void DuplicateAndCollinearPointsMakeNoExtraTriangles()
         {
             var points = Grid(3);
             points.Add(new Vertex(2.001, 2.001, 0));
             var builder = new TriangulationBuilder();
             builder.Build(points);
             Assert.Equal(8, builder.Triangles.Count);
+
+            // Points in one row enclose nothing.
+            builder.Build(new List<Vertex> { new Vertex(3, 5), new Vertex(0, 5), new Vertex(1, 5), new Vertex(2, 5) });
+            Assert.Empty(builder.Triangles);
         }
 
         [Fact]
@@ -126,6 +130,10 @@ namespace Tests.GeoGeometry
             Assert.True(result.Count > 15);
             Assert.Contains(result, p => p.Equals2D(new Vertex(10, 0), 6));
             Assert.Empty(Interpolate.Execute(new List<Vertex> { new Vertex(0, 0) }, 1));
+
+            // The end tangents point along the path, so a short one stays between its ends.
+            var shortPath = Interpolate.Execute(new List<Vertex> { new Vertex(0, 0), new Vertex(0.5, 0) }, 0.05);
+            Assert.All(shortPath, p => Assert.InRange(p.X, 0, 0.5));
         }
 
         [Fact]
@@ -136,11 +144,13 @@ namespace Tests.GeoGeometry
             {
                 new Line(new Vertex(0, 0), new Vertex(1, 0)),
                 new Line(new Vertex(1.05, 0), new Vertex(1, 1)),
-                new Line(new Vertex(3, 3), new Vertex(3, 3))
+                new Line(new Vertex(3, 3), new Vertex(3, 3)),
+                new Line(new Vertex(5, 5), new Vertex(5.05, 5))
             }, 0.1);
-            Assert.Equal(4, graph.Nodes.Count);
+            Assert.Equal(5, graph.Nodes.Count);
             Assert.Equal(2, graph.FindNode(new Vertex(1, 0)).Lines.Count);
             Assert.Empty(graph.FindNode(new Vertex(3, 3)).Lines);
+            Assert.Empty(graph.FindNode(new Vertex(5, 5)).Lines);
         }
     }
 }

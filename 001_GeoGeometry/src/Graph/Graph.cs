@@ -58,8 +58,9 @@ namespace Geo.Geometry.Graph
         {
             var node1 = GetNodeOrNew(line.StartPoint, tolerance);
             var node2 = GetNodeOrNew(line.EndPoint, tolerance);
-            // Endpoints get nodes even for a zero-length line, but no edge is added for it.
-            if(line.Length != 0d)
+            // Endpoints get nodes even for a line whose ends merge into one node, but no edge is
+            // added for it.
+            if(node1 != node2)
             {
                 // Each edge is stored twice, once per end, so either node can reach the other;
                 // merged endpoints use the node's vertex.
