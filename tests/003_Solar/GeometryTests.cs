@@ -57,6 +57,15 @@ namespace Tests.Solar
             }));
             var rectangles = new Rectangulator().GetRectangles(footprint, 0, 10);
             Assert.Equal(new[] { new Envelope(0, 8, 0, 10), new Envelope(12, 20, 0, 10) }, rectangles.Select(r => r.EnvelopeInternal));
+
+            // A tab below the band leaves full cuts at 0, 5, 7 and 9: the strip between 5 and 7 is
+            // covered too.
+            var tabbed = new Polygon(new LinearRing(new[]
+            {
+                new Coordinate(0, 0), new Coordinate(5, 0), new Coordinate(5, -3), new Coordinate(7, -3),
+                new Coordinate(7, 0), new Coordinate(9, 0), new Coordinate(9, 10), new Coordinate(0, 10), new Coordinate(0, 0)
+            }));
+            Assert.Equal(90, new Rectangulator().GetRectangles(tabbed, 0, 10).Sum(r => r.Area));
         }
 
         [Fact]
@@ -69,6 +78,13 @@ namespace Tests.Solar
             Assert.Equal(2, connectors.Count);
             Assert.Contains(connectors, c => c.GetCoordinateN(0).Equals3D(new CoordinateZ(5000, 0, 500)) && c.GetCoordinateN(1).Equals3D(new CoordinateZ(5000, 200, 1500)));
             Assert.Contains(connectors, c => c.GetCoordinateN(0).Equals3D(new CoordinateZ(2000, 0, 200)) && c.GetCoordinateN(1).Equals3D(new CoordinateZ(2000, 0, 900)));
+
+            // A line that comes within the snap tolerance early but nearest at its end is joined
+            // at its end.
+            var level = new LineString(new Coordinate[] { new CoordinateZ(0, 0, 0), new CoordinateZ(10000, 0, 0) });
+            var closing = new LineString(new Coordinate[] { new CoordinateZ(0, 400, 0), new CoordinateZ(5000, 100, 0), new CoordinateZ(10000, 5, 0) });
+            var joint = Assert.Single(new LineString3DSnapper().Snap(new[] { level, closing }));
+            Assert.Equal(5, joint.Length, 6);
 
             var nearest = NearestPointComputer.GetNearestPointsOnLineSegments(
                 new LineSegment(new CoordinateZ(0, 0, 0), new CoordinateZ(10, 0, 0)),

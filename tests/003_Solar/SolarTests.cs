@@ -29,6 +29,8 @@ namespace Tests.Solar
         {
             Assert.Equal(107, AWGConverter.ConvertAwgToMM("4/0"));
             Assert.Equal(53.5, AWGConverter.ConvertAwgToMM("0"));
+            Assert.Equal(67.4, AWGConverter.ConvertAwgToMM("00"));
+            Assert.Equal(107, AWGConverter.ConvertAwgToMM("0000"));
             Assert.Equal(126.7, AWGConverter.ConvertAwgToMM("250k"), 1);
             Assert.Throws<Exception>(() => AWGConverter.ConvertAwgToMM("2/0"));
             Assert.Equal(new[] { "12", "10 AWG" }, new[] { "10 AWG", "12" }.OrderBy(a => a, AWGComparer.Instance));
@@ -63,6 +65,18 @@ namespace Tests.Solar
             Assert.True(Aci.Invalid.AsColor().IsEmpty);
             Assert.Throws<InvalidEnumArgumentException>(() => ((Aci)257).AsColor());
             Assert.Equal(Color.Black.ToArgb(), IndexableColor.ByLayer.AsColor(Color.Black, Color.Red, Color.Red).ToArgb());
+        }
+
+        [Fact]
+        public void ColoursEqualAlikeBothWaysAndHashAlike()
+        {
+            var white = IndexableColor.FromColor(Color.White);
+            Assert.False(white.Equals(IndexableColor.ByBlock));
+            Assert.False(IndexableColor.ByBlock.Equals(white));
+            var orange = IndexableColor.FromIndex(Aci.Orange);
+            var sameOrange = IndexableColor.FromColor(Color.FromArgb(255, 127, 0));
+            Assert.Equal(orange, sameOrange);
+            Assert.Equal(orange.GetHashCode(), sameOrange.GetHashCode());
         }
 
         [Fact]

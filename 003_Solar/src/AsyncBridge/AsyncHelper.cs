@@ -201,7 +201,7 @@ namespace AsyncBridge
             {
                 if (callback != null)
                 {
-                    Run(task, t =>
+                    Run((Task) task, t =>
                     {
                         callback.Invoke((Task<T>) t);
                     });

@@ -42,12 +42,15 @@ namespace Solar.Standalone
                 case "400":
                 case "0400":
                 case "4/0":
+                case "0000":
                     return 107;
                 case "350":
                 case "0350":
+                case "000":
                     return 85;
                 case "266":
                 case "0266":
+                case "00":
                     return 67.4;
                 case "0":
                     return 53.5;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace Solar.Standalone
@@ -24,7 +25,7 @@ namespace Solar.Standalone
                 for (int i = 0; i < list1.Count; i++)
                 {
                     // use recursion to check the lenghts of all sub-lists
-                    if (list1[i] is IList && !Equals(list1[i] as IList, list2[i] as IList))
+                    if ((list1[i] is IList || list2[i] is IList) && !Equals(list1[i] as IList, list2[i] as IList))
                         return false;
                 }
             }
@@ -60,6 +61,8 @@ namespace Solar.Standalone
     {
         private readonly string _propertyName;
         private readonly EventHandler<PropertyChangedEventArgs> _handler;
+        // The items each collection held at its last change, since a Reset does not list them.
+        private readonly ConditionalWeakTable<INotifyCollectionChanged, List<INotifyPropertyChanged>> _items = new ConditionalWeakTable<INotifyCollectionChanged, List<INotifyPropertyChanged>>();
 
         public ObservableCollectionPropertyChangeListener(EventHandler<PropertyChangedEventArgs> handler, string? propertyName = null)
         {
@@ -78,6 +81,7 @@ namespace Solar.Standalone
 
             // Every item must implement INotifyPropertyChanged, or this cast fails.
             this.setupPropertyChangedHandlers((IEnumerable<INotifyPropertyChanged>)oc);
+            _items.AddOrUpdate(oc, ((IEnumerable<INotifyPropertyChanged>)oc).ToList());
         }
 
         public void Remove(INotifyCollectionChanged oc)
@@ -85,6 +89,7 @@ namespace Solar.Standalone
             System.Collections.Specialized.CollectionChangedEventManager.RemoveListener(oc, this);
 
             this.shutDownPropertyChangedHandlers((IEnumerable<INotifyPropertyChanged>)oc);
+            _items.Remove(oc);
         }
 
         public bool ReceiveWeakEvent(Type managerType, object? sender, EventArgs e)
@@ -108,6 +113,15 @@ namespace Solar.Standalone
 
             var oldItems = args.OldItems?.Cast<INotifyPropertyChanged>()
                 ?? Enumerable.Empty<INotifyPropertyChanged>();
+
+            // A Reset, as from Clear, lists no items: those held before it stand for the old ones
+            // and those the collection holds now for the new.
+            if (args.Action == NotifyCollectionChangedAction.Reset && _items.TryGetValue(oc, out var heldItems))
+            {
+                oldItems = heldItems;
+                newItems = (IEnumerable<INotifyPropertyChanged>)oc;
+            }
+            _items.AddOrUpdate(oc, ((IEnumerable<INotifyPropertyChanged>)oc).ToList());
 
             // Items found in both the new and old lists, as in a Replace of the same object, keep
             // their handler unchanged.

@@ -102,9 +102,9 @@ namespace Solar.Standalone.Geometry
 
         private bool ComputeClosestPoints(LineString a, LineString b)
         {
-            // The third argument lets DistanceOp stop early once it finds a distance within
-            // SnapTolerance, since any pair that close is accepted anyway.
-            DistanceOp distanceOp = new DistanceOp(a, b, SnapTolerance);
+            // The whole lines are searched, so the pair found is the closest one and not the first
+            // within SnapTolerance.
+            DistanceOp distanceOp = new DistanceOp(a, b);
             GeometryLocation[] nearestLocations = distanceOp.NearestLocations();
             if (nearestLocations.Length != 2)
             {

@@ -35,8 +35,8 @@ namespace Solar.Standalone.Geometry
 
         /// <summary>
         /// Walks the polygon's vertex X values from left to right. A rectangle forms from two
-        /// consecutive Xs whose vertical cuts both span the full band. A cut that does not span the
-        /// full band discards any pending left edge.
+        /// consecutive Xs whose vertical cuts, and the cut midway between them, span the full band.
+        /// A cut that does not span the full band discards any pending left edge.
         /// </summary>
         private List<Polygon> SplitIntoRectangles(Polygon polygon)
         {
@@ -57,13 +57,19 @@ namespace Solar.Standalone.Geometry
                     list2.Clear();
                 }
 
-                // Once a pair is closed the list is cleared, so the next rectangle needs two new
-                // full-height Xs. For example, full cuts at 0, 5, 7 and 9 give rectangles [0,5]
-                // and [7,9].
+                // The right edge of a pair is the left edge of the next one. For example, full cuts
+                // at 0, 5, 7 and 9 give rectangles [0,5], [5,7] and [7,9]; a notch between two full
+                // cuts leaves its middle cut short, and no rectangle is made there.
                 if (list2.Count == 2)
                 {
-                    list.Add(CreateRectangle(list2[0], list2[1]));
-                    list2.Clear();
+                    bool midTop = false;
+                    bool midBottom = false;
+                    GetSpanCoverage(IntersectAtX(polygon, (list2[0] + list2[1]) / 2), ref midTop, ref midBottom);
+                    if (midTop && midBottom)
+                    {
+                        list.Add(CreateRectangle(list2[0], list2[1]));
+                    }
+                    list2.RemoveAt(0);
                 }
             }
 

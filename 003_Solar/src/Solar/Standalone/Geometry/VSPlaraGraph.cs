@@ -1,5 +1,6 @@
 using NetTopologySuite.Index.Quadtree;
 using NetTopologySuite.Geometries;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -55,10 +56,9 @@ namespace Solar.Standalone.Geometry
             var searchCoord = coordinate;
             var tolerance1 = tolerance;
             
-            // The search box is a fixed 1 mm around the point, so a tolerance larger than that can
-            // still miss nodes lying just outside the box.
+            // The search box reaches 1 mm or the tolerance around the point, whichever is larger.
             var searchEnv = new Envelope(searchCoord);
-            searchEnv.ExpandBy(VSUnitsconverter.ConvertMMUnrounded(1));
+            searchEnv.ExpandBy(Math.Max(tolerance1, VSUnitsconverter.ConvertMMUnrounded(1)));
 
             var candidateNodes = nodeTree.Query(searchEnv);
             
@@ -98,9 +98,9 @@ namespace Solar.Standalone.Geometry
             var currentNode = getOrCreateNode(line.P0, tolerance);
             var nextNode = getOrCreateNode(line.P1, tolerance);
 
-            // A segment of zero length still creates or reuses its endpoint node, but it gets no
+            // A segment whose ends resolve to one node still creates or reuses it, but it gets no
             // connection, so there are no self-loops.
-            if (NetTopoExtensionStandalone.Equals3D(line.P0, line.P1))
+            if (currentNode == nextNode)
             {
                 return;
             }

@@ -111,9 +111,9 @@ namespace Solar.Standalone.PropertyBinding
 
         private void connectTo(BindingObject target)
         {
-            // Checks the target for read-only before anything is changed; a OneTime binding still
-            // needs a writable target.
-            if (target.IsReadOnly) throw new InvalidOperationException("Cannot set target, it is read-only.");
+            // Checks the target for read-only before anything is changed; only a OneWayToSource
+            // binding, which just reads the target, may link to a read-only one.
+            if (target.IsReadOnly && _mode != BindingMode.OneWayToSource) throw new InvalidOperationException("Cannot set target, it is read-only.");
 
             _handler = new WeakBindingAdapter(target);
             BindingMode targetBindingMode;

@@ -10,7 +10,7 @@ namespace Solar.Standalone.Utilities
         /// </summary>
         public static int SameValueCount<T>(IEnumerable<T> enumerable, IEqualityComparer<T>? comparer = null)
         {
-            var enumerator = enumerable.GetEnumerator();
+            using var enumerator = enumerable.GetEnumerator();
 
             if (!enumerator.MoveNext()) { return 0; }
 

@@ -215,14 +215,14 @@ namespace Solar.Standalone.GlobalTypes.Colors
                 return false;
             }
 
-            if (this.IsByBlock)
+            if (this.IsByBlock || other.IsByBlock)
             {
-                return other.IsByBlock;
+                return this.IsByBlock == other.IsByBlock;
             }
 
-            if (this.IsByLayer)
+            if (this.IsByLayer || other.IsByLayer)
             {
-                return other.IsByLayer;
+                return this.IsByLayer == other.IsByLayer;
             }
 
             // Two colours set by index compare by index; in every other case, including an index
@@ -252,18 +252,15 @@ namespace Solar.Standalone.GlobalTypes.Colors
         }
 
         /// <summary>
-        /// This hashes the stored fields, while Equals compares resolved colours, so an index and a
-        /// true colour of the same shade are equal but can hash differently.
+        /// Equals compares resolved colours, so the resolved ARGB is hashed: an index and a true
+        /// colour of the same shade hash alike.
         /// </summary>
         public override int GetHashCode()
         {
             int hashCode = -2029598584;
-            hashCode = hashCode * -1521134295 + ColorValue.GetHashCode();
-            hashCode = hashCode * -1521134295 + Index.GetHashCode();
+            hashCode = hashCode * -1521134295 + (IsByBlock || IsByLayer ? 0 : AsColor().ToArgb());
             hashCode = hashCode * -1521134295 + IsByBlock.GetHashCode();
-            hashCode = hashCode * -1521134295 + IsByIndex.GetHashCode();
             hashCode = hashCode * -1521134295 + IsByLayer.GetHashCode();
-            hashCode = hashCode * -1521134295 + IsEmpty.GetHashCode();
             return hashCode;
         }
 
