@@ -150,6 +150,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId TextStyleId { get; set; }
 
         [JsonProperty]
+        public ObjectId DimensionStyle { get; set; }
+
+        [JsonProperty]
         public double Dimasz { get; set; }
 
         [JsonProperty]
@@ -186,7 +189,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal override IEnumerable<ObjectId> References()
         {
-            return base.References().Append(TextStyleId);
+            return base.References().Append(TextStyleId).Append(DimensionStyle);
         }
 
         private Vector3d Direction()

@@ -106,11 +106,13 @@ namespace Tests.Solar004
         public void SideViewDimensionsLieInTheRackCrossSection()
         {
             var rack = Rack(Module());
-            var entities = new PreviewDimGenerator(Drawing.Open()).Generate(rack, PreviewType.Left);
+            var doc = Drawing.Open();
+            var entities = new PreviewDimGenerator(doc).Generate(rack, PreviewType.Left);
 
             Assert.All(entities, e => Assert.Equal((0.0, 0.0), (e.GeometricExtents.MinPoint.X, e.GeometricExtents.MaxPoint.X)));
             var heights = entities.OfType<RotatedDimension>().Where(d => d.XLine1Point.Z == 0 && d.XLine2Point.Z > 0).Select(d => d.XLine2Point.Z);
             Assert.Equal(new[] { 800, rack.HeightTopSide }, heights);
+            Assert.All(entities.OfType<RotatedDimension>(), d => Assert.Equal(doc.Database.Dimstyle, d.DimensionStyle));
             Assert.Equal(800 + (2 * 50 + 2 * 2000 + 20) * 0.5, rack.HeightTopSide, 6);
         }
     }

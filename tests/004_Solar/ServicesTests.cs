@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Solar.Core;
+using Solar.Core.Constants;
 using Solar.Core.Extensions;
 using Solar.Standalone;
 using Solar.Standalone.Exceptions;
@@ -58,11 +59,23 @@ namespace Tests.Solar004
                 // A layer still in use is not removed.
                 var line = new Line(new Point3d(0, 0, 0), new Point3d(1, 1, 0)) { Layer = fence.Name };
                 line.AddToDatabase(db, tr);
+                line.Color = AcadColors.FromIndex(Aci.Red);
+                Assert.True(line.SetLineType(LineTypes.Dashed));
+                Assert.Equal((fence.Name, LineTypes.Dashed), (line.Layer, line.Linetype));
+                Assert.Equal(IndexableColor.FromIndex(Aci.Red), line.Color.ToIndexableColor());
                 LayerWorker.RemoveLayer(fence.Name, db, tr);
                 LayerWorker.RemoveLayer(tree.Name, db, tr);
                 Assert.True(LayerWorker.LayerExists(fence.Name, db, tr));
                 Assert.False(LayerWorker.LayerExists(tree.Name, db, tr));
             }
+        }
+
+        [Fact]
+        public void ArrowsAreLiftedByTheirElevationUnturned()
+        {
+            // At -90 the arrow needs no turn, and it is still lifted.
+            var arrow = EntityConstructor.CreateArrow(new Point3d(10, 20, 5), 4, 2, 3, -90, AcadColors.ByLayer, false);
+            Assert.Equal(8, arrow.GetPoint3dAt(1).Z, 9);
         }
 
         [Fact]

@@ -202,18 +202,16 @@ namespace Solar.Core
             // default is 90 degrees for easy field control
             zRotAngle += 90;
 
-            // The elevation is only applied inside this branch, so with zRotAngle equal to -90 the
-            // arrow keeps its position Z and gets no elevation.
             if (zRotAngle != 0)
             {
                 Matrix3d rotationTransform = Matrix3d.Rotation(zRotAngle / 180.0 * Math.PI, new Vector3d(0, 0, 1),
                     new Point3d(0, 0, 0));
                 arrow.TransformBy(rotationTransform);
-                // The arrow is lifted after the rotation, so the lift stays along the world Z
-                // axis.
-                Matrix3d displacementTransform = Matrix3d.Displacement(new Vector3d(0, 0, elevation));
-                arrow.TransformBy(displacementTransform);
             }
+            // The arrow is lifted after the rotation, so the lift stays along the world Z
+            // axis, whatever the angle.
+            Matrix3d displacementTransform = Matrix3d.Displacement(new Vector3d(0, 0, elevation));
+            arrow.TransformBy(displacementTransform);
 
             // The final move adds position, so the arrow's height comes out as position.Z plus
             // elevation.

@@ -174,9 +174,8 @@ namespace Solar.Core
             // entity's layer.
             if (ent.Color.IsByLayer)
             {
-                // The layer is opened even if it is erased, and it is opened for write even though
-                // it is only read.
-                var layer = (LayerTableRecord)trans.GetObject(ent.LayerId, OpenMode.ForWrite, true, true);
+                // The layer is opened even if it is erased, and only for reading.
+                var layer = (LayerTableRecord)trans.GetObject(ent.LayerId, OpenMode.ForRead, true, true);
                 col = layer.Color;
             }
             else
@@ -192,11 +191,12 @@ namespace Solar.Core
         /// </summary>
         public static bool SetLineType(this Entity entity, string linetype)
         {
-            // An entity that is not yet in a database uses the active document's database.
+            // An entity that is not yet in a database uses the active document's database and
+            // takes its defaults; one already in a database keeps its layer, colour and weight.
             var db = entity.Database ?? AcadUtility.ActiveDocument.Database;
             using (var trans = db.TransactionManager.StartTransaction())
             {
-                entity.SetDatabaseDefaults(AcadUtility.ActiveDocument.Database);
+                if (entity.Database == null) entity.SetDatabaseDefaults(AcadUtility.ActiveDocument.Database);
                 var linetypeName = linetype;
                 bool ok = AcadUtility.LoadLineType(linetypeName, db, trans);
                 if (!ok) { return false; }

@@ -191,12 +191,12 @@ namespace Solar.Core {
 
                     if (layer != null ) {
                         // A layer that is current cannot be frozen, so the current layer is moved
-                        // to "0" first. Layer "0" itself is left current and gets the freeze
-                        // request as it stands.
+                        // to "0" first. Layer "0" itself is left current and keeps its state.
                         if (doc?.Database?.Clayer == layer.ObjectId && layerName != "0")
                             SetCurrentLayer("0", doc?.Database, trans);
 
-                        layer.IsFrozen = value;
+                        if (doc?.Database?.Clayer != layer.ObjectId)
+                            layer.IsFrozen = value;
                     }
 
                     trans?.Commit();

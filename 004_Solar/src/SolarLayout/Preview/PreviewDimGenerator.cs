@@ -100,7 +100,7 @@ namespace SolarLayout.Preview
                 DimLinePoint = dimLinePoint,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                TextStyleId = _doc.Database.Dimstyle,
+                DimensionStyle = _doc.Database.Dimstyle,
                 Dimasz = dimSize,
                 Dimscale = 1,
                 DimensionText = "<>"
@@ -140,7 +140,7 @@ namespace SolarLayout.Preview
                 DimLinePoint = modTopDimLinePoint,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                TextStyleId = _doc.Database.Dimstyle,
+                DimensionStyle = _doc.Database.Dimstyle,
                 Dimasz = dimSize,
                 Dimscale = 1,
                 DimensionText = "<>"
@@ -176,7 +176,7 @@ namespace SolarLayout.Preview
                 DimLinePoint = leftDimLinePoint,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                TextStyleId = _doc.Database.Dimstyle,
+                DimensionStyle = _doc.Database.Dimstyle,
                 Dimasz = dimSize,
                 Dimscale = 1,
                 DimensionText = "<>"
@@ -210,7 +210,7 @@ namespace SolarLayout.Preview
                 DimLinePoint = rowDimLinePoint,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                TextStyleId = _doc.Database.Dimstyle,
+                DimensionStyle = _doc.Database.Dimstyle,
                 Dimasz = dimSize,
                 Dimscale = 1,
                 DimensionText = "<>"
@@ -354,7 +354,7 @@ namespace SolarLayout.Preview
             double dimSize = depth / 2;
 
             // แกนหมุน
-            if (!rack.IsSingleAxisTracker)
+            if (rack.IsSingleAxisTracker)
             {
                 // The marker runs from the lower edge of the projection to Y = 0, at the
                 // bottom-side height.
@@ -389,7 +389,7 @@ namespace SolarLayout.Preview
                     DimLinePoint = uwaiHeightDimLinePoint,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    TextStyleId = _doc.Database.Dimstyle,
+                    DimensionStyle = _doc.Database.Dimstyle,
                     Dimasz = dimSize,
                     Dimscale = 1,
                     DimensionText = "<>"
@@ -432,7 +432,7 @@ namespace SolarLayout.Preview
                     Color = _dimColor,
                     Dimasz = dimSize,
                     Dimscale = 1,
-                    TextStyleId = _doc.Database.Dimstyle,
+                    DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
                 moduleWidthDistance.RecomputeDimensionBlock(true);
@@ -465,7 +465,7 @@ namespace SolarLayout.Preview
                 DimLinePoint = modTopDisDimLinePoint,
                 Normal = new Vector3d(-1, 0, 0),
                 Color = _dimColor,
-                TextStyleId = _doc.Database.Dimstyle,
+                DimensionStyle = _doc.Database.Dimstyle,
                 Dimasz = dimSize,
                 Dimscale = 1,
                 DimensionText = "<>"
@@ -505,7 +505,7 @@ namespace SolarLayout.Preview
                     Color = _dimColor,
                     Dimasz = dimSize,
                     Dimscale = 1,
-                    TextStyleId = _doc.Database.Dimstyle,
+                    DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
                 topDisContact.RecomputeDimensionBlock(true);
@@ -544,7 +544,7 @@ namespace SolarLayout.Preview
                     Color = _dimColor,
                     Dimasz = dimSize,
                     Dimscale = 1,
-                    TextStyleId = _doc.Database.Dimstyle,
+                    DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
                 bottomDisContact.RecomputeDimensionBlock(true);
@@ -580,7 +580,7 @@ namespace SolarLayout.Preview
                     Color = _dimColor,
                     Dimasz = dimSize,
                     Dimscale = 1,
-                    TextStyleId = _doc.Database.Dimstyle,
+                    DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
                 modFrontDis.RecomputeDimensionBlock(true);

@@ -59,10 +59,14 @@ namespace SolarRooftop.Commands
 
                         // The vertical lines at xMax and xMin are cut against the edge from corner
                         // 2 to corner 3; the lower hit sets the top of the rectangle so it stays
-                        // inside that edge. If a line misses the edge the result can be null.
+                        // inside that edge. A polyline whose edge a line misses gets no rectangle.
                         var closestMax = l.Intersection(new LineSegment(xMax, 0, xMax, yMax));
                         var closestMin = l.Intersection(new LineSegment(xMin, 0, xMin, yMax));
-                        
+                        if (closestMax == null || closestMin == null)
+                        {
+                            continue;
+                        }
+
                         // Example: hits at heights 4 and 6 give yMin 4, so the rectangle spans
                         // heights 0 to 4.
                         var yMin = Min(closestMax.Y, closestMin.Y);
@@ -101,8 +105,9 @@ namespace SolarRooftop.Commands
                     tr.Commit();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                Logger.Error(e, true);
             }
         }
 
@@ -140,8 +145,9 @@ namespace SolarRooftop.Commands
                 var options = new PromptKeywordOptions("\n[ Plôt / Select ]");
                 options.Keywords.Add("Plôt");
                 options.Keywords.Add("Select");
-                options.Keywords.Add("Inverter Report");
-                options.Keywords.Add("Layer Assigner");
+                // A keyword holds no spaces, so these two show their spaced names only.
+                options.Keywords.Add("InverterReport", "InverterReport", "Inverter Report");
+                options.Keywords.Add("LayerAssigner", "LayerAssigner", "Layer Assigner");
                 options.Keywords.Add("Di");
                 options.Keywords.Default = "Plôt";
                 options.AllowNone = false;
@@ -164,12 +170,12 @@ namespace SolarRooftop.Commands
                     throw new Exception();
                 }
 
-                if (keywordResult.StringResult.Equals("Inverter Report", System.StringComparison.OrdinalIgnoreCase))
+                if (keywordResult.StringResult.Equals("InverterReport", System.StringComparison.OrdinalIgnoreCase))
                 {
                     throw new Exception();
                 }
 
-                if (keywordResult.StringResult.Equals("Layer Assigner", System.StringComparison.OrdinalIgnoreCase))
+                if (keywordResult.StringResult.Equals("LayerAssigner", System.StringComparison.OrdinalIgnoreCase))
                 {
                     throw new Exception();
                 }

@@ -17,20 +17,18 @@ namespace SolarRooftop.MountingSystems
 
         protected static void PlaceRoofZone(Database database, Solid3d roofSolid, double distanceFromEdge, string layerString, List<LayoutBoundary> boundariesToCheck = null)
         {
-            // This uses the active top transaction and does not commit it, so a caller must have
-            // one open and commit it afterwards.
-            using (Transaction transaction = database.TransactionManager.TopTransaction)
+            // This uses the active top transaction and neither commits nor disposes it, so a
+            // caller must have one open and commit it afterwards.
+            Transaction transaction = database.TransactionManager.TopTransaction;
+            if (boundariesToCheck is null)
             {
-                if (boundariesToCheck is null)
-                {
-                    boundariesToCheck = LayoutBoundary.GetBoundaries(database, transaction, false, false);
-                }
+                boundariesToCheck = LayoutBoundary.GetBoundaries(database, transaction, false, false);
+            }
 
-                foreach (LayoutBoundary boundary in boundariesToCheck)
-                {
-                    RooftopZoneBuilder builder = new RooftopZoneBuilder(boundary, database, transaction);
-                    builder.BuildRooftopRoofZone(roofSolid, distanceFromEdge, layerString);
-                }
+            foreach (LayoutBoundary boundary in boundariesToCheck)
+            {
+                RooftopZoneBuilder builder = new RooftopZoneBuilder(boundary, database, transaction);
+                builder.BuildRooftopRoofZone(roofSolid, distanceFromEdge, layerString);
             }
         }
 

@@ -30,9 +30,8 @@ namespace SolarRooftop.MountingSystems.Sunbeam
                     {
                         try
                         {
-                            // A JSON literal null would leave the list null and make the following
-                            // Select throw.
-                            sunbeamBallastUnits = JsonConvert.DeserializeObject<List<SunbeamBallastUnit>>(result.Content);
+                            // An empty body or a JSON literal null leaves the list empty.
+                            sunbeamBallastUnits = JsonConvert.DeserializeObject<List<SunbeamBallastUnit>>(result.Content) ?? sunbeamBallastUnits;
                         }
                         catch (JsonException ex)
                         {

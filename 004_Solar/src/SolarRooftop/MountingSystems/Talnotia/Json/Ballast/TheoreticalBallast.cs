@@ -20,7 +20,7 @@ namespace SolarRooftop.MountingSystems.Talnotia.Json.Ballast
         public double DynamicPeakPressure { get => dynamicPeakPressure; set => dynamicPeakPressure = value; }
         [JsonProperty(PropertyName = "warnings")]
         public List<BallastWarning> Warnings { internal get => warnings; set => warnings = value; }
-        public bool ShouldSerializeWarning()
+        public bool ShouldSerializeWarnings()
         {
             return false;
         }
