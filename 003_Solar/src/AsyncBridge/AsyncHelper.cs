@@ -95,10 +95,10 @@ namespace AsyncBridge
                 _tasks.Enqueue(Tuple.Create(d, state));
                 // Ends the frame the loop is blocked in, so the loop wakes and dequeues the new
                 // callback.
-                if (!(_frame is null))
+                var frame = Interlocked.Exchange(ref _frame, null);
+                if (!(frame is null))
                 {
-                    _frame.Continue = false;
-                    _frame = null;
+                    frame.Continue = false;
                 }
             }
 
@@ -125,9 +125,12 @@ namespace AsyncBridge
                     if (tuple is null)
                     {
                         // When the queue is empty, dispatcher messages are processed until the
-                        // next Post ends this frame.
-                        _frame = new DispatcherFrame();
-                        Dispatcher.PushFrame(_frame);
+                        // next Post ends this frame. The frame is set before the queue is looked at
+                        // again, so a Post made after the empty dequeue either ends it or is seen.
+                        var frame = new DispatcherFrame();
+                        Interlocked.Exchange(ref _frame, frame);
+                        if (_tasks.IsEmpty)
+                            Dispatcher.PushFrame(frame);
                     }
                     else
                     {
