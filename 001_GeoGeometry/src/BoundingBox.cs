@@ -232,16 +232,16 @@ namespace Geo.Geometry
 
             if (_Min.Y > _Max.Y)
             {
-                var tempX = _Min.Y;
+                var tempY = _Min.Y;
                 _Min.Y = _Max.Y;
-                _Max.Y = tempX;
+                _Max.Y = tempY;
             }
 
             if (_Min.Z > _Max.Z)
             {
-                var tempX = _Min.Z;
+                var tempZ = _Min.Z;
                 _Min.Z = _Max.Z;
-                _Max.Z = tempX;
+                _Max.Z = tempZ;
             }
 
         }
@@ -314,16 +314,16 @@ namespace Geo.Geometry
                 }
             }
 
-            double volume = 1.0;
+            double area = 1.0;
             for (uint axis = 0; axis < 2; ++axis)
             {
                 // Overlap on one axis runs from the larger of the two minimums to the smaller of
                 // the two maximums. For [0,4] and [2,6] that is 4 - 2 = 2.
                 double maximumOfMinValue = Math.Max(Min[axis], r.Min[axis]);
                 double minimumOfMaxValue = Math.Min(Max[axis], r.Max[axis]);
-                volume *= minimumOfMaxValue - maximumOfMinValue;
+                area *= minimumOfMaxValue - maximumOfMinValue;
             }
-            return volume;
+            return area;
         }
 
         /// <summary>
@@ -426,18 +426,18 @@ namespace Geo.Geometry
         {
             // Grow(double) works on a clone, while Grow(double, double) below changes this box in
             // place.
-            var rslt = this.Clone();
+            var result = this.Clone();
 
-            rslt.Min.X -= amount;
-            rslt.Min.Y -= amount;
+            result.Min.X -= amount;
+            result.Min.Y -= amount;
 
-            rslt.Max.X += amount;
-            rslt.Max.Y += amount;
+            result.Max.X += amount;
+            result.Max.Y += amount;
 
             // A negative amount larger than half the width or height makes the corners cross;
             // UpdateMinMax swaps them back instead of leaving an inverted box.
-            rslt.UpdateMinMax();
-            return rslt;
+            result.UpdateMinMax();
+            return result;
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace Geo.Geometry
     public struct Heuristic
     {
         /// <summary>
-        /// maxdepth is the total max depth of the full SpatialPartitioner structure
+        /// maxdepth is the total max depth of the full QuadTree structure
         /// </summary>
         public int maxdepth;
         /// <summary>
@@ -16,7 +16,7 @@ namespace Geo.Geometry
         /// </summary>
         public int minerror;
         /// <summary>
-        /// tarticnt is a number used to guess when subdividing the a SpatialPartitioner
+        /// tartricnt is a number used to guess when subdividing a QuadTree
         ///  is required (how many objects do you roughly want per partition)
         /// </summary>
         public int tartricnt;

@@ -45,39 +45,37 @@ namespace Geo.Geometry
 
             for (int currentIndex = start; currentIndex < sourcePoints.Count; currentIndex++)
             {
-                Vertex pre1 = sourcePoints[Clamp(currentIndex - 1, count)];
-                Vertex pre2 = sourcePoints[Clamp(currentIndex, count)];
-                Vertex next1;
-                Vertex next2;
+                Vertex spanStart = sourcePoints[Wrap(currentIndex - 1, count)];
+                Vertex spanEnd = sourcePoints[Wrap(currentIndex, count)];
+                Vertex before;
+                Vertex after;
 
                 if (isClosed)
                 {
                     // 闭合，循环使用找断点
-                    next1 = sourcePoints[Clamp(currentIndex - 2, count)];
-                    next2 = sourcePoints[Clamp(currentIndex + 1, count)];
+                    before = sourcePoints[Wrap(currentIndex - 2, count)];
+                    after = sourcePoints[Wrap(currentIndex + 1, count)];
                 }
                 else
                 {
                     // 首尾端点不参与插值操作，只是用于约束曲率
-                    next1 = Extend(sourcePoints, currentIndex - 2);
-                    next2 = Extend(sourcePoints, currentIndex + 1);
+                    before = Extend(sourcePoints, currentIndex - 2);
+                    after = Extend(sourcePoints, currentIndex + 1);
                 }
 
 
 
-                Vertex input = null;
                 // 每两个控制点之间分成一小截，使得每段小线段等于step
-                int size = Convert.ToInt32((pre2 - pre1).Length / step);
+                int size = Convert.ToInt32((spanEnd - spanStart).Length / step);
                 double interpolationPace = 1.0 / size;
                 double mu = 0.0;
 
-                // pre1 is added and then sampled again at mu = 0, so each span's start point
+                // spanStart is added and then sampled again at mu = 0, so each span's start point
                 // appears twice in the result.
-                result.Add(pre1);
+                result.Add(spanStart);
                 while (mu < 1)
                 {
-                    input = HermiteInterpolate(next1, pre1, pre2, next2, mu, 0.1, 0);
-                    result.Add(input);
+                    result.Add(HermiteInterpolate(before, spanStart, spanEnd, after, mu, 0.1, 0));
                     mu += interpolationPace;
                 }
             }
@@ -115,7 +113,7 @@ namespace Geo.Geometry
         /// Wraps the index by a single period only: with size 5, -1 gives 4 and 5 gives 0. Indexes
         /// outside [-size, 2*size) still fall out of range.
         /// </summary>
-        private static int Clamp(int idx, int size)
+        private static int Wrap(int idx, int size)
         {
             if (idx < 0)
             {
@@ -141,13 +139,13 @@ namespace Geo.Geometry
 
             if (index < 0)
             {
-                var test = (sourcePoints[0] - sourcePoints[1]).DotVector();
-                return sourcePoints[0] + test;
+                var direction = (sourcePoints[0] - sourcePoints[1]).GetUnitVector();
+                return sourcePoints[0] + direction;
             }
             if (index >= count)
             {
-                var test = (sourcePoints[count - 1] - sourcePoints[count - 2]).DotVector();
-                return sourcePoints[count - 1] + test;
+                var direction = (sourcePoints[count - 1] - sourcePoints[count - 2]).GetUnitVector();
+                return sourcePoints[count - 1] + direction;
             }
             return sourcePoints[index];
         }

@@ -88,7 +88,7 @@ namespace Geo.Geometry
         /// 归一化矢量
         /// </summary>
         /// <returns></returns>
-        public Vertex DotVector()
+        public Vertex GetUnitVector()
         {
             Vertex vector = Vector;
             double length = vector.Length;
@@ -365,9 +365,9 @@ namespace Geo.Geometry
         {
             // The origin is cloned because the caller may pass StartPoint or EndPoint itself.
             // Rotating StartPoint first would move the centre before EndPoint is rotated.
-            Vertex _origin = origin.Clone();
-            StartPoint.RotateXYBy(degrees, _origin);
-            EndPoint.RotateXYBy(degrees, _origin);
+            Vertex originCopy = origin.Clone();
+            StartPoint.RotateXYBy(degrees, originCopy);
+            EndPoint.RotateXYBy(degrees, originCopy);
         }
 
         /// <summary>
@@ -627,15 +627,15 @@ namespace Geo.Geometry
                 return 1;
             }
 
-            double num1 = EndPoint.X - StartPoint.X;
-            double num2 = EndPoint.Y - StartPoint.Y;
+            double dx = EndPoint.X - StartPoint.X;
+            double dy = EndPoint.Y - StartPoint.Y;
             // Squared length in 2D; a zero-length line gives a division by zero here unless p
             // matched an end above.
-            double den = num1 * num1 + num2 * num2;
+            double den = dx * dx + dy * dy;
 
             // The dot product divided by the squared length gives 0 at StartPoint and 1 at
             // EndPoint. For (0,0)-(4,0) and p = (1,3), the result is 4/16 = 0.25.
-            return ((p.X - StartPoint.X) * num1 + (p.Y - StartPoint.Y) * num2) / den;
+            return ((p.X - StartPoint.X) * dx + (p.Y - StartPoint.Y) * dy) / den;
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ namespace Geo.Geometry
             return false;
         }
 
-        private ushort OctanCoordinate(double x, double y)
+        private ushort OctantCoordinate(double x, double y)
         {
             if (x > 0.0 && y >= 0.0)
             {

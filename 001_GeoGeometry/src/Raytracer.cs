@@ -104,7 +104,7 @@ namespace Geo.Geometry
                 CROSS(pvec, dir, edge2);
                 var det = edge1[0] * pvec[0] + edge1[1] * pvec[1] + edge1[2] * pvec[2];
                 // A determinant near zero means the ray is parallel to the triangle's plane.
-                if (det > (0.0 - epsilon) && det < epsilon)
+                if (det > -epsilon && det < epsilon)
                 {
                     continue;
                 }

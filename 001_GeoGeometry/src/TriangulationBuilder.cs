@@ -105,9 +105,9 @@ namespace Geo.Geometry
 
             // Returns both ends of every final segment, so original break-line ends and shared
             // split points come back more than once; the loop below removes repeats.
-            List<Vertex> dicPoints = GetBreakLinePoints(breakLineSegmentsAll, points);
+            List<Vertex> breakLinePoints = GetBreakLinePoints(breakLineSegmentsAll, points);
             //вставляем точки вместе с remove encroachment
-            points.AddRange(dicPoints);
+            points.AddRange(breakLinePoints);
 
             //Обнуляем точки с координатами в одной плоскости и оставляем по одной
             int pointCount = points.Count;
@@ -554,12 +554,12 @@ namespace Geo.Geometry
             points = new List<Vertex>(points);
             segmentsBreakLines = new List<Line>(segmentsBreakLines);
 
-            int diCount = 0;
+            int splitCount = 0;
 
             int iterCount = 0;
             do
             {
-                diCount = 0;
+                splitCount = 0;
 
                 List<Line> newsegmentsBreakLines = new List<Line>();
                 List<Line> removeSegmentsBreakLines = new List<Line>();
@@ -568,7 +568,7 @@ namespace Geo.Geometry
                 // changing a list during foreach throws.
                 foreach (var segLine in segmentsBreakLines)
                 {
-                    Vertex encroachPnt = FindPointInСircle(segLine, points);
+                    Vertex encroachPnt = FindPointInCircle(segLine, points);
 
                     if (encroachPnt != null)
                     {
@@ -583,7 +583,7 @@ namespace Geo.Geometry
 
                         removeSegmentsBreakLines.Add(segLine);
 
-                        ++diCount;
+                        ++splitCount;
                     }
                 }
 
@@ -599,7 +599,7 @@ namespace Geo.Geometry
 
                 // Stops after a pass that splits nothing, or after MaxSplitIteration passes.
                 ++iterCount;
-            } while (diCount > 0 && iterCount < MaxSplitIteration);
+            } while (splitCount > 0 && iterCount < MaxSplitIteration);
 
             //обрабатываем линии разлома получение новых точек 
             List<Vertex> result = new List<Vertex>();
@@ -635,7 +635,7 @@ namespace Geo.Geometry
 
         // ищем точку в окружности которую создает (начало и конец линии + половина длины линии)
         // до тех пор пока такие точки  есть в списке
-        private Vertex FindPointInСircle(Line segLine, List<Vertex> points)
+        private Vertex FindPointInCircle(Line segLine, List<Vertex> points)
         {
             // Z is zeroed so the circle is built in plan only.
             Vertex startPnt = segLine.StartPoint.To2D();
@@ -711,7 +711,7 @@ namespace Geo.Geometry
             }
 
             //  возращаем треугольники что внутри контура показа
-            List<Triangle> showTryangles = new List<Triangle>();
+            List<Triangle> showTriangles = new List<Triangle>();
             foreach (var polygon in _showPolygons)
             {
                 foreach (var triangle in areaTriangles)
@@ -721,14 +721,14 @@ namespace Geo.Geometry
                     if (polygon.IsPointInside(triangle.P1) && polygon.IsPointInside(triangle.P2) &&
                         polygon.IsPointInside(triangle.P3) && polygon.IsPointInside(center))
                     {
-                        showTryangles.Add(triangle);
+                        showTriangles.Add(triangle);
                     }
                 }
             }
 
             foreach (var triangle in areaTriangles)
             {
-                if (showTryangles.Contains(triangle))
+                if (showTriangles.Contains(triangle))
                 {
                     continue;
                 }
@@ -923,7 +923,7 @@ namespace Geo.Geometry
 
         // центр и квадрат радиуса описанной окружности треугольника
         private bool Circum(double x1, double y1, double x2, double y2, double x3, double y3, ref double xc,
-            ref double yc, ref double r)
+            ref double yc, ref double rSq)
         {
             bool result = true;
             double m1, m2, mx1, mx2, my1, my2;
@@ -937,7 +937,7 @@ namespace Geo.Geometry
                 result = false;
                 xc = x1;
                 yc = y1;
-                r = double.MaxValue;
+                rSq = double.MaxValue;
             }
             else if (Math.Abs(y2 - y1) < double.Epsilon)
             {
@@ -965,7 +965,7 @@ namespace Geo.Geometry
                     result = false;
                     xc = x1;
                     yc = y1;
-                    r = double.MaxValue;
+                    rSq = double.MaxValue;
                 }
                 else
                 {
@@ -978,13 +978,13 @@ namespace Geo.Geometry
                 }
             }
 
-            // r receives the squared distance from the centre to vertex 2; callers compare it with
+            // rSq receives the squared distance from the centre to vertex 2; callers compare it with
             // squared distances. Collinear points keep double.MaxValue.
             if (result)
             {
                 double dx = x2 - xc;
                 double dy = y2 - yc;
-                r = dx * dx + dy * dy;
+                rSq = dx * dx + dy * dy;
             }
 
             return result;

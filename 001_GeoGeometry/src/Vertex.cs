@@ -11,9 +11,9 @@ namespace Geo.Geometry
         /// <summary>
         /// Compares X, Y and Z exactly. A null first argument throws NullReferenceException.
         /// </summary>
-        public bool Equals(Vertex qeA, Vertex qeB)
+        public bool Equals(Vertex a, Vertex b)
         {
-            return qeA.Equals(qeB);
+            return a.Equals(b);
         }
 
         /// <summary>
@@ -490,7 +490,7 @@ namespace Geo.Geometry
         /// <summary>
         /// Знаю, что есть нормализация, однако между интервалом (0...1)
         /// </summary>
-        public Vertex DotVector()
+        public Vertex GetUnitVector()
         {
             // Returns a unit-length copy; a zero-length vertex comes back as a copy unchanged.
             Vertex res = new Vertex(this);

@@ -87,9 +87,8 @@ namespace Geo.Geometry.Graph
             {
                 node = new Node(vert);
                 Nodes.Add(node);
-                var n = FindNode(vert, tolerance);
             }
-            return node; ;
+            return node;
         }
     }
 }

@@ -1,7 +1,6 @@
 using Geo.Geometry;
 using Geo.Geometry.SpatialIndex;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -47,7 +46,7 @@ namespace Geo.Geometry.Spatial
         {
             if(_quadTree == null) return new List<T>();
             // Results are cast back to T, so each stored Feature must be a T.
-            return ((IEnumerable)_quadTree.Search(testBox)).Cast<T>();
+            return _quadTree.Search(testBox).Cast<T>();
         }
 
         private QuadTree CreateSpatialIndex(IEnumerable<BoundingBox> boxes, List<T> items)
