@@ -25,7 +25,7 @@ namespace GroundGrading
 
         /// <summary>
         /// Runs the grading function of the request's type on its data: the surface settings for
-        /// surface grading, the piling settings otherwise. The request's FileName is the folder
+        /// surface grading, the piling settings otherwise. The request's TemporaryFilesFolder is the folder
         /// for intermediate files; an empty one means the system temp folder.
         /// </summary>
         /// <returns>the graded surface with its fill, cut and area</returns>
@@ -37,7 +37,7 @@ namespace GroundGrading
 
             var matlabRes = GradingFunctionFactory
                 .CreateGradingFunction(request.GradingType)
-                .Run(request.FileName, JsonConvert.SerializeObject(data));
+                .Run(request.TemporaryFilesFolder, JsonConvert.SerializeObject(data));
 
             return new PilingResult(
                 (IReadOnlyDictionary<string, object>)matlabRes[0],

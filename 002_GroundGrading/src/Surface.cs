@@ -91,9 +91,7 @@ namespace GroundGrading
 			}
 
 			// A value that is not double[,] throws InvalidCastException.
-			var ds = (double[,])calculationResult["delta"];
-
-			return ds;
+			return (double[,])calculationResult["delta"];
 		}
 
 		private static void ExtractXYArrays(IReadOnlyDictionary<string, object> calculationResult, out double[,] xs, out double[,] ys)
@@ -125,7 +123,7 @@ namespace GroundGrading
 			return false;
 		}
 
-		private static double[,] ExtractZArray(IReadOnlyDictionary<string, object> calculationResult, double[,] dArray)
+		private static double[,] ExtractZArray(IReadOnlyDictionary<string, object> calculationResult, double[,] deltas)
 		{
 			// newMeshGradient takes precedence. referencePlaneMesh is used only when
 			// newMeshGradient is absent.
@@ -136,7 +134,7 @@ namespace GroundGrading
 
 			if (calculationResult.ContainsKey("referencePlaneMesh"))
 			{
-				return SubtractMatrices((double[,])calculationResult["referencePlaneMesh"], dArray);
+				return SubtractMatrices((double[,])calculationResult["referencePlaneMesh"], deltas);
 			}
 
 			throw CreateKeyNotFoundException("Z");
@@ -155,11 +153,11 @@ namespace GroundGrading
 			{
 				for (int j = 0; j < matrix1.GetLength(1); j++)
 				{
-					var d1 = matrix2[i, j];
-					var d2 = matrix1[i, j];
+					var d2 = matrix2[i, j];
+					var d1 = matrix1[i, j];
 
 					// For example, matrix2 = 5 and matrix1 = 3 gives 2.
-					ans[i, j] = d1 - d2;
+					ans[i, j] = d2 - d1;
 				}
 			}
 

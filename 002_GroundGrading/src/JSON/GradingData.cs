@@ -28,7 +28,7 @@ namespace GroundGrading.JSON
         /// Serialized as cut_fill_ratio; the default 0.5 splits cut and fill evenly.
         /// </summary>
         [JsonProperty("cut_fill_ratio")]
-        public double CutPercentage { get; set; } = 0.5;
+        public double CutFillRatio { get; set; } = 0.5;
 
         [JsonProperty("grid_size")]
         public double GridSize { get; set; } = 1;

@@ -4,25 +4,25 @@ using Newtonsoft.Json;
 namespace GroundGrading.JSON
 {
     /// <summary>
-    /// Bundles the grading type, file name and both setting sets into one request.
+    /// Bundles the grading type, temporary files folder and both setting sets into one request.
     /// </summary>
     public class GroundGradingRequest
     {
         private PilingData _pileGradingData;
         private GradingData _groundGradingData;
         private GradingTypeEnum _gradingType;
-        private string _fileName;
+        private string _temporaryFilesFolder;
 
         /// <summary>
         /// Neither data object is checked for null here, so a request may carry only the set its
         /// grading type needs.
         /// </summary>
-        public GroundGradingRequest(GradingTypeEnum gradingType, string fileName, PilingData pileGradingData, GradingData groundGradingData)
+        public GroundGradingRequest(GradingTypeEnum gradingType, string temporaryFilesFolder, PilingData pileGradingData, GradingData groundGradingData)
         {
             GradingType = gradingType;
             PileGradingData = pileGradingData;
             GroundGradingData = groundGradingData;
-            FileName = fileName;
+            TemporaryFilesFolder = temporaryFilesFolder;
         }
 
         /// <summary>
@@ -46,10 +46,10 @@ namespace GroundGrading.JSON
             set { _gradingType = value; }
         }
 
-        public string FileName
+        public string TemporaryFilesFolder
         {
-            get { return _fileName; }
-            set { _fileName = value; }
+            get { return _temporaryFilesFolder; }
+            set { _temporaryFilesFolder = value; }
         }
     }
 }

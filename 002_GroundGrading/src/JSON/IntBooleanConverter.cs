@@ -27,9 +27,7 @@ namespace GroundGrading.JSON
 
 			try
 			{
-				var val = Convert.ToBoolean(reader.Value);
-
-				return val;
+				return Convert.ToBoolean(reader.Value);
 			}
 			catch (Exception ex)
 			{

@@ -42,12 +42,12 @@ namespace GroundGrading.JSON
 		/// <summary>
 		/// Total length defaults to 6, but the constructor always overwrites it.
 		/// </summary>
-		private double totalLenght = 6.0d;
+		private double totalLength = 6.0d;
 		[JsonProperty("total_length")]
 		public double TotalLength
 		{
-			get => totalLenght;
-			set => totalLenght = value;
+			get => totalLength;
+			set => totalLength = value;
 		}
 
 		private double minUndergroundDistance = 1d;

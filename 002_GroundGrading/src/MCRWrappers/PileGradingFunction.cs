@@ -9,10 +9,10 @@ namespace GroundGrading.MCRWrappers
 		/// <summary>
 		/// Dispatches data to matlab function
 		/// </summary>
-		/// <param name="jsonFilePath">folder for intermediate files, system temp folder if empty</param>
+		/// <param name="pathToTempFiles">folder for intermediate files, system temp folder if empty</param>
 		/// <param name="data">json string</param>
 		/// <returns>calculation result, result description</returns>
-		object[] Run(string jsonFilePath, string data);
+		object[] Run(string pathToTempFiles, string data);
 	}
 
 	internal sealed class PileGradingFunction : IMatlabFunction
@@ -68,12 +68,10 @@ namespace GroundGrading.MCRWrappers
 			// The input must be written before Evaluate, because the tool reads it from this path.
 			this.fileWrapper.WriteAllText(this.GetInputTemporaryFilePath(), data);
 
-			var matlabRes = mcrWrapper.Evaluate(
+			return mcrWrapper.Evaluate(
 				2,
 				Directory(),
 				this.GetInputTemporaryFilePath());
-
-			return matlabRes;
 		}
 
 		private static string Directory()

@@ -44,12 +44,10 @@ namespace GroundGrading.MCRWrappers
 			// The tool reads this file, so it is written first.
 			this.fileWrapper.WriteAllText(this.GetInputTemporaryFilePath(), data);
 
-			var matlabRes = mcrWrapper.Evaluate(
+			return mcrWrapper.Evaluate(
 				2,
 				Directory(),
 				this.GetInputTemporaryFilePath());
-
-			return matlabRes;
 		}
 
 		private static string Directory()
