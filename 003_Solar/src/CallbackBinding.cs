@@ -1,16 +1,16 @@
 using System;
 
 /// <summary>
-/// Hands each value to a callback. The callback is held weakly; once its target is collected,
-/// values are refused.
+/// Calls a callback on each value without passing the value on. The callback is held weakly; once
+/// its target is collected, values are refused.
 /// </summary>
-internal sealed class CallbackBinding<T> : DelegateKeepAlive
+internal sealed class CallbackBinding : DelegateKeepAlive
 {
-    private readonly WeakReference<Action<T>> _callback;
+    private readonly WeakReference<Action> _callback;
 
-    public CallbackBinding(Action<T> callback) : base(callback)
+    public CallbackBinding(Action callback) : base(callback)
     {
-        _callback = new WeakReference<Action<T>>(callback);
+        _callback = new WeakReference<Action>(callback);
     }
 
     public override bool TrySetValue(object value)
@@ -18,7 +18,7 @@ internal sealed class CallbackBinding<T> : DelegateKeepAlive
         if (!_callback.TryGetTarget(out var callback))
             return false;
 
-        callback((T)value);
+        callback();
         return true;
     }
 }

@@ -14,13 +14,13 @@ internal sealed class ObjectPropertyBinding : BindingObject
 {
     private readonly string _propertyName;
     private readonly PropertyInfo _property;
-    private readonly WeakReference<INotifyPropertyChanged> _reference;
-    private bool _updatingSource = false;
+    private readonly WeakReference<INotifyPropertyChanged> _source;
+    private bool _updatingTarget = false;
     private readonly bool _readOnly;
 
     public ObjectPropertyBinding(INotifyPropertyChanged source, string propertyName)
     {
-        _reference = new WeakReference<INotifyPropertyChanged>(source);
+        _source = new WeakReference<INotifyPropertyChanged>(source);
         // Looked up once on the runtime type, so a missing property or one without a public getter
         // fails here rather than on first read.
         _property = source.GetType().GetProperty(propertyName);
@@ -43,12 +43,12 @@ internal sealed class ObjectPropertyBinding : BindingObject
         try
         {
             // A collected source reads as no value instead of throwing.
-            if (!_reference.TryGetTarget(out var ncp))
+            if (!_source.TryGetTarget(out var source))
             {
                 value = null;
                 return false;
             }
-            value = GetValue(ncp);
+            value = GetValue(source);
             return true;
         }
         catch
@@ -64,11 +64,11 @@ internal sealed class ObjectPropertyBinding : BindingObject
     {
         try
         {
-            if (!_reference.TryGetTarget(out var ncp))
+            if (!_source.TryGetTarget(out var source))
             {
                 return false;
             }
-            _property.SetValue(ncp, value);
+            _property.SetValue(source, value);
             return true;
         }
         catch
@@ -80,25 +80,25 @@ internal sealed class ObjectPropertyBinding : BindingObject
 
     protected override bool BindInternal()
     {
-        if (!_reference.TryGetTarget(out var ncp))
+        if (!_source.TryGetTarget(out var source))
             throw new InvalidOperationException(@"Source is missing.");
 
-        ncp.PropertyChanged += PropertyChanged;
+        source.PropertyChanged += PropertyChanged;
         return true;
     }
 
     protected override void UnbindInternal()
     {
-        if (_reference.TryGetTarget(out var ncp))
+        if (_source.TryGetTarget(out var source))
         {
             // If the source is already collected, there is no handler left to remove.
-            ncp.PropertyChanged -= PropertyChanged;
+            source.PropertyChanged -= PropertyChanged;
         }
     }
 
-    private object GetValue(object ncp)
+    private object GetValue(object source)
     {
-        return _property.GetValue(ncp);
+        return _property.GetValue(source);
     }
 
     private void PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -107,9 +107,9 @@ internal sealed class ObjectPropertyBinding : BindingObject
         // ignored.
         if (e.PropertyName != _propertyName) return;
         // Guards against re-entry: a change raised while UpdateTarget runs is dropped.
-        if (_updatingSource) return;
+        if (_updatingTarget) return;
 
-        _updatingSource = true;
+        _updatingTarget = true;
         try
         {
             var newValue = GetValue(sender);
@@ -122,7 +122,7 @@ internal sealed class ObjectPropertyBinding : BindingObject
         }
         finally
         {
-            _updatingSource = false;
+            _updatingTarget = false;
         }
     }
 }

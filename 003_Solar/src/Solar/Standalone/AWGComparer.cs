@@ -14,31 +14,31 @@ namespace Solar.Standalone
 
         public int Compare(string x, string y)
         {
-            var x2 = new AWGInfo(x);
-            var y2 = new AWGInfo(y);
-            if (!x2.IsValid && !y2.IsValid)
-                return String.Compare(x2.InputString, y2.InputString);
-            if (!y2.IsValid)
+            var xInfo = new AWGInfo(x);
+            var yInfo = new AWGInfo(y);
+            if (!xInfo.IsValid && !yInfo.IsValid)
+                return String.Compare(xInfo.InputString, yInfo.InputString);
+            if (!yInfo.IsValid)
                 return -1;
-            if (!x2.IsValid)
+            if (!xInfo.IsValid)
                 return 1;
 
-            if (x2.MCMValue.HasValue)
+            if (xInfo.MCMValue.HasValue)
             {
-                if (!y2.MCMValue.HasValue)
+                if (!yInfo.MCMValue.HasValue)
                     return 1;
-                return x2.MCMValue.Value.CompareTo(y2.MCMValue.Value);
+                return xInfo.MCMValue.Value.CompareTo(yInfo.MCMValue.Value);
             }
-            if (x2.NumberOfZeroes.HasValue)
+            if (xInfo.NumberOfZeroes.HasValue)
             {
-                if (y2.MCMValue.HasValue)
+                if (yInfo.MCMValue.HasValue)
                     return -1;
-                if (!y2.NumberOfZeroes.HasValue)
+                if (!yInfo.NumberOfZeroes.HasValue)
                     return 1;
-                return x2.NumberOfZeroes.Value.CompareTo(y2.NumberOfZeroes.Value);
+                return xInfo.NumberOfZeroes.Value.CompareTo(yInfo.NumberOfZeroes.Value);
             }
-            if (!y2.MCMValue.HasValue && !y2.NumberOfZeroes.HasValue)
-                return y2.NumberValue.Value.CompareTo(x2.NumberValue.Value);
+            if (!yInfo.MCMValue.HasValue && !yInfo.NumberOfZeroes.HasValue)
+                return yInfo.NumberValue.Value.CompareTo(xInfo.NumberValue.Value);
             return -1;
         }
     }

@@ -24,9 +24,9 @@ namespace Solar.Standalone
                     .Trim(), 
                     System.Globalization.NumberStyles.Number, 
                     System.Globalization.CultureInfo.InvariantCulture, 
-                    out var awgNumber))
+                    out var mcmValue))
                 {
-                    double d = Math.Sqrt(awgNumber * 1000);
+                    double d = Math.Sqrt(mcmValue * 1000);
                     return (0.78539816339744828d) * (Math.Pow(d * 0.0254, 2d));
                 }
                 else
@@ -57,10 +57,10 @@ namespace Solar.Standalone
             }
 
             // Labels such as "2/0" fail to parse and throw.
-            if (int.TryParse(awgLabel, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var awgNumber2))
+            if (int.TryParse(awgLabel, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var awgNumber))
             {
                 // "10" gives 0.012668 × 92^(26/19.5) ≈ 5.26.
-                return (0.012668) * Math.Pow(92, (36 - awgNumber2) / 19.5);
+                return (0.012668) * Math.Pow(92, (36 - awgNumber) / 19.5);
             }
             else
             {

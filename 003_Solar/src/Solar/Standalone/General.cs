@@ -49,7 +49,7 @@ namespace Solar.Standalone
                     }
                 }
             }
-            return hashCode.GetHashCode();
+            return hashCode;
         }
     }
 
@@ -75,21 +75,21 @@ namespace Solar.Standalone
             this._handler = handler;
         }
 
-        public void Add(INotifyCollectionChanged oc)
+        public void Add(INotifyCollectionChanged collection)
         {
-            System.Collections.Specialized.CollectionChangedEventManager.AddListener(oc, this);
+            System.Collections.Specialized.CollectionChangedEventManager.AddListener(collection, this);
 
             // Every item must implement INotifyPropertyChanged, or this cast fails.
-            this.setupPropertyChangedHandlers((IEnumerable<INotifyPropertyChanged>)oc);
-            _items.AddOrUpdate(oc, ((IEnumerable<INotifyPropertyChanged>)oc).ToList());
+            this.setupPropertyChangedHandlers((IEnumerable<INotifyPropertyChanged>)collection);
+            _items.AddOrUpdate(collection, ((IEnumerable<INotifyPropertyChanged>)collection).ToList());
         }
 
-        public void Remove(INotifyCollectionChanged oc)
+        public void Remove(INotifyCollectionChanged collection)
         {
-            System.Collections.Specialized.CollectionChangedEventManager.RemoveListener(oc, this);
+            System.Collections.Specialized.CollectionChangedEventManager.RemoveListener(collection, this);
 
-            this.shutDownPropertyChangedHandlers((IEnumerable<INotifyPropertyChanged>)oc);
-            _items.Remove(oc);
+            this.shutDownPropertyChangedHandlers((IEnumerable<INotifyPropertyChanged>)collection);
+            _items.Remove(collection);
         }
 
         public bool ReceiveWeakEvent(Type managerType, object? sender, EventArgs e)
@@ -98,15 +98,15 @@ namespace Solar.Standalone
             {
                 return false;
             }
-            var oc = (INotifyCollectionChanged)sender;
+            var collection = (INotifyCollectionChanged)sender;
             var args = (NotifyCollectionChangedEventArgs)e;
 
-            this.onCollectionChanged(oc, args);
+            this.onCollectionChanged(collection, args);
 
             return true;
         }
 
-        private void onCollectionChanged(INotifyCollectionChanged oc, NotifyCollectionChangedEventArgs args)
+        private void onCollectionChanged(INotifyCollectionChanged collection, NotifyCollectionChangedEventArgs args)
         {
             var newItems = args.NewItems?.Cast<INotifyPropertyChanged>()
                 ?? Enumerable.Empty<INotifyPropertyChanged>();
@@ -116,12 +116,12 @@ namespace Solar.Standalone
 
             // A Reset, as from Clear, lists no items: those held before it stand for the old ones
             // and those the collection holds now for the new.
-            if (args.Action == NotifyCollectionChangedAction.Reset && _items.TryGetValue(oc, out var heldItems))
+            if (args.Action == NotifyCollectionChangedAction.Reset && _items.TryGetValue(collection, out var heldItems))
             {
                 oldItems = heldItems;
-                newItems = (IEnumerable<INotifyPropertyChanged>)oc;
+                newItems = (IEnumerable<INotifyPropertyChanged>)collection;
             }
-            _items.AddOrUpdate(oc, ((IEnumerable<INotifyPropertyChanged>)oc).ToList());
+            _items.AddOrUpdate(collection, ((IEnumerable<INotifyPropertyChanged>)collection).ToList());
 
             // Items found in both the new and old lists, as in a Replace of the same object, keep
             // their handler unchanged.
@@ -133,16 +133,16 @@ namespace Solar.Standalone
         }
         private void shutDownPropertyChangedHandlers(IEnumerable<INotifyPropertyChanged> items)
         {
-            foreach (var npc in items)
+            foreach (var item in items)
             {
-                PropertyChangedEventManager.RemoveHandler(npc, this._handler, this._propertyName);
+                PropertyChangedEventManager.RemoveHandler(item, this._handler, this._propertyName);
             }
         }
         private void setupPropertyChangedHandlers(IEnumerable<INotifyPropertyChanged> items)
         {
-            foreach (var npc in items)
+            foreach (var item in items)
             {
-                PropertyChangedEventManager.AddHandler(npc, this._handler, this._propertyName);
+                PropertyChangedEventManager.AddHandler(item, this._handler, this._propertyName);
             }
         }
     }

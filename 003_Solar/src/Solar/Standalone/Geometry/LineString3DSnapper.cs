@@ -11,7 +11,7 @@ namespace Solar.Standalone.Geometry
 {
     public class LineString3DSnapper
     {
-        private List<LineString> endpointterminals;
+        private List<LineString> connectors;
         private double maxzdistance = VSUnitsconverter.ConvertMMUnrounded(2000d);
         private double snaptolerance = VSUnitsconverter.ConvertMMUnrounded(500d);
         private double tolerance = VSUnitsconverter.ConvertMMUnrounded(1d);
@@ -45,17 +45,17 @@ namespace Solar.Standalone.Geometry
                 return Array.Empty<LineString>();
             }
             // Reset on each call, so a result holds only this call's connectors.
-            endpointterminals = new List<LineString>();
+            connectors = new List<LineString>();
             for (int i = 0; i < lineStrings.Count; i++)
             {
-                LineString loc = lineStrings[i];
+                LineString first = lineStrings[i];
                 for (int j = i + 1; j < lineStrings.Count; j++)
                 {
-                    LineString lineString = lineStrings[j];
-                    SnapLineStrings(loc, lineString);
+                    LineString second = lineStrings[j];
+                    SnapLineStrings(first, second);
                 }
             }
-            return endpointterminals;
+            return connectors;
         }
 
         private void SnapLineStrings(LineString a, LineString b)
@@ -81,17 +81,16 @@ namespace Solar.Standalone.Geometry
             switch (geometry)
             {
                 case Point p:
-                    QuadIntersection(p.Coordinate, a, b);
+                    AddConnectorAt(p.Coordinate, a, b);
                     return true;
                 case MultiPoint mp:
-                    Coordinate[] coords = mp.Coordinates;
-                    interop(coords, a, b);
+                    AddConnectorsAtPoints(mp.Coordinates, a, b);
                     return true;
                 case LineString ls:
-                    QuadIntersection(ls, a, b);
+                    AddConnectorAt(ls, a, b);
                     return true;
                 case MultiLineString mls:
-                    interop(mls, a, b);
+                    AddConnectorsAtOverlaps(mls, a, b);
                     return true;
                 // Any other result type, such as a mixed collection, also falls back to the
                 // closest-point search.
@@ -110,17 +109,17 @@ namespace Solar.Standalone.Geometry
             {
                 return false;
             }
-            AddPoint(NetTopoExtensionStandalone.GetExactCoordinate(nearestLocations[0]), NetTopoExtensionStandalone.GetExactCoordinate(nearestLocations[1]));
+            AddConnector(NetTopoExtensionStandalone.GetExactCoordinate(nearestLocations[0]), NetTopoExtensionStandalone.GetExactCoordinate(nearestLocations[1]));
             return true;
         }
 
-        private void interop(MultiLineString mls, LineString ls1, LineString ls2)
+        private void AddConnectorsAtOverlaps(MultiLineString mls, LineString ls1, LineString ls2)
         {
             // Merging joins touching overlap pieces, so each continuous overlap is counted once.
             LineMerger lineMerger = new LineMerger();
             lineMerger.Add(mls.Geometries);
             IEnumerable<Coordinate> source = from ls in lineMerger.GetMergedLineStrings().Cast<LineString>()
-                                             select LineStringStart(ls);
+                                             select LineStringMiddle(ls);
             // Keeps the first mid-point and drops any later one closer than SnapTolerance to a
             // kept point. This stops near-duplicate connectors at the same spot.
             List<Coordinate> cleanPoints = new List<Coordinate>
@@ -134,43 +133,43 @@ namespace Solar.Standalone.Geometry
                     cleanPoints.Add(newItem);
                 }
             }
-            interop(cleanPoints, ls1, ls2);
+            AddConnectorsAtPoints(cleanPoints, ls1, ls2);
         }
 
-        private void interop(IEnumerable<Coordinate> coords, LineString ls1, LineString ls2)
+        private void AddConnectorsAtPoints(IEnumerable<Coordinate> coords, LineString ls1, LineString ls2)
         {
             foreach (Coordinate coordinate in coords)
             {
-                QuadIntersection(coordinate, ls1, ls2);
+                AddConnectorAt(coordinate, ls1, ls2);
             }
         }
 
-        private void QuadIntersection(LineString pointsAsLs, LineString ls1, LineString ls2)
+        private void AddConnectorAt(LineString pointsAsLs, LineString ls1, LineString ls2)
         {
-            Coordinate point = LineStringStart(pointsAsLs);
-            QuadIntersection(point, ls1, ls2);
+            Coordinate point = LineStringMiddle(pointsAsLs);
+            AddConnectorAt(point, ls1, ls2);
         }
 
-        private void QuadIntersection(Coordinate point, LineString ls1, LineString ls2)
+        private void AddConnectorAt(Coordinate point, LineString ls1, LineString ls2)
         {
             // The intersection point may carry no useful Z. Projecting it back onto each line
             // gives a point with that line's own height, so the connector spans the height gap
             // between the two lines.
             Point p = new Point(point);
-            GeometryLocation[] array = new DistanceOp(ls1, p).NearestLocations();
-            if (array.Length < 1)
+            GeometryLocation[] nearestOnLs1 = new DistanceOp(ls1, p).NearestLocations();
+            if (nearestOnLs1.Length < 1)
             {
                 return;
             }
-            GeometryLocation[] array2 = new DistanceOp(ls2, p).NearestLocations();
-            if (array2.Length < 1)
+            GeometryLocation[] nearestOnLs2 = new DistanceOp(ls2, p).NearestLocations();
+            if (nearestOnLs2.Length < 1)
             {
                 return;
             }
-            AddPoint(NetTopoExtensionStandalone.GetExactCoordinate(array[0]), NetTopoExtensionStandalone.GetExactCoordinate(array2[0]));
+            AddConnector(NetTopoExtensionStandalone.GetExactCoordinate(nearestOnLs1[0]), NetTopoExtensionStandalone.GetExactCoordinate(nearestOnLs2[0]));
         }
 
-        private void AddPoint(Coordinate start, Coordinate end)
+        private void AddConnector(Coordinate start, Coordinate end)
         {
             // Points closer than Tolerance in 3D already touch, so no connector is needed.
             if (CGAlgorithms3D.Distance(start, end) < Tolerance)
@@ -188,19 +187,18 @@ namespace Solar.Standalone.Geometry
             {
                 return;
             }
-            LineString item = new LineString(new Coordinate[2] { start, end });
-            endpointterminals.Add(item);
+            connectors.Add(new LineString(new Coordinate[2] { start, end }));
         }
 
         /// <summary>
-        /// Returns the middle vertex, not the first. For example, 5 coordinates give index 2, and 2
+        /// Returns the middle vertex. For example, 5 coordinates give index 2, and 2
         /// coordinates give index 1, the end point.
         /// </summary>
-        private static Coordinate LineStringStart(LineString ls)
+        private static Coordinate LineStringMiddle(LineString ls)
         {
             Coordinate[] coordinates = ls.Coordinates;
-            int num = coordinates.Length / 2;
-            return coordinates[num];
+            int middleIndex = coordinates.Length / 2;
+            return coordinates[middleIndex];
         }
     }
     public class NearestPointComputer
@@ -211,29 +209,29 @@ namespace Solar.Standalone.Geometry
         /// </summary>
         public static Coordinate GetNearestPointOnLineSegment(Coordinate p, LineSegment ls)
         {
-            Coordinate p2 = ls.P0;
-            Coordinate p3 = ls.P1;
+            Coordinate start = ls.P0;
+            Coordinate end = ls.P1;
             // A zero-length segment has no direction, so its single point is the answer. This also
             // avoids dividing by zero below.
-            if (p2.Equals2D(p3) && p2.Z.Equals(p3.Z))
+            if (start.Equals2D(end) && start.Z.Equals(end.Z))
             {
-                return p2;
+                return start;
             }
-            double num = (p3.X - p2.X) * (p3.X - p2.X) + (p3.Y - p2.Y) * (p3.Y - p2.Y) + (p3.Z - p2.Z) * (p3.Z - p2.Z);
+            double lengthSquared = (end.X - start.X) * (end.X - start.X) + (end.Y - start.Y) * (end.Y - start.Y) + (end.Z - start.Z) * (end.Z - start.Z);
             // NaN here means the squared-length sum failed, for example from infinite inputs.
-            if (double.IsNaN(num)) throw new ArgumentException("Cannot determine nearest point - probably too high coordinates");
-            double num2 = ((p.X - p2.X) * (p3.X - p2.X) + (p.Y - p2.Y) * (p3.Y - p2.Y) + (p.Z - p2.Z) * (p3.Z - p2.Z)) / num;
-            if (num2 <= 0.0)
+            if (double.IsNaN(lengthSquared)) throw new ArgumentException("Cannot determine nearest point - probably too high coordinates");
+            double t = ((p.X - start.X) * (end.X - start.X) + (p.Y - start.Y) * (end.Y - start.Y) + (p.Z - start.Z) * (end.Z - start.Z)) / lengthSquared;
+            if (t <= 0.0)
             {
-                return p2;
+                return start;
             }
-            if (num2 >= 1.0)
+            if (t >= 1.0)
             {
-                return p3;
+                return end;
             }
-            double x = p2.X + num2 * (p3.X - p2.X);
-            double y = p2.Y + num2 * (p3.Y - p2.Y);
-            double z = p2.Z + num2 * (p3.Z - p2.Z);
+            double x = start.X + t * (end.X - start.X);
+            double y = start.Y + t * (end.Y - start.Y);
+            double z = start.Z + t * (end.Z - start.Z);
             return new CoordinateZ(x, y, z);
         }
         /// <summary>
@@ -242,77 +240,77 @@ namespace Solar.Standalone.Geometry
         /// </summary>
         public static NearestPointResult GetNearestPointsOnLineSegments(LineSegment ls0, LineSegment ls1)
         {
-            Coordinate p = ls0.P0;
-            Coordinate p2 = ls0.P1;
-            Coordinate p3 = ls1.P0;
-            Coordinate p4 = ls1.P1;
-            if (p.Equals2D(p2) && p.Z.Equals(p2.Z))
+            Coordinate start0 = ls0.P0;
+            Coordinate end0 = ls0.P1;
+            Coordinate start1 = ls1.P0;
+            Coordinate end1 = ls1.P1;
+            if (start0.Equals2D(end0) && start0.Z.Equals(end0.Z))
             {
-                Coordinate closestOnLs = GetNearestPointOnLineSegment(p, ls1);
-                return new NearestPointResult(p, closestOnLs);
+                Coordinate closestOnLs = GetNearestPointOnLineSegment(start0, ls1);
+                return new NearestPointResult(start0, closestOnLs);
             }
-            if (p3.Equals2D(p4) && p3.Z.Equals(p4.Z))
+            if (start1.Equals2D(end1) && start1.Z.Equals(end1.Z))
             {
-                Coordinate closestOnLs = GetNearestPointOnLineSegment(p3, ls0);
-                return new NearestPointResult(closestOnLs, p3);
+                Coordinate closestOnLs = GetNearestPointOnLineSegment(start1, ls0);
+                return new NearestPointResult(closestOnLs, start1);
             }
             // Vector3D.Dot(A, B, C, D) is (B - A)·(D - C). The terms are |d0|², d0·d1, |d1|², d0·r
             // and d1·r, with r = P0 - ls1.P0.
-            double num = Vector3D.Dot(p, p2, p, p2);
-            double num2 = Vector3D.Dot(p, p2, p3, p4);
-            double num3 = Vector3D.Dot(p3, p4, p3, p4);
-            double num4 = Vector3D.Dot(p, p2, p3, p);
-            double num5 = Vector3D.Dot(p3, p4, p3, p);
+            double d0d0 = Vector3D.Dot(start0, end0, start0, end0);
+            double d0d1 = Vector3D.Dot(start0, end0, start1, end1);
+            double d1d1 = Vector3D.Dot(start1, end1, start1, end1);
+            double d0r = Vector3D.Dot(start0, end0, start1, start0);
+            double d1r = Vector3D.Dot(start1, end1, start1, start0);
             // This denominator is zero for parallel segments and positive otherwise.
-            double num6 = num * num3 - num2 * num2;
-            if (double.IsNaN(num6)) throw new ArgumentException("Cannot determine nearest point - probably too high coordinates");
-            double num7;
-            double num8;
+            double denominator = d0d0 * d1d1 - d0d1 * d0d1;
+            if (double.IsNaN(denominator)) throw new ArgumentException("Cannot determine nearest point - probably too high coordinates");
+            double s;
+            double t;
             // For parallel segments, s is fixed at 0 and t comes from projecting along the
             // longer-projecting direction.
-            if (num6 <= 0.0)
+            if (denominator <= 0.0)
             {
-                num7 = 0.0;
-                if (num2 > num3)
+                s = 0.0;
+                if (d0d1 > d1d1)
                 {
-                    num8 = num4 / num2;
+                    t = d0r / d0d1;
                 }
                 else
                 {
-                    num8 = num5 / num3;
+                    t = d1r / d1d1;
                 }
             }
             else
             {
-                num7 = (num2 * num5 - num3 * num4) / num6;
-                num8 = (num * num5 - num2 * num4) / num6;
+                s = (d0d1 * d1r - d1d1 * d0r) / denominator;
+                t = (d0d0 * d1r - d0d1 * d0r) / denominator;
             }
-            if (num7 < 0.0)
+            if (s < 0.0)
             {
-                Coordinate closestOnLs = GetNearestPointOnLineSegment(p, ls1);
-                return new NearestPointResult(p, closestOnLs);
+                Coordinate closestOnLs = GetNearestPointOnLineSegment(start0, ls1);
+                return new NearestPointResult(start0, closestOnLs);
             }
-            if (num7 > 1.0)
+            if (s > 1.0)
             {
-                Coordinate closestOnLs = GetNearestPointOnLineSegment(p2, ls1);
-                return new NearestPointResult(p2, closestOnLs);
+                Coordinate closestOnLs = GetNearestPointOnLineSegment(end0, ls1);
+                return new NearestPointResult(end0, closestOnLs);
             }
-            if (num8 < 0.0)
+            if (t < 0.0)
             {
-                Coordinate closestOnLs = GetNearestPointOnLineSegment(p3, ls0);
-                return new NearestPointResult(closestOnLs, p3);
+                Coordinate closestOnLs = GetNearestPointOnLineSegment(start1, ls0);
+                return new NearestPointResult(closestOnLs, start1);
             }
-            if (num8 > 1.0)
+            if (t > 1.0)
             {
-                Coordinate closestOnLs = GetNearestPointOnLineSegment(p4, ls0);
-                return new NearestPointResult(closestOnLs, p4);
+                Coordinate closestOnLs = GetNearestPointOnLineSegment(end1, ls0);
+                return new NearestPointResult(closestOnLs, end1);
             }
-            double x = p.X + num7 * (p2.X - p.X);
-            double y = p.Y + num7 * (p2.Y - p.Y);
-            double z = p.Z + num7 * (p2.Z - p.Z);
-            double x2 = p3.X + num8 * (p4.X - p3.X);
-            double y2 = p3.Y + num8 * (p4.Y - p3.Y);
-            double z2 = p3.Z + num8 * (p4.Z - p3.Z);
+            double x = start0.X + s * (end0.X - start0.X);
+            double y = start0.Y + s * (end0.Y - start0.Y);
+            double z = start0.Z + s * (end0.Z - start0.Z);
+            double x2 = start1.X + t * (end1.X - start1.X);
+            double y2 = start1.Y + t * (end1.Y - start1.Y);
+            double z2 = start1.Z + t * (end1.Z - start1.Z);
             return new NearestPointResult(new CoordinateZ(x, y, z), new CoordinateZ(x2, y2, z2));
         }
     }

@@ -23,13 +23,13 @@ namespace Solar.Standalone.Geometry
         {
             bottom = yBottom;
             top = yTop;
-            List<Polygon> list = new List<Polygon>();
+            List<Polygon> rectangles = new List<Polygon>();
             foreach (Polygon polygon in ClipToBand(geometry))
             {
-                list.AddRange(SplitIntoRectangles(polygon));
+                rectangles.AddRange(SplitIntoRectangles(polygon));
             }
 
-            return list.OrderBy(a => a.EnvelopeInternal.MinX)
+            return rectangles.OrderBy(a => a.EnvelopeInternal.MinX)
                        .ToArray();
         }
 
@@ -40,40 +40,40 @@ namespace Solar.Standalone.Geometry
         /// </summary>
         private List<Polygon> SplitIntoRectangles(Polygon polygon)
         {
-            List<Polygon> list = new List<Polygon>();
-            List<double> list2 = new List<double>();
-            foreach (double num in GetDistinctXs(polygon))
+            List<Polygon> rectangles = new List<Polygon>();
+            List<double> fullCutXs = new List<double>();
+            foreach (double x in GetDistinctXs(polygon))
             {
-                NetTopologySuite.Geometries.Geometry geometry = IntersectAtX(polygon, num);
-                bool flag = false;
-                bool flag2 = false;
-                GetSpanCoverage(geometry, ref flag, ref flag2);
-                if (flag && flag2)
+                NetTopologySuite.Geometries.Geometry cut = IntersectAtX(polygon, x);
+                bool reachesTop = false;
+                bool reachesBottom = false;
+                GetSpanCoverage(cut, ref reachesTop, ref reachesBottom);
+                if (reachesTop && reachesBottom)
                 {
-                    list2.Add(num);
+                    fullCutXs.Add(x);
                 }
                 else
                 {
-                    list2.Clear();
+                    fullCutXs.Clear();
                 }
 
                 // The right edge of a pair is the left edge of the next one. For example, full cuts
                 // at 0, 5, 7 and 9 give rectangles [0,5], [5,7] and [7,9]; a notch between two full
                 // cuts leaves its middle cut short, and no rectangle is made there.
-                if (list2.Count == 2)
+                if (fullCutXs.Count == 2)
                 {
                     bool midTop = false;
                     bool midBottom = false;
-                    GetSpanCoverage(IntersectAtX(polygon, (list2[0] + list2[1]) / 2), ref midTop, ref midBottom);
+                    GetSpanCoverage(IntersectAtX(polygon, (fullCutXs[0] + fullCutXs[1]) / 2), ref midTop, ref midBottom);
                     if (midTop && midBottom)
                     {
-                        list.Add(CreateRectangle(list2[0], list2[1]));
+                        rectangles.Add(CreateRectangle(fullCutXs[0], fullCutXs[1]));
                     }
-                    list2.RemoveAt(0);
+                    fullCutXs.RemoveAt(0);
                 }
             }
 
-            return list;
+            return rectangles;
         }
 
         private NetTopologySuite.Geometries.Geometry IntersectAtX(Polygon polygon, double x)
@@ -111,11 +111,11 @@ namespace Solar.Standalone.Geometry
                 {
                     var merger = new LineMerger();
                     merger.Add(geometry);
-                    var list = merger.GetMergedLineStrings();
-                    if (list != null && list.Count == 1)
+                    var merged = merger.GetMergedLineStrings();
+                    if (merged != null && merged.Count == 1)
                     {
-                        var lineString2 = list.FirstOrDefault() as LineString;
-                        GetSpanCoverage(lineString2, out reachesTop, out reachesBottom);
+                        var mergedLine = merged.FirstOrDefault() as LineString;
+                        GetSpanCoverage(mergedLine, out reachesTop, out reachesBottom);
                     }
 
                     break;
@@ -137,7 +137,7 @@ namespace Solar.Standalone.Geometry
         {
             // The clip rectangle uses the geometry's own X extent, so it cuts only in Y.
             Envelope envelopeInternal = geometry.EnvelopeInternal;
-            Polygon second = new Polygon(new LinearRing(new[]
+            Polygon band = new Polygon(new LinearRing(new[]
                                                         {
                                                             new Coordinate(envelopeInternal.MinX, bottom),
                                                             new Coordinate(envelopeInternal.MaxX, bottom),
@@ -145,17 +145,17 @@ namespace Solar.Standalone.Geometry
                                                             new Coordinate(envelopeInternal.MinX, top),
                                                             new Coordinate(envelopeInternal.MinX, bottom)
                                                         }));
-            NetTopologySuite.Geometries.Geometry geometry2 = geometry.Intersection(second);
+            NetTopologySuite.Geometries.Geometry clipped = geometry.Intersection(band);
             // If the intersection is a collection, only its polygon members are kept, and lines or
             // points touching the band are dropped. Any other non-polygon result gives an empty
             // sequence.
-            var collection = geometry2 as GeometryCollection;
+            var collection = clipped as GeometryCollection;
             if (collection != null)
             {
                 return collection.OfType<Polygon>();
             }
 
-            if (geometry2 is Polygon polygon)
+            if (clipped is Polygon polygon)
             {
                 return new[]
                        {

@@ -89,39 +89,39 @@ namespace Solar.Standalone.Geometry
         }
 
         /// <summary>
-        /// Merges the previous row and row b like a zipper. The starts are aligned first, quads are
+        /// Merges the previous row and this row like a zipper. The starts are aligned first, quads are
         /// emitted while both rows advance together, and the last pair is closed at the end.
         /// </summary>
-        private void TriangulateRows(CoordinateRow b)
+        private void TriangulateRows(CoordinateRow row)
         {
-            var enumerator = previousRow.GetEnumerator();
-            var enumerator2 = b.GetEnumerator();
-            if (!enumerator.MoveNext() || !enumerator2.MoveNext())
+            var previousRowPoints = previousRow.GetEnumerator();
+            var rowPoints = row.GetEnumerator();
+            if (!previousRowPoints.MoveNext() || !rowPoints.MoveNext())
             {
                 return;
             }
 
-            if (!AlignStarts(enumerator, enumerator2))
+            if (!AlignStarts(previousRowPoints, rowPoints))
             {
                 return;
             }
 
-            bool result;
-            Coordinate firstL;
-            Coordinate firstR;
+            bool advanced;
+            Coordinate lastL;
+            Coordinate lastR;
             do
             {
-                result = Step(enumerator, enumerator2, out firstL, out firstR);
-            } while (result);
+                advanced = Step(previousRowPoints, rowPoints, out lastL, out lastR);
+            } while (advanced);
 
-            CloseEnd(enumerator, enumerator2, firstL, firstR);
+            CloseEnd(previousRowPoints, rowPoints, lastL, lastR);
         }
 
         /// <summary>
         /// Advances both rows by one point. It returns false when either row runs out, and then
         /// reports the last pair reached so CloseEnd can use them.
         /// </summary>
-        private bool Step(IEnumerator<Coordinate> l1, IEnumerator<Coordinate> l2, out Coordinate firstL, out Coordinate firstR)
+        private bool Step(IEnumerator<Coordinate> l1, IEnumerator<Coordinate> l2, out Coordinate lastL, out Coordinate lastR)
         {
             var previousL = l1.Current;
             var previousR = l2.Current;
@@ -129,8 +129,8 @@ namespace Solar.Standalone.Geometry
             var reachedR = l2.MoveNext();
             if (!reachedL || !reachedR)
             {
-                firstL = previousL;
-                firstR = previousR;
+                lastL = previousL;
+                lastR = previousR;
                 return false;
             }
 
@@ -143,8 +143,8 @@ namespace Solar.Standalone.Geometry
                 AddQuad(previousL, previousR, currentL, currentR);
             }
 
-            firstL = l1.Current;
-            firstR = l2.Current;
+            lastL = l1.Current;
+            lastR = l2.Current;
             return true;
         }
 
@@ -195,20 +195,20 @@ namespace Solar.Standalone.Geometry
         }
 
         /// <summary>
-        /// Joins consecutive points to secondPoint. Fewer than two points give no triangle.
+        /// Joins consecutive points to apex. Fewer than two points give no triangle.
         /// </summary>
-        private void AddFan(IEnumerable<Coordinate> coordinates, Coordinate secondPoint)
+        private void AddFan(IEnumerable<Coordinate> coordinates, Coordinate apex)
         {
             if (!coordinates.Any())
             {
                 return;
             }
 
-            var first = coordinates.First();
+            var previous = coordinates.First();
             foreach (var coordinate in coordinates.Skip(1))
             {
-                AddTriangle(first, secondPoint, coordinate);
-                first = coordinate;
+                AddTriangle(previous, apex, coordinate);
+                previous = coordinate;
             }
         }
 
@@ -251,44 +251,44 @@ namespace Solar.Standalone.Geometry
         {
             if (l1.Current.X < l2.Current.X)
             {
-                if (!AdvanceTo(l1, l2.Current.X, out var readOnlyCollection))
+                if (!AdvanceTo(l1, l2.Current.X, out var skippedL))
                 {
                     return false;
                 }
 
-                var second = readOnlyCollection.Last();
-                AddTriangle(second, l2.Current, l1.Current);
+                var lastSkipped = skippedL.Last();
+                AddTriangle(lastSkipped, l2.Current, l1.Current);
             }
 
             if (l2.Current.X < l1.Current.X)
             {
-                if (!AdvanceTo(l2, l1.Current.X, out var readOnlyCollection2))
+                if (!AdvanceTo(l2, l1.Current.X, out var skippedR))
                 {
                     return false;
                 }
 
-                var second = readOnlyCollection2.Last();
-                AddTriangle(second, l2.Current, l1.Current);
+                var lastSkipped = skippedR.Last();
+                AddTriangle(lastSkipped, l2.Current, l1.Current);
             }
 
             return true;
         }
 
-        private void CloseEnd(IEnumerator<Coordinate> l1, IEnumerator<Coordinate> l2, Coordinate firstL, Coordinate firstR)
+        private void CloseEnd(IEnumerator<Coordinate> l1, IEnumerator<Coordinate> l2, Coordinate lastL, Coordinate lastR)
         {
-            if (firstL == null || firstR == null)
+            if (lastL == null || lastR == null)
             {
                 return;
             }
 
-            if (l1.Current is Coordinate second)
+            if (l1.Current is Coordinate currentL)
             {
-                AddTriangle(firstL, firstR, second);
+                AddTriangle(lastL, lastR, currentL);
             }
 
-            if (l2.Current is Coordinate second2)
+            if (l2.Current is Coordinate currentR)
             {
-                AddTriangle(firstL, firstR, second2);
+                AddTriangle(lastL, lastR, currentR);
             }
         }
 
@@ -326,12 +326,12 @@ namespace Solar.Standalone.Geometry
 
         private void ComputeSpacing()
         {
-            var first = GetRowGaps(rows);
-            var second = rows.SelectMany(a => GetColumnGaps(a));
+            var rowGaps = GetRowGaps(rows);
+            var columnGaps = rows.SelectMany(a => GetColumnGaps(a));
             // The spacing is the most common gap. A grid with a single row or a single column gets
             // double.MaxValue, so every distance passes.
-            rowSpacing = first.Any() ? first.MostCommon() : double.MaxValue;
-            columnSpacing = second.Any() ? second.MostCommon() : double.MaxValue;
+            rowSpacing = rowGaps.Any() ? rowGaps.MostCommon() : double.MaxValue;
+            columnSpacing = columnGaps.Any() ? columnGaps.MostCommon() : double.MaxValue;
         }
 
         private static IEnumerable<double> GetColumnGaps(CoordinateRow sourceRow)

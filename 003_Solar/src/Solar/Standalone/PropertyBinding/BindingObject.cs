@@ -12,7 +12,7 @@ namespace Solar.Standalone.PropertyBinding
     public abstract class BindingObject
     {
         BindingMode _mode = BindingMode.Default;
-        bool _isBinded;
+        bool _isBound;
 
         IBindingSource _handler;
 
@@ -58,7 +58,7 @@ namespace Solar.Standalone.PropertyBinding
         {
             // Callback targets take their default mode from the handler, unless this end is
             // read-only.
-            _handler = new CallbackBinding2(callback);
+            _handler = new CallbackBinding(callback);
             bind();
             return this;
         }
@@ -82,8 +82,8 @@ namespace Solar.Standalone.PropertyBinding
 
         public void Unbind()
         {
-            if (!_isBinded) return;
-            _isBinded = false;
+            if (!_isBound) return;
+            _isBound = false;
             unbindHandler();
             UnbindInternal();
         }
@@ -173,12 +173,12 @@ namespace Solar.Standalone.PropertyBinding
         }
         private void updateSource()
         {
-            if (!this._handler.TryGetValue(out var result))
+            if (!this._handler.TryGetValue(out var value))
             {
                 throw new InvalidOperationException("Setting handler does not allow getting a value.");
             }
 
-            var success = TrySetTargetValue(result);
+            var success = TrySetTargetValue(value);
 
             if (!success)
             {
@@ -188,23 +188,23 @@ namespace Solar.Standalone.PropertyBinding
 
         private void updateTarget()
         {
-            var fistValue = getValue();
+            var firstValue = getValue();
 
             // The result of the write is ignored here, unlike in UpdateTarget, so a failed first
             // write does not unbind.
-            _handler.TrySetValue(fistValue);
+            _handler.TrySetValue(firstValue);
         }
 
         private object? getValue()
         {
-            var success = TryGetTargetValue(out var first);
+            var success = TryGetTargetValue(out var value);
 
             if (!success)
             {
                 throw new InvalidOperationException();
             }
 
-            return first;
+            return value;
         }
 
         private void bind()
@@ -267,17 +267,17 @@ namespace Solar.Standalone.PropertyBinding
                     // Only TwoWay and OneWay listen for changes on this end; OneTime and
                     // OneWayToSource attach nothing, but are marked bound so Unbind still commits
                     // the handler.
-                    this._isBinded = BindInternal();
+                    this._isBound = BindInternal();
                     break;
                 case BindingMode.OneWay:
-                    this._isBinded = BindInternal();
+                    this._isBound = BindInternal();
                     break;
                 case BindingMode.Default:
                 default:
                     throw notSupported();
                 case BindingMode.OneTime:
                 case BindingMode.OneWayToSource:
-                    this._isBinded = true;
+                    this._isBound = true;
                     break;
             }
         }

@@ -17,13 +17,12 @@ namespace Solar.Standalone.SolarMath
             // Voltage rises below 25 °C and falls above it.
             temperatureCoefficientOfVoltage = temperatureCoefficientOfVoltage < 0 ? temperatureCoefficientOfVoltage : -temperatureCoefficientOfVoltage;
             // For example, 40 V with 0.3 %/°C at -10 °C gives 40 × (1 + 0.105) = 44.2 V.
-            return voltage * (1 + temperatureCoefficientOfVoltage * (temperature - (double)25) / 100);
+            return voltage * (1 + temperatureCoefficientOfVoltage * (temperature - 25) / 100);
         }
 
-        private static double dividePanelVoltageByInverterVoltage(double inverterVoltage, double panelVoltage)
+        private static double divideInverterVoltageByPanelVoltage(double inverterVoltage, double panelVoltage)
         {
-            // Despite its name, the first argument is divided by the second; a panel voltage of 0
-            // gives infinity.
+            // A panel voltage of 0 gives infinity.
             return inverterVoltage / panelVoltage;
         }
         /// <summary>
@@ -38,7 +37,7 @@ namespace Solar.Standalone.SolarMath
         {
             // Uses the open-circuit voltage of a cold module, which is the highest it reaches. For
             // example, 1000 V / 44.2 V = 22.6, and Floor gives 22.
-            var result = dividePanelVoltageByInverterVoltage(inverterVoltageMax, CalcVoltageByTemperature(moduleVoltageAtOpenCircuitSTC, operatingTemperature, temperatureCoefficientOfVoc));
+            var result = divideInverterVoltageByPanelVoltage(inverterVoltageMax, CalcVoltageByTemperature(moduleVoltageAtOpenCircuitSTC, operatingTemperature, temperatureCoefficientOfVoc));
             if (!isResultRounded) return result;
             
             // Rounds down, so that the string voltage never goes above the inverter maximum.
@@ -57,7 +56,7 @@ namespace Solar.Standalone.SolarMath
         {
             // Uses the MPP voltage of a hot module, which is the lowest it reaches. For example,
             // 33 V with 0.4 %/°C at 70 °C gives 27.06 V.
-            var result = dividePanelVoltageByInverterVoltage(inverterVoltageMPPT_Min, CalcVoltageByTemperature(moduleVoltageAtMaxPower, operatingTemperature, temperatureCoefficientOfVmpp));
+            var result = divideInverterVoltageByPanelVoltage(inverterVoltageMPPT_Min, CalcVoltageByTemperature(moduleVoltageAtMaxPower, operatingTemperature, temperatureCoefficientOfVmpp));
             if (!isResultRounded) return result;
 
             // Rounds up, so that the string voltage stays at or above the MPPT minimum.
@@ -73,7 +72,7 @@ namespace Solar.Standalone.SolarMath
         {
             // There is no temperature correction here; the open-circuit voltage at STC is used as
             // is.
-            var result = dividePanelVoltageByInverterVoltage(inverterStartVoltage, moduleVoltageAtOpenCircuitSTC);
+            var result = divideInverterVoltageByPanelVoltage(inverterStartVoltage, moduleVoltageAtOpenCircuitSTC);
             if (!isResultRounded) return result;
 
             return Math.Ceiling(result);
@@ -86,7 +85,7 @@ namespace Solar.Standalone.SolarMath
         /// <param name="isResultRounded">If true, the result is rounded <see cref="Math.Round(double)"/>. Alternatively result is just rounded to Double.</param>
         public static double CalculateStringLengthOptimal(double inverterNominalVoltage, double moduleVoltageAtMaxPower, bool isResultRounded = false)
         {
-            var result = dividePanelVoltageByInverterVoltage(inverterNominalVoltage, moduleVoltageAtMaxPower);
+            var result = divideInverterVoltageByPanelVoltage(inverterNominalVoltage, moduleVoltageAtMaxPower);
             if (!isResultRounded) return result;
 
             // Math.Round rounds halves to the nearest even number, so 12.5 gives 12.

@@ -16,11 +16,11 @@ namespace Solar.Standalone.Windows
         }
 
         Exception _ex;
-        int _windowsNumber = 0;
-        public WindowStackTraceErrorMessage(Exception ex, int windowsNumber) : this()
+        int _windowNumber = 0;
+        public WindowStackTraceErrorMessage(Exception ex, int windowNumber) : this()
         {
             _ex = ex;
-            _windowsNumber = windowsNumber;
+            _windowNumber = windowNumber;
 
             MessageTextBlock.Text = "Текст ошибки:" + _ex.Message;
             DetailsTextBox.Text = _ex.ToString();
@@ -46,7 +46,7 @@ namespace Solar.Standalone.Windows
             get { return _ex.Message; }
         }
 
-        private void ButtonClipBoradCopy_Click(object sender, RoutedEventArgs e)
+        private void ButtonClipboardCopy_Click(object sender, RoutedEventArgs e)
         {
             Clipboard.SetText(DetailsTextBox.Text);
         }
@@ -71,12 +71,12 @@ namespace Solar.Standalone.Windows
             this.Left = 500;
             this.Top = 300;
 
-            int shifLeft = 20;
+            int shiftLeft = 20;
             int shiftTop = 20;
-            int maxNumberInRaw = 3;
+            int maxNumberInRow = 3;
 
-            this.Left += shifLeft * windowNumber;
-            this.Top += (windowNumber % maxNumberInRaw) * shiftTop;
+            this.Left += shiftLeft * windowNumber;
+            this.Top += (windowNumber % maxNumberInRow) * shiftTop;
         }
 
         private void Window_Initialized(object sender, EventArgs e)

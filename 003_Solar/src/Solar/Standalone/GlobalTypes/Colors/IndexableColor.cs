@@ -229,7 +229,7 @@ namespace Solar.Standalone.GlobalTypes.Colors
             // compared with a true colour, the resolved ARGB values are compared.
             if (this.IsByIndex && other.IsByIndex)
             {
-                return (int)this.Index == (int)other.Index;
+                return this.Index == other.Index;
             }
 
             return this.AsColor().ToArgb() == other.AsColor().ToArgb();

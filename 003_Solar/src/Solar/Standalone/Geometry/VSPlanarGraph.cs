@@ -53,18 +53,15 @@ namespace Solar.Standalone.Geometry
         /// <returns>True if a node was found within tolerance, false otherwise</returns>
         public bool TryFindNode(Coordinate coordinate, double tolerance, out VSGraphNode matchingNode)
         {
-            var searchCoord = coordinate;
-            var tolerance1 = tolerance;
-            
             // The search box reaches 1 mm or the tolerance around the point, whichever is larger.
-            var searchEnv = new Envelope(searchCoord);
-            searchEnv.ExpandBy(Math.Max(tolerance1, VSUnitsconverter.ConvertMMUnrounded(1)));
+            var searchEnv = new Envelope(coordinate);
+            searchEnv.ExpandBy(Math.Max(tolerance, VSUnitsconverter.ConvertMMUnrounded(1)));
 
             var candidateNodes = nodeTree.Query(searchEnv);
             
             // The first candidate within the 3D tolerance wins, not the nearest one; with a
             // tolerance of 0 only an exact 3D match is found.
-            matchingNode = candidateNodes.FirstOrDefault(a => NetTopoExtensionStandalone.Distance3D(a.Coordinate, searchCoord) <= tolerance1);
+            matchingNode = candidateNodes.FirstOrDefault(a => NetTopoExtensionStandalone.Distance3D(a.Coordinate, coordinate) <= tolerance);
 
             return matchingNode != null;
         }
