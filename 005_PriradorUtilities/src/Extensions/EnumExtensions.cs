@@ -9,15 +9,15 @@ namespace Prirador.Utilities.Extensions
         {
             // A combined flags value gives a name with no matching field, so GetField returns null
             // and the name string is used instead.
-            var da = value.GetType().GetField(value.ToString())?.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
+            var descriptionAttributes = value.GetType().GetField(value.ToString())?.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
 
-            if (da is null || da.Length == 0)
+            if (descriptionAttributes is null || descriptionAttributes.Length == 0)
             {
                 return value.ToString();
             }
 
             // Only the first DescriptionAttribute is used.
-            return da[0].Description;
+            return descriptionAttributes[0].Description;
         }
     }
 }

@@ -40,16 +40,16 @@ namespace Prirador.Utilities.Guards
             var firstArray = arrays.First();
             // The sequence is enumerated again by each Any, First and All, so a lazy source is
             // read several times.
-            var suppliedArrays = arrays.Skip(1);
+            var otherArrays = arrays.Skip(1);
 
-            if (!suppliedArrays.Any())
+            if (!otherArrays.Any())
             {
                 return;
             }
 
             // Rank is checked first so that GetLength below never throws for a dimension the other
             // arrays lack.
-            if (!suppliedArrays.All(a => a.Rank == firstArray.Rank))
+            if (!otherArrays.All(a => a.Rank == firstArray.Rank))
             {
                 throw new ArgumentException("Not all arrays have the same rank!");
             }
@@ -60,7 +60,7 @@ namespace Prirador.Utilities.Guards
                 var requiredLength = firstArray.GetLength(dimension);
                 // A null element in the sequence throws NullReferenceException here or at the Rank
                 // check, not ArgumentNullException.
-                if (!suppliedArrays.All(a => a.GetLength(dimension) == requiredLength))
+                if (!otherArrays.All(a => a.GetLength(dimension) == requiredLength))
                 {
                     throw new ArgumentException($"Arrays don't have the same length at dimension {dimension}!");
                 }
