@@ -56,7 +56,7 @@ namespace Tests.Solar004
             Assert.Equal(200, tree.Entity.ConstantWidth);
             Assert.True(tree.Entity.Closed);
             Assert.Equal(3, tree.Entity.NumberOfVertices);
-            Assert.Equal(TheConstants.PriradorTrees, AcadAttributesWorker.GetValue(tree.Entity.ObjectId, AttributeNames.GroupName, tr));
+            Assert.Equal(CivilGroupNames.PriradorTrees, AcadAttributesWorker.GetValue(tree.Entity.ObjectId, AttributeNames.GroupName, tr));
         }
 
         [Fact]

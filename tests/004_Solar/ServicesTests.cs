@@ -54,7 +54,7 @@ namespace Tests.Solar004
                 // An existing layer keeps the colour the user gave it.
                 fence.Color = AcadColors.FromIndex(Aci.Blue);
                 LayersInformation.Instance.CivilFence.Create(db, tr);
-                Assert.Equal(IndexableColor.FromIndex(Aci.Blue), LayerWorker.GeyLayerColor(fence.Name, db, tr));
+                Assert.Equal(IndexableColor.FromIndex(Aci.Blue), LayerWorker.GetLayerColor(fence.Name, db, tr));
 
                 // A layer still in use is not removed.
                 var line = new Line(new Point3d(0, 0, 0), new Point3d(1, 1, 0)) { Layer = fence.Name };

@@ -88,7 +88,7 @@ namespace Tests.Solar004
         {
             var config = Config();
             var inverter = config.Transformers[0].LVCabinets[0].Inverters[0];
-            config.DublicateItem(inverter.Trackers[0]);
+            config.DuplicateItem(inverter.Trackers[0]);
 
             var ids = config.GetAllItems().Select(i => i.Id).ToList();
             Assert.Equal(2, inverter.Trackers.Count);

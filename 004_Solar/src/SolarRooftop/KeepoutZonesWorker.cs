@@ -55,7 +55,7 @@ namespace SolarRooftop
                     var distance = obstacles.Contains(solid.Layer) ? _settings.ObstacleDistance
                         : solid.Layer == LayersInformation.Instance.RoofSurface.Name ? -_settings.RoofEdgeDistance
                         : 0;
-                    var zone = distance == 0 ? null : solid.GetOutlinePgNew().Buffer(distance, new BufferParameters { JoinStyle = JoinStyle.Mitre }) as Polygon;
+                    var zone = distance == 0 ? null : solid.GetOutlinePolygon().Buffer(distance, new BufferParameters { JoinStyle = JoinStyle.Mitre }) as Polygon;
                     if (zone == null || zone.IsEmpty)
                     {
                         continue;

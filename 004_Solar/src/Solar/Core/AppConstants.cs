@@ -53,10 +53,10 @@ namespace Solar.Core
         /// <summary>
         /// The drawing's collection of annotation scales.
         /// </summary>
-        public const string ContextLeader = "ACDB_ANNOTATIONSCALES";
+        public const string AnnotationScalesContext = "ACDB_ANNOTATIONSCALES";
     }
 
-    public static class TheCommands
+    public static class CivilCommandNames
     {
         public const string PriradorCivilTreeExisting = CommandNames.CivilTreeExisting;
         public const string PriradorCivilTreeProposed = CommandNames.CivilTreeProposed;
@@ -73,7 +73,7 @@ namespace Solar.Core
     /// <summary>
     /// Groups the civil entities are gathered in.
     /// </summary>
-    public static class TheConstants
+    public static class CivilGroupNames
     {
         public const string PriradorTrees = "Prirador_Trees";
         public const string PriradorCivilWetland = "Prirador_Civil_Wetland";
@@ -82,7 +82,7 @@ namespace Solar.Core
     /// <summary>
     /// Named strings of the user interface.
     /// </summary>
-    public static class Str
+    public static class Prompts
     {
         public static string SelectRackToResetModules => "\nSelect the racks whose omitted modules are restored: ";
         public static string SelectRacksOrModules => "\nSelect a rack or a module <done>: ";

@@ -73,7 +73,7 @@ public struct AttributeNames
     public const string RackGroupName = "RackGroupName";
     public const string SolarRackId = "SolarRackId";
     public const string RackInstanceOwnerId = "RackInstanceOwnerId";
-    public const string ModuleInstanceOwnderId = "ModuleInstanceOwnderId";
+    public const string ModuleInstanceOwnerId = "ModuleInstanceOwnderId";
     public const string SolarModuleId = "SolarModuleId";
     public const string InverterId = "InverterId";
     public const string SerializableInfo = "SerializableInfo";

@@ -43,8 +43,8 @@ namespace Solar.Core
 
             // The displacement uses the point's coordinates as a vector, so the solid's centre
             // ends up exactly at position.
-            Matrix3d mirrorTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
-            entity.TransformBy(mirrorTransform);
+            Matrix3d positionTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
+            entity.TransformBy(positionTransform);
 
             return entity;
         }
@@ -77,8 +77,8 @@ namespace Solar.Core
             if (position == new Point3d(0, 0, 0))
                 return polyline;
 
-            Matrix3d mirrorTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
-            polyline.TransformBy(mirrorTransform);
+            Matrix3d positionTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
+            polyline.TransformBy(positionTransform);
 
             return polyline;
         }
@@ -171,8 +171,8 @@ namespace Solar.Core
                 wedge.TransformBy(rotationTransform);
             }
 
-            Matrix3d mirrorTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
-            wedge.TransformBy(mirrorTransform);
+            Matrix3d positionTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
+            wedge.TransformBy(positionTransform);
 
             return wedge;
         }
@@ -215,8 +215,8 @@ namespace Solar.Core
 
             // The final move adds position, so the arrow's height comes out as position.Z plus
             // elevation.
-            Matrix3d mirrorTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
-            arrow.TransformBy(mirrorTransform);
+            Matrix3d positionTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
+            arrow.TransformBy(positionTransform);
 
             return arrow;
         }
@@ -247,8 +247,8 @@ namespace Solar.Core
                 rectangle.TransformBy(rotationTransform);
             }
 
-            Matrix3d mirrorTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
-            rectangle.TransformBy(mirrorTransform);
+            Matrix3d positionTransform = Matrix3d.Displacement(new Vector3d(position.X, position.Y, position.Z));
+            rectangle.TransformBy(positionTransform);
 
             return rectangle;
         }

@@ -197,12 +197,11 @@ namespace Solar.Core
             using (var trans = db.TransactionManager.StartTransaction())
             {
                 if (entity.Database == null) entity.SetDatabaseDefaults(AcadUtility.ActiveDocument.Database);
-                var linetypeName = linetype;
-                bool ok = AcadUtility.LoadLineType(linetypeName, db, trans);
+                bool ok = AcadUtility.LoadLineType(linetype, db, trans);
                 if (!ok) { return false; }
                 // The linetype must be loaded first, because setting a name that is not in the
                 // database fails.
-                entity.Linetype = linetypeName;
+                entity.Linetype = linetype;
                 trans.Commit();
             }
             return true;

@@ -114,9 +114,9 @@ namespace Solar.Core
 
         public static string MaxDCPowerNotSet => "INFO0.0||Max DC power of the block inverter was not properly set. Please set real value||";
 
-        public static string MaxRAckRotationAngle90 => "INFO0.0||Maximum rack rotation angle cannot be above 90 degrees.||";
+        public static string MaxRackRotationAngle90 => "INFO0.0||Maximum rack rotation angle cannot be above 90 degrees.||";
 
-        public static string MaxRAckRotationAngleZero => "INFO0.0||Maximum rack rotation angle cannot be zero.||";
+        public static string MaxRackRotationAngleZero => "INFO0.0||Maximum rack rotation angle cannot be zero.||";
 
         public static string TrackersMultipleRacksSameSideAlignmentAndSupplementationNotSupported => "INFO0.0||Trackers with multiple racks, racks on the same side, alignment and supplementation is not supported||";
 
@@ -214,7 +214,7 @@ namespace Solar.Core
 
         public static string NoSurfaceFilenamePostfix => "INFO0.0||No surface filename postfix||";
 
-        public static string NotAllSrtingsInTray => "INFO0.0||Not all strings columns are not in cable tray path||";
+        public static string NotAllStringsInTray => "INFO0.0||Not all strings columns are not in cable tray path||";
 
         public static string NotEnoughPolarities => "INFO0.0||There are not enought polarities to calculate assignment order||";
 
@@ -310,7 +310,7 @@ namespace Solar.Core
 
         public static string SelectLayerNameForTranslate => "INFO1.0||PLEASE PUT UPDATED LAYER NAME TO TRANSLATE DIALOG||";
 
-        public static string SelectLayoutBoundry => "INFO0.0||Select at least one boundary||";
+        public static string SelectLayoutBoundary => "INFO0.0||Select at least one boundary||";
 
         public static string SelectRack => "INFO0.0||Select Rack is missing||";
 
@@ -340,7 +340,7 @@ namespace Solar.Core
 
         public static string StringNotFoundInConfig => "INFO0.0||String wasn't found in config||";
 
-        public static string StringNotFoundSystenConfig => "INFO0.0||The string was not found in the system configuration||";
+        public static string StringNotFoundSystemConfig => "INFO0.0||The string was not found in the system configuration||";
 
         public static string StringNotInDrawing => "INFO0.0||This string is not in drawing space||";
 
@@ -506,11 +506,11 @@ namespace Solar.Core
         }
 
         /// <summary>
-        /// _length is passed in as already formatted text and is appended as it is.
+        /// length is passed in as already formatted text and is appended as it is.
         /// </summary>
-        public static string MinRackLenghtForQuantity(string _length)
+        public static string MinRackLengthForQuantity(string length)
         {
-            return "INFO0.0||MinSingleRackLengthForSingleQuantity is lower than minimum length(singleModuleQuantity * ModuleDimension * ModuleSpacing + 2 * RackEdgeDistance) of selected module: " + _length;
+            return "INFO0.0||MinSingleRackLengthForSingleQuantity is lower than minimum length(singleModuleQuantity * ModuleDimension * ModuleSpacing + 2 * RackEdgeDistance) of selected module: " + length;
         }
 
         public static string MinRowPitch(string depth)
@@ -563,9 +563,9 @@ namespace Solar.Core
             return "NoAutoMappingForGroup: " + displayName;
         }
 
-        public static string NoBinDirectory(string _binDirectory)
+        public static string NoBinDirectory(string binDirectory)
         {
-            return "INFO0.0||There is no bin directory||Entered path:" + _binDirectory;
+            return "INFO0.0||There is no bin directory||Entered path:" + binDirectory;
         }
 
         public static string NoModule(string rackName)
@@ -573,9 +573,9 @@ namespace Solar.Core
             return "INFO0.0||No modules attached to rack: '" + rackName + "'";
         }
 
-        public static string NoOutDirectory(string _projectDirectory)
+        public static string NoOutDirectory(string outDirectory)
         {
-            return "INFO0.0||There is no output directory||Entered path:" + _projectDirectory;
+            return "INFO0.0||There is no output directory||Entered path:" + outDirectory;
         }
 
         public static string NoString(string type)

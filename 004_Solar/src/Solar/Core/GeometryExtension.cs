@@ -129,7 +129,7 @@ namespace Solar.Core
         /// <summary>
         /// The solid's outline in plan: the hull of its corners seen from above.
         /// </summary>
-        public static Polygon GetOutlinePgNew(this Solid3d solid)
+        public static Polygon GetOutlinePolygon(this Solid3d solid)
         {
             var corners = SubDMesh.GetObjectMesh(solid, new MeshFaceterData()).VertexArray.Select(p => new Coordinate(p.X, p.Y)).ToArray();
             return (Polygon)new MultiPoint(corners.Select(c => new Point(c)).ToArray()).ConvexHull();

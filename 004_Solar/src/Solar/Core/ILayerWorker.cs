@@ -6,7 +6,7 @@ namespace Solar.Core;
 public interface ILayerWorker
 {
     void ChangeVisibleState(string layerName, bool isOff);
-    void ChangeFrozenState(string layerName, bool value);
+    void ChangeFrozenState(string layerName, bool isFrozen);
     bool IsFrozen(string layerName);
     /// <summary>
     /// A long is returned rather than an AutoCAD handle type, so callers never touch the database

@@ -72,8 +72,7 @@ namespace Solar.Core {
                 // If the line type is missing from the table, the new layer keeps the default line
                 // type the record was created with.
                 if (ltt.Has(linetypeName)) {
-                    var id = ltt[linetypeName];
-                    ltr.LinetypeObjectId = id;
+                    ltr.LinetypeObjectId = ltt[linetypeName];
                 }
 
                 ltr.LineWeight = lineWeight;
@@ -182,7 +181,7 @@ namespace Solar.Core {
             }
         }
 
-        public void ChangeFrozenState(string layerName, bool value) {
+        public void ChangeFrozenState(string layerName, bool isFrozen) {
             var doc = AcadUtility.ActiveDocument;
 
             using (doc?.LockDocument()) {
@@ -196,7 +195,7 @@ namespace Solar.Core {
                             SetCurrentLayer("0", doc?.Database, trans);
 
                         if (doc?.Database?.Clayer != layer.ObjectId)
-                            layer.IsFrozen = value;
+                            layer.IsFrozen = isFrozen;
                     }
 
                     trans?.Commit();
@@ -256,10 +255,10 @@ namespace Solar.Core {
         }
 
         public static List<string> GetLayersNames(Database database) {
-            var arr = new List<string>();
+            var layerNames = new List<string>();
 
             if (database == null)
-                return arr;
+                return layerNames;
 
             using (var trans = database.TransactionManager.StartTransaction()) {
                 foreach (ObjectId id in (LayerTable)trans.GetObject(database.LayerTableId, OpenMode.ForRead)) {
@@ -268,11 +267,11 @@ namespace Solar.Core {
                     if(layer.IsDependent)
                         continue;
 
-                    arr.Add(layer.Name);
+                    layerNames.Add(layer.Name);
                 }
             }
 
-            return arr;
+            return layerNames;
         }
 
         public static void SetCurrentLayer(string name, Database database, Transaction trans) {
@@ -306,7 +305,7 @@ namespace Solar.Core {
             }
         }
 
-        public static IndexableColor GeyLayerColor(string layerName, Database database, Transaction trans, IndexableColor defaultColor = null) {
+        public static IndexableColor GetLayerColor(string layerName, Database database, Transaction trans, IndexableColor defaultColor = null) {
             defaultColor = defaultColor ?? IndexableColor.WhiteBlack;
             var layer = GetLayer(layerName, database, trans);
 

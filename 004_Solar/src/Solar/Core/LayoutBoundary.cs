@@ -121,7 +121,7 @@ namespace Solar.Core
             keyword = null;
             point = new Point3d();
             var options = new PromptEntityOptions(prompt) { AllowNone = allowNone };
-            options.SetRejectMessage(ErrorMessages.SelectLayoutBoundry);
+            options.SetRejectMessage(ErrorMessages.SelectLayoutBoundary);
             options.AddAllowedClass(typeof(AcadPolyline), true);
             foreach (var word in keywords ?? new string[0])
             {
@@ -145,7 +145,7 @@ namespace Solar.Core
             {
                 if (CreateFromEntity(result.ObjectId, tr) == null)
                 {
-                    Logger.Error(ErrorMessages.SelectLayoutBoundry);
+                    Logger.Error(ErrorMessages.SelectLayoutBoundary);
                     return ObjectId.Null;
                 }
             }
@@ -160,7 +160,7 @@ namespace Solar.Core
         public static List<ObjectId> SelectToFill(Document doc)
         {
             var options = new PromptEntityOptions("\nSelect a closed polyline to fill <done>:") { AllowNone = true };
-            options.SetRejectMessage(ErrorMessages.SelectLayoutBoundry);
+            options.SetRejectMessage(ErrorMessages.SelectLayoutBoundary);
             options.AddAllowedClass(typeof(AcadPolyline), true);
             var ids = new List<ObjectId>();
             while (true)

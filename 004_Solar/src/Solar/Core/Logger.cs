@@ -20,12 +20,12 @@ namespace Solar.Core
 
         /// <summary>
         /// A UserException's message is meant for the user and is written as it is; any other
-        /// error is written with its type and, when caller is set, the method it came from.
+        /// error is written with its type and, when includeCaller is set, the method it came from.
         /// </summary>
-        public static void Error(Exception exception, bool showWindow = false, bool caller = true)
+        public static void Error(Exception exception, bool showWindow = false, bool includeCaller = true)
         {
             var text = exception is UserException ? exception.Message : exception.GetType().Name + ": " + exception.Message;
-            if (caller && exception.TargetSite != null)
+            if (includeCaller && exception.TargetSite != null)
             {
                 text += " (" + exception.TargetSite.Name + ")";
             }

@@ -5,11 +5,11 @@ namespace Solar.Core
     /// </summary>
     internal class SettingStatus
     {
-        public DrawingSettings  Settngs;
+        public DrawingSettings  Settings;
         public bool Modified;
         public SettingStatus(DrawingSettings settings, bool modified)
         {
-            Settngs = settings;
+            Settings = settings;
             Modified = modified;
         }
     }

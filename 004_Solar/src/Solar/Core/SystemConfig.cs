@@ -189,7 +189,7 @@ namespace Solar.Core
         /// database match is missing. Y connectors, and strings not under a Y connector, throw a
         /// user-facing error.
         /// </summary>
-        internal object DublicateItem(BaseConfigItem item, BaseConfigItem parent = null)
+        internal object DuplicateItem(BaseConfigItem item, BaseConfigItem parent = null)
         {// метод дублирования объектов
             if (item == null)
             {
@@ -205,12 +205,12 @@ namespace Solar.Core
 
             if (item is TransformerConfigItem)
             {
-                var tr = item as TransformerConfigItem;
-                tr = FindDatabaseItem(tr) as TransformerConfigItem;
-                if (tr == null) return null;
+                var transformer = item as TransformerConfigItem;
+                transformer = FindDatabaseItem(transformer) as TransformerConfigItem;
+                if (transformer == null) return null;
                 // The copy is taken from the database instance rather than the tree item. Its
                 // cleared duplication id makes it a new original and not a copy of the source.
-                var resultTransformer = (TransformerConfigItem)tr.Clone();
+                var resultTransformer = (TransformerConfigItem)transformer.Clone();
                 resultTransformer.ForceShow = true;
                 resultTransformer.RefreshCount();
                 resultTransformer.DuplicationId = string.Empty;
@@ -221,19 +221,19 @@ namespace Solar.Core
                 // source inverters are [A, B] and B points to A, then clone inverter 1 is pointed
                 // at clone inverter 0. This relies on the clone keeping the source's order and
                 // count.
-                for (var j = 0; j < tr.LVCabinets.Count; j++)
+                for (var j = 0; j < transformer.LVCabinets.Count; j++)
                 {
-                    var LVcab = tr.LVCabinets[j];
-                    for (var i = 0; i < LVcab.Inverters.Count; i++)
+                    var cabinet = transformer.LVCabinets[j];
+                    for (var i = 0; i < cabinet.Inverters.Count; i++)
                     {
-                        var inv = LVcab.Inverters[i];
-                        if (!string.IsNullOrEmpty(LVcab.Inverters[i].DuplicationId))
+                        var inv = cabinet.Inverters[i];
+                        if (!string.IsNullOrEmpty(cabinet.Inverters[i].DuplicationId))
                         {
                             var subinv =
-                                LVcab.Inverters.FirstOrDefault(a => a.Id == inv.DuplicationId);
+                                cabinet.Inverters.FirstOrDefault(a => a.Id == inv.DuplicationId);
                             if (subinv != null)
                             {
-                                var index = LVcab.Inverters.IndexOf(subinv);
+                                var index = cabinet.Inverters.IndexOf(subinv);
                                 if (index != -1)
                                 {
                                     resultTransformer.LVCabinets[j].Inverters[i].DuplicationId = resultTransformer.LVCabinets[j].Inverters[index].Id;
@@ -241,12 +241,12 @@ namespace Solar.Core
                             }
                         }
                     }
-                    if (!string.IsNullOrEmpty(LVcab.DuplicationId))
+                    if (!string.IsNullOrEmpty(cabinet.DuplicationId))
                     {
-                        var sublv = tr.LVCabinets.FirstOrDefault(a => a.Id == LVcab.DuplicationId);
+                        var sublv = transformer.LVCabinets.FirstOrDefault(a => a.Id == cabinet.DuplicationId);
                         if (sublv != null)
                         {
-                            var index = tr.LVCabinets.IndexOf(sublv);
+                            var index = transformer.LVCabinets.IndexOf(sublv);
                             if (index != -1)
                             {
                                 resultTransformer.LVCabinets[j].DuplicationId = resultTransformer.LVCabinets[index].Id;
@@ -359,9 +359,9 @@ namespace Solar.Core
                 }
 
                 // This position is the fallback match. If an alike cabinet lacks the source
-                // inverter, its inverter at the same index is used. For example, marker 2 needs at
-                // least 3 inverters, otherwise that cabinet is skipped.
-                var marker = parentLVCab.Inverters.IndexOf(inverter);
+                // inverter, its inverter at the same index is used. For example, inverterIndex 2 needs
+                // at least 3 inverters, otherwise that cabinet is skipped.
+                var inverterIndex = parentLVCab.Inverters.IndexOf(inverter);
                 foreach (var alikeLv in LVCabinetConfigItem.GetAlikeLvCabinets(parentLVCab, this))
                 {
                     // A copy is added to every alike cabinet. The copy is linked to the source
@@ -372,9 +372,9 @@ namespace Solar.Core
                         newResultInverter.UpdateIds();
                         alikeLv.AddNewInverter(newResultInverter, false);
                     }
-                    else if (marker != -1 && alikeLv.Inverters.Count > marker)
+                    else if (inverterIndex != -1 && alikeLv.Inverters.Count > inverterIndex)
                     {
-                        var subinv = alikeLv.Inverters[marker];
+                        var subinv = alikeLv.Inverters[inverterIndex];
                         var newResultInverter = (InverterConfigItem)resultInverter.Clone();
                         newResultInverter.UpdateIds();
                         newResultInverter.DuplicationId = subinv.Id;
@@ -393,14 +393,14 @@ namespace Solar.Core
                 }
 
                 parentInv = FindDatabaseItem(parentInv) as InverterConfigItem;
-                var mPPTracker = item as MPPTracker;
-                mPPTracker = FindDatabaseItem(mPPTracker) as MPPTracker;
-                if (mPPTracker == null)
+                var tracker = item as MPPTracker;
+                tracker = FindDatabaseItem(tracker) as MPPTracker;
+                if (tracker == null)
                 {
                     return null;
                 }
 
-                var resultTracker = (MPPTracker)mPPTracker.Clone();
+                var resultTracker = (MPPTracker)tracker.Clone();
                 if ((item as MPPTracker).GroupName == aj.bro(-1231078032))
                 {
                     resultTracker.SetGroupName(string.Empty, this);
@@ -426,27 +426,27 @@ namespace Solar.Core
                     return null;
                 }
 
-                var prnt = FindDatabaseItem(parentMPPTracker) as MPPTracker;
-                if (prnt != null)
+                var databaseTracker = FindDatabaseItem(parentMPPTracker) as MPPTracker;
+                if (databaseTracker != null)
                 {
-                    parentMPPTracker = (MPPTracker)prnt.Clone();
+                    parentMPPTracker = (MPPTracker)databaseTracker.Clone();
                 }
 
-                var mPPInput = item as MPPInput;
-                mPPInput = FindDatabaseItem(mPPInput) as MPPInput;
-                if (mPPInput == null)
+                var input = item as MPPInput;
+                input = FindDatabaseItem(input) as MPPInput;
+                if (input == null)
                 {
                     return null;
                 }
 
-                var resultInput = (MPPInput)mPPInput.Clone();
+                var resultInput = (MPPInput)input.Clone();
                 if ((item as MPPInput).GroupName == aj.bro(-1231078032))
                 {
                     resultInput.SetGroupName(string.Empty, this);
                 }
 
                 // Alike trackers are looked up from the database tracker, not from the tree item.
-                foreach (var alikeMpp in MPPTracker.GetAlikeMpp(prnt, this))
+                foreach (var alikeMpp in MPPTracker.GetAlikeMpp(databaseTracker, this))
                 {
                     var newResultInput = (MPPInput)resultInput.Clone();
                     newResultInput.UpdateIds();
@@ -476,24 +476,24 @@ namespace Solar.Core
                         parentYConnector = (YConnectorConfigItem)yConnector.Clone();
                     }
 
-                    var str = item as StringConfigItem;
+                    var stringItem = item as StringConfigItem;
                     // Prefers the database copy of the string as the clone source and as the
                     // returned value.
-                    var conf = FindDatabaseItem(str) as StringConfigItem;
-                    if (conf != null)
+                    var databaseString = FindDatabaseItem(stringItem) as StringConfigItem;
+                    if (databaseString != null)
                     {
-                        str = conf;
+                        stringItem = databaseString;
                     }
 
                     foreach (var alikeYConnector in
                         YConnectorConfigItem.GetAlikeYConnectors(yConnector, this))
                     {
-                        var newStringCopy = (StringConfigItem)str.Clone();
+                        var newStringCopy = (StringConfigItem)stringItem.Clone();
                         newStringCopy.UpdateIds();
                         alikeYConnector.AddNewString(newStringCopy);
                     }
 
-                    result = str;
+                    result = stringItem;
                 }
                 else
                 {

@@ -51,10 +51,10 @@ namespace SolarLayout.InstanceEditing
             }
 
             target.Erase(tr);
-            var piles = new PilesBuilder(db, tr);
-            piles.CreateBlocks(new List<Rack> { master.Rack }, false);
+            var pilesBuilder = new PilesBuilder(db, tr);
+            pilesBuilder.CreateBlocks(new List<Rack> { master.Rack }, false);
             var position = ((BlockReference)tr.GetObject(copy.ObjectId, OpenMode.ForRead)).Position;
-            piles.Build(copy, new Vertex(position.X, position.Y, position.Z), transform, target.SolarBoundaryOwnerId, false);
+            pilesBuilder.Build(copy, new Vertex(position.X, position.Y, position.Z), transform, target.SolarBoundaryOwnerId, false);
             LayoutBoundary.Find(db, tr, target.SolarBoundaryOwnerId)?.ReplaceInstance(target.InstanceId, copy.InstanceId, tr);
             return CopierStatus.Success;
         }

@@ -71,10 +71,10 @@ namespace SolarLayout.Preview
             // The top view sizes come from a quarter of the rack depth. With a depth of 2000, text
             // is 500 high, the unit is 100 and arrows are 250. Dimension lines are offset by
             // multiples of the full depth, for example 0.7, 1.2 and -0.5.
-            double depth = rack.Depth / 4;
-            double unit = depth / 5;
-            double dimSize = depth / 2;
-            double length = rack.Depth;
+            double textHeight = rack.Depth / 4;
+            double unit = textHeight / 5;
+            double dimSize = textHeight / 2;
+            double rackDepth = rack.Depth;
 
             // Negative horizontal offsets are clamped to 0 for placing the spacing dimension. The
             // side-offset dimension below still uses the raw value, so it can point in -X.
@@ -90,9 +90,9 @@ namespace SolarLayout.Preview
             // ระยะแผง-แผง (แนวราบ)
             var firstPoint = new Point3d(leftOffset + moduleDistance, 0, 0);
             var secondPoint = new Point3d(firstPoint.X + rack.ModuleBetweenDistanceHorz, 0, 0);
-            var dimLinePoint = new Point3d((secondPoint.X + firstPoint.X) / 2, length * 0.7, 0);
+            var dimLinePoint = new Point3d((secondPoint.X + firstPoint.X) / 2, rackDepth * 0.7, 0);
 
-            RotatedDimension diagonal = new RotatedDimension()
+            RotatedDimension horizontalGap = new RotatedDimension()
             {
                 Rotation = 0,
                 XLine1Point = firstPoint,
@@ -109,28 +109,28 @@ namespace SolarLayout.Preview
             // block is computed a second time. The entity then carries the per-entity arrow size
             // instead of whatever the first pass produced. The same two-pass sequence is used for
             // every dimension in this class and should be kept in that order.
-            diagonal.RecomputeDimensionBlock(true);
-            diagonal.Dimasz = dimSize;
-            diagonal.Dimscale = 1;
-            diagonal.RecomputeDimensionBlock(true);
-            result.Add(diagonal);
+            horizontalGap.RecomputeDimensionBlock(true);
+            horizontalGap.Dimasz = dimSize;
+            horizontalGap.Dimscale = 1;
+            horizontalGap.RecomputeDimensionBlock(true);
+            result.Add(horizontalGap);
 
-            DBText leftText = new DBText()
+            DBText horizontalGapText = new DBText()
             {
                 TextString = "แนวราบ",
-                Height = depth,
+                Height = textHeight,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                Position = dimLinePoint + new Vector3d(-(depth / 3), unit, 0)
+                Position = dimLinePoint + new Vector3d(-(textHeight / 3), unit, 0)
             };
-            result.Add(leftText);
+            result.Add(horizontalGapText);
 
             // ระยะแผง-แผง (แนวตั้ง)
             var modTopStartPoint = new Point3d(0, 0, 0);
             // The vertical gap between module rows is measured from Y = 0 upward. Its dimension
             // line sits half a depth to the left of the origin.
             var modTopEndPoint = new Point3d(0, rack.ModuleBetweenDistanceVert, 0);
-            var modTopDimLinePoint = new Point3d(-length * 0.5, (modTopStartPoint.Y + modTopEndPoint.Y) / 2, 0);
+            var modTopDimLinePoint = new Point3d(-rackDepth * 0.5, (modTopStartPoint.Y + modTopEndPoint.Y) / 2, 0);
 
             RotatedDimension modTopDistance = new RotatedDimension()
             {
@@ -154,10 +154,10 @@ namespace SolarLayout.Preview
             DBText modDistText = new DBText()
             {
                 TextString = "ห่าง(ต.)",
-                Height = depth,
+                Height = textHeight,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                Position = modTopDimLinePoint + new Vector3d(-(unit + depth), -(depth / 2), 0)
+                Position = modTopDimLinePoint + new Vector3d(-(unit + textHeight), -(textHeight / 2), 0)
             };
             result.Add(modDistText);
 
@@ -166,7 +166,7 @@ namespace SolarLayout.Preview
             // The side-offset dimension uses the unclamped horizontal offset. A zero offset gives
             // a zero-length dimension.
             var leftEndPoint = new Point3d(rack.HorizontalOffsetModules, 0, 0);
-            var leftDimLinePoint = new Point3d((leftEndPoint.X + leftStartPoint.X) / 2, length * 1.2, 0);
+            var leftDimLinePoint = new Point3d((leftEndPoint.X + leftStartPoint.X) / 2, rackDepth * 1.2, 0);
 
             RotatedDimension leftDistance = new RotatedDimension()
             {
@@ -190,17 +190,17 @@ namespace SolarLayout.Preview
             DBText leftDistText = new DBText()
             {
                 TextString = "ซ้าย",
-                Height = depth,
+                Height = textHeight,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                Position = leftDimLinePoint + new Vector3d(-(depth / 3), unit, 0)
+                Position = leftDimLinePoint + new Vector3d(-(textHeight / 3), unit, 0)
             };
             result.Add(leftDistText);
 
             // ระยะหน้า
             var rowStartPoint = new Point3d(0, -(rack.DepthProjectionHorz / 2), 0);
             var rowEndPoint = new Point3d(0, -(rack.DepthProjectionHorz / 2) + rack.VerticalOffsetModules, 0);
-            var rowDimLinePoint = new Point3d(-length * 0.5, (rowStartPoint.Y + rowEndPoint.Y) / 2, 0);
+            var rowDimLinePoint = new Point3d(-rackDepth * 0.5, (rowStartPoint.Y + rowEndPoint.Y) / 2, 0);
 
             RotatedDimension rowDistance = new RotatedDimension()
             {
@@ -224,10 +224,10 @@ namespace SolarLayout.Preview
             DBText rowDistText = new DBText()
             {
                 TextString = "หน้า",
-                Height = depth,
+                Height = textHeight,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                Position = rowDimLinePoint + new Vector3d(-(unit + depth), -(depth / 2), 0)
+                Position = rowDimLinePoint + new Vector3d(-(unit + textHeight), -(textHeight / 2), 0)
             };
             result.Add(rowDistText);
 
@@ -259,9 +259,9 @@ namespace SolarLayout.Preview
             // The text and arrow sizes in the front view come from the rack length. With a length
             // of 16000, text is 2000 high, arrows are 1000 and the gap unit is 400. Very short
             // racks therefore get very small labels.
-            double length = rack.Length / 8;
-            double unit = length / 5;
-            double dimSize = length / 2;
+            double textHeight = rack.Length / 8;
+            double unit = textHeight / 5;
+            double dimSize = textHeight / 2;
 
             // ถ้า Single Axis และ AxisTilt > 0
             if (rack.IsSingleAxisTracker && rack.AxisTilt > 0)
@@ -269,27 +269,27 @@ namespace SolarLayout.Preview
                 // This is the vertical rise of the axis over the full rack length: tan(tilt) *
                 // Length. AxisTilt is in degrees. With a 5 degree tilt and a length of 20000, the
                 // rise is about 1750.
-                double settingAxis = Math.Tan(rack.AxisTilt / 180 * Math.PI) * rack.Length;
+                double axisRise = Math.Tan(rack.AxisTilt / 180 * Math.PI) * rack.Length;
                 // The axis line is drawn at the top-side height minus that rise, clamped at 0 so
                 // it never drops below the base plane. With HeightTopSide 1500 and a rise of 1750,
                 // it sits at 0.
-                double adjustTopSide = Math.Max(rack.HeightTopSide - settingAxis, 0);
+                double axisHeight = Math.Max(rack.HeightTopSide - axisRise, 0);
 
                 // The axis line runs over the right half of the rack, from Length / 2 to Length,
                 // at a constant Z.
-                var laserStart = new Point3d(rack.Length / 2, 0, adjustTopSide);
-                var laserEnd = new Point3d(laserStart.X + rack.Length / 2, 0, adjustTopSide);
+                var axisStart = new Point3d(rack.Length / 2, 0, axisHeight);
+                var axisEnd = new Point3d(axisStart.X + rack.Length / 2, 0, axisHeight);
 
-                var axisLine = new Line(laserStart, laserEnd) { Color = _dimColor };
+                var axisLine = new Line(axisStart, axisEnd) { Color = _dimColor };
                 result.Add(axisLine);
 
                 DBText axisText = new DBText()
                 {
                     TextString = "แกนหมุน",
-                    Height = length,
+                    Height = textHeight,
                     Normal = new Vector3d(0, -1, 0),
                     Color = _dimColor,
-                    Position = laserEnd + new Vector3d(-length, 0, unit)
+                    Position = axisEnd + new Vector3d(-textHeight, 0, unit)
                 };
                 result.Add(axisText);
             }
@@ -324,10 +324,10 @@ namespace SolarLayout.Preview
             DBText pileBetweenText = new DBText()
             {
                 TextString = "ML.",
-                Height = length,
+                Height = textHeight,
                 Normal = new Vector3d(0, -1, 0),
                 Color = _dimColor,
-                Position = pileBetweenDimLinePoint + new Vector3d(-(length / 3), 0, -(unit + length))
+                Position = pileBetweenDimLinePoint + new Vector3d(-(textHeight / 3), 0, -(unit + textHeight))
             };
             result.Add(pileBetweenText);
 
@@ -348,10 +348,10 @@ namespace SolarLayout.Preview
             // The plan view uses a tenth of the depth instead. With a depth of 2000, text is 200
             // high, the unit is 40 and arrows are 100. That makes plan labels smaller than
             // top-view labels for the same rack.
-            double depth = rack.Depth / 10;
-            double unit = depth / 5;
+            double textHeight = rack.Depth / 10;
+            double unit = textHeight / 5;
             double depthProjection = rack.DepthProjectionHorz;
-            double dimSize = depth / 2;
+            double dimSize = textHeight / 2;
 
             // แกนหมุน
             if (rack.IsSingleAxisTracker)
@@ -366,10 +366,10 @@ namespace SolarLayout.Preview
                 DBText axisText = new DBText()
                 {
                     TextString = "แกนหมุน",
-                    Height = depth,
+                    Height = textHeight,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    Position = axisEnd + new Vector3d(0, -depth / 2, unit)
+                    Position = axisEnd + new Vector3d(0, -textHeight / 2, unit)
                 };
                 result.Add(axisText);
             }
@@ -377,16 +377,16 @@ namespace SolarLayout.Preview
             // ระยะสูงใต้แผง
             if (!rack.IsSingleAxisTracker)
             {
-                var uwaiHeightStart = new Point3d(0, -(depthProjection / 2), 0);
-                var uwaiHeightEnd = new Point3d(0, -(depthProjection / 2), rack.HeightBottomSide);
-                var uwaiHeightDimLinePoint = new Point3d(0, -(depthProjection * 0.7), rack.HeightBottomSide / 2);
+                var underPanelHeightStart = new Point3d(0, -(depthProjection / 2), 0);
+                var underPanelHeightEnd = new Point3d(0, -(depthProjection / 2), rack.HeightBottomSide);
+                var underPanelHeightDimLinePoint = new Point3d(0, -(depthProjection * 0.7), rack.HeightBottomSide / 2);
 
-                RotatedDimension uwaiHeightDistance = new RotatedDimension()
+                RotatedDimension underPanelHeightDistance = new RotatedDimension()
                 {
                     Rotation = Math.PI / 2,
-                    XLine1Point = uwaiHeightStart,
-                    XLine2Point = uwaiHeightEnd,
-                    DimLinePoint = uwaiHeightDimLinePoint,
+                    XLine1Point = underPanelHeightStart,
+                    XLine2Point = underPanelHeightEnd,
+                    DimLinePoint = underPanelHeightDimLinePoint,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
                     DimensionStyle = _doc.Database.Dimstyle,
@@ -394,21 +394,21 @@ namespace SolarLayout.Preview
                     Dimscale = 1,
                     DimensionText = "<>"
                 };
-                uwaiHeightDistance.RecomputeDimensionBlock(true);
-                uwaiHeightDistance.Dimasz = dimSize;
-                uwaiHeightDistance.Dimscale = 1;
-                uwaiHeightDistance.RecomputeDimensionBlock(true);
-                result.Add(uwaiHeightDistance);
+                underPanelHeightDistance.RecomputeDimensionBlock(true);
+                underPanelHeightDistance.Dimasz = dimSize;
+                underPanelHeightDistance.Dimscale = 1;
+                underPanelHeightDistance.RecomputeDimensionBlock(true);
+                result.Add(underPanelHeightDistance);
 
-                DBText uwaiHeightText = new DBText()
+                DBText underPanelHeightText = new DBText()
                 {
                     TextString = "ความสูงใต้แผง",
-                    Height = depth,
+                    Height = textHeight,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    Position = uwaiHeightDimLinePoint + new Vector3d(0, -unit, -(depth / 2))
+                    Position = underPanelHeightDimLinePoint + new Vector3d(0, -unit, -(textHeight / 2))
                 };
-                result.Add(uwaiHeightText);
+                result.Add(underPanelHeightText);
             }
 
             // ระยะ Module แนวกว้าง
@@ -444,25 +444,25 @@ namespace SolarLayout.Preview
                 DBText moduleWidthText = new DBText()
                 {
                     TextString = "กว้าง",
-                    Height = depth,
+                    Height = textHeight,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    Position = moduleWidthDimLinePoint + new Vector3d(0, unit / 2, unit + depth)
+                    Position = moduleWidthDimLinePoint + new Vector3d(0, unit / 2, unit + textHeight)
                 };
                 result.Add(moduleWidthText);
             }
 
-            // ระยะห่างภายในแนวกว้าง (modTopDis)
-            var modTopDisAskStart = new Point3d(0, depthProjection / 2, 0);
-            var modTopDisAskEnd = new Point3d(0, depthProjection / 2, rack.HeightTopSide);
-            var modTopDisDimLinePoint = new Point3d(0, depthProjection * 0.6, rack.HeightTopSide / 2);
+            // ระยะห่างภายในแนวกว้าง (topSideHeight)
+            var topSideHeightStart = new Point3d(0, depthProjection / 2, 0);
+            var topSideHeightEnd = new Point3d(0, depthProjection / 2, rack.HeightTopSide);
+            var topSideHeightDimLinePoint = new Point3d(0, depthProjection * 0.6, rack.HeightTopSide / 2);
 
-            RotatedDimension modTopDisAsk = new RotatedDimension()
+            RotatedDimension topSideHeight = new RotatedDimension()
             {
                 Rotation = Math.PI / 2,
-                XLine1Point = modTopDisAskStart,
-                XLine2Point = modTopDisAskEnd,
-                DimLinePoint = modTopDisDimLinePoint,
+                XLine1Point = topSideHeightStart,
+                XLine2Point = topSideHeightEnd,
+                DimLinePoint = topSideHeightDimLinePoint,
                 Normal = new Vector3d(-1, 0, 0),
                 Color = _dimColor,
                 DimensionStyle = _doc.Database.Dimstyle,
@@ -470,37 +470,37 @@ namespace SolarLayout.Preview
                 Dimscale = 1,
                 DimensionText = "<>"
             };
-            modTopDisAsk.RecomputeDimensionBlock(true);
-            modTopDisAsk.Dimasz = dimSize;
-            modTopDisAsk.Dimscale = 1;
-            modTopDisAsk.RecomputeDimensionBlock(true);
-            result.Add(modTopDisAsk);
+            topSideHeight.RecomputeDimensionBlock(true);
+            topSideHeight.Dimasz = dimSize;
+            topSideHeight.Dimscale = 1;
+            topSideHeight.RecomputeDimensionBlock(true);
+            result.Add(topSideHeight);
 
-            DBText modTopDisText = new DBText()
+            DBText topSideHeightText = new DBText()
             {
                 TextString = "ห่างภายในแนว",
-                Height = depth,
+                Height = textHeight,
                 Normal = new Vector3d(-1, 0, 0),
                 Color = _dimColor,
-                Position = modTopDisDimLinePoint + new Vector3d(0, unit + depth, -(depth / 2))
+                Position = topSideHeightDimLinePoint + new Vector3d(0, unit + textHeight, -(textHeight / 2))
             };
-            result.Add(modTopDisText);
+            result.Add(topSideHeightText);
 
             // ระยะห่างเสา
-            double modTopHeightDis = rack.HeightTopSide * 0.3;
+            double pileDimLineDrop = rack.HeightTopSide * 0.3;
             if (!rack.IsSingleAxisTracker)
             {
                 // The three pile segments chain downward from the upper edge: top distance first,
                 // then middle distance. The front segment is measured upward from the lower edge.
-                var topDisContactStart = new Point3d(0, depthProjection / 2, 0);
-                var topDisContactEnd = new Point3d(0, depthProjection / 2 - rack.PilesTopDistance, 0);
-                var topDisContactDimLinePoint = new Point3d(0, (topDisContactStart.Y + topDisContactEnd.Y) / 2, -modTopHeightDis);
+                var pilesTopGapStart = new Point3d(0, depthProjection / 2, 0);
+                var pilesTopGapEnd = new Point3d(0, depthProjection / 2 - rack.PilesTopDistance, 0);
+                var pilesTopGapDimLinePoint = new Point3d(0, (pilesTopGapStart.Y + pilesTopGapEnd.Y) / 2, -pileDimLineDrop);
 
-                RotatedDimension topDisContact = new RotatedDimension()
+                RotatedDimension pilesTopGap = new RotatedDimension()
                 {
-                    XLine1Point = topDisContactStart,
-                    XLine2Point = topDisContactEnd,
-                    DimLinePoint = topDisContactDimLinePoint,
+                    XLine1Point = pilesTopGapStart,
+                    XLine2Point = pilesTopGapEnd,
+                    DimLinePoint = pilesTopGapDimLinePoint,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
                     Dimasz = dimSize,
@@ -508,38 +508,38 @@ namespace SolarLayout.Preview
                     DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
-                topDisContact.RecomputeDimensionBlock(true);
-                topDisContact.Dimasz = dimSize;
-                topDisContact.Dimscale = 1;
-                topDisContact.RecomputeDimensionBlock(true);
-                result.Add(topDisContact);
+                pilesTopGap.RecomputeDimensionBlock(true);
+                pilesTopGap.Dimasz = dimSize;
+                pilesTopGap.Dimscale = 1;
+                pilesTopGap.RecomputeDimensionBlock(true);
+                result.Add(pilesTopGap);
 
-                DBText topDisText = new DBText()
+                DBText pilesTopGapText = new DBText()
                 {
                     TextString = "หว่างกลาง",
-                    Height = depth,
+                    Height = textHeight,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    Position = topDisContactDimLinePoint + new Vector3d(0, unit / 2, -(unit + depth))
+                    Position = pilesTopGapDimLinePoint + new Vector3d(0, unit / 2, -(unit + textHeight))
                 };
-                result.Add(topDisText);
+                result.Add(pilesTopGapText);
             }
 
             if (!rack.IsSingleAxisTracker)
             {
                 // This segment starts where the top-distance segment ends, so the two stay
                 // contiguous.
-                var bottomDisContactStart = new Point3d(0, depthProjection / 2 - rack.PilesTopDistance, 0);
-                var bottomDisContactEnd = new Point3d(0,
+                var pilesMiddleGapStart = new Point3d(0, depthProjection / 2 - rack.PilesTopDistance, 0);
+                var pilesMiddleGapEnd = new Point3d(0,
                     depthProjection / 2 - rack.PilesTopDistance - rack.PilesMiddleDistance, 0);
-                var bottomDisContactDimLinePoint = new Point3d(0,
-                    (bottomDisContactStart.Y + bottomDisContactEnd.Y) / 2, -modTopHeightDis);
+                var pilesMiddleGapDimLinePoint = new Point3d(0,
+                    (pilesMiddleGapStart.Y + pilesMiddleGapEnd.Y) / 2, -pileDimLineDrop);
 
-                RotatedDimension bottomDisContact = new RotatedDimension()
+                RotatedDimension pilesMiddleGap = new RotatedDimension()
                 {
-                    XLine1Point = bottomDisContactStart,
-                    XLine2Point = bottomDisContactEnd,
-                    DimLinePoint = bottomDisContactDimLinePoint,
+                    XLine1Point = pilesMiddleGapStart,
+                    XLine2Point = pilesMiddleGapEnd,
+                    DimLinePoint = pilesMiddleGapDimLinePoint,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
                     Dimasz = dimSize,
@@ -547,35 +547,35 @@ namespace SolarLayout.Preview
                     DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
-                bottomDisContact.RecomputeDimensionBlock(true);
-                bottomDisContact.Dimasz = dimSize;
-                bottomDisContact.Dimscale = 1;
-                bottomDisContact.RecomputeDimensionBlock(true);
-                result.Add(bottomDisContact);
+                pilesMiddleGap.RecomputeDimensionBlock(true);
+                pilesMiddleGap.Dimasz = dimSize;
+                pilesMiddleGap.Dimscale = 1;
+                pilesMiddleGap.RecomputeDimensionBlock(true);
+                result.Add(pilesMiddleGap);
 
-                DBText bottomDisText = new DBText()
+                DBText pilesMiddleGapText = new DBText()
                 {
                     TextString = "ด้านล่าง",
-                    Height = depth,
+                    Height = textHeight,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    Position = bottomDisContactDimLinePoint + new Vector3d(0, unit / 2, -(unit + depth))
+                    Position = pilesMiddleGapDimLinePoint + new Vector3d(0, unit / 2, -(unit + textHeight))
                 };
-                result.Add(bottomDisText);
+                result.Add(pilesMiddleGapText);
             }
 
             if (!rack.IsSingleAxisTracker)
             {
-                var modFrontDisStart = new Point3d(0, -(depthProjection / 2), 0);
-                var modFrontDisEnd = new Point3d(0, -(depthProjection / 2) + rack.PilesBottomDistance, 0);
-                var modFrontDisDimLinePoint = new Point3d(0, (modFrontDisStart.Y + modFrontDisEnd.Y) / 2,
-                    -modTopHeightDis);
+                var pilesBottomGapStart = new Point3d(0, -(depthProjection / 2), 0);
+                var pilesBottomGapEnd = new Point3d(0, -(depthProjection / 2) + rack.PilesBottomDistance, 0);
+                var pilesBottomGapDimLinePoint = new Point3d(0, (pilesBottomGapStart.Y + pilesBottomGapEnd.Y) / 2,
+                    -pileDimLineDrop);
 
-                RotatedDimension modFrontDis = new RotatedDimension()
+                RotatedDimension pilesBottomGap = new RotatedDimension()
                 {
-                    XLine1Point = modFrontDisStart,
-                    XLine2Point = modFrontDisEnd,
-                    DimLinePoint = modFrontDisDimLinePoint,
+                    XLine1Point = pilesBottomGapStart,
+                    XLine2Point = pilesBottomGapEnd,
+                    DimLinePoint = pilesBottomGapDimLinePoint,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
                     Dimasz = dimSize,
@@ -583,21 +583,21 @@ namespace SolarLayout.Preview
                     DimensionStyle = _doc.Database.Dimstyle,
                     DimensionText = "<>"
                 };
-                modFrontDis.RecomputeDimensionBlock(true);
-                modFrontDis.Dimasz = dimSize;
-                modFrontDis.Dimscale = 1;
-                modFrontDis.RecomputeDimensionBlock(true);
-                result.Add(modFrontDis);
+                pilesBottomGap.RecomputeDimensionBlock(true);
+                pilesBottomGap.Dimasz = dimSize;
+                pilesBottomGap.Dimscale = 1;
+                pilesBottomGap.RecomputeDimensionBlock(true);
+                result.Add(pilesBottomGap);
 
-                DBText shortDistText = new DBText()
+                DBText pilesBottomGapText = new DBText()
                 {
                     TextString = "หว่างหน้า",
-                    Height = depth,
+                    Height = textHeight,
                     Normal = new Vector3d(-1, 0, 0),
                     Color = _dimColor,
-                    Position = modFrontDisDimLinePoint + new Vector3d(0, unit / 2, -(unit + depth))
+                    Position = pilesBottomGapDimLinePoint + new Vector3d(0, unit / 2, -(unit + textHeight))
                 };
-                result.Add(shortDistText);
+                result.Add(pilesBottomGapText);
             }
 
             // ถ้า อีส-เวส ให้ย้าย Dim

@@ -137,7 +137,7 @@ namespace SolarRooftop.Commands
                         style.Annotative = AnnotativeStates.NotApplicable;
 
                         // Добавляем текущий контекст выноски
-                        ObjectContextCollection contextColl = database.ObjectContextManager.GetContextCollection(AppConstants.ContextLeader);
+                        ObjectContextCollection contextColl = database.ObjectContextManager.GetContextCollection(AppConstants.AnnotationScalesContext);
                         ObjectContexts.AddContext(entity, contextColl.CurrentContext);
                         // Это должно быть выполнено после добавления контекста иначе будет ошибка !!!
                         entity.Annotative = AnnotativeStates.NotApplicable;

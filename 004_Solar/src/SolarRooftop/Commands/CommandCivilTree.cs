@@ -46,7 +46,7 @@ namespace SolarRooftop.Commands
                 // The 200 mm width is converted to drawing units and rounded, so in a metre
                 // drawing it is 0.2 before rounding.
                 CivilDrawPolyline drawExistingTree = new CivilDrawPolyline(AcadUtility.ActiveDocument, LayersInformation.Instance.CivilTreeExisting,
-                    VSUnitsconverter.ConvertMMRounded(200, units), TheCommands.PriradorCivilTreeExisting, TheConstants.PriradorTrees);
+                    VSUnitsconverter.ConvertMMRounded(200, units), CivilCommandNames.PriradorCivilTreeExisting, CivilGroupNames.PriradorTrees);
                 drawExistingTree.Execute();
             }
             catch (System.Exception e)
@@ -65,7 +65,7 @@ namespace SolarRooftop.Commands
                     return;
                 var units = DrawingUnitsManager.CurrentUnits;
                 CivilDrawPolyline drawCivilTreeProposed = new CivilDrawPolyline(AcadUtility.ActiveDocument, LayersInformation.Instance.CivilTreeProposed,
-                    VSUnitsconverter.ConvertMMRounded(200, units), TheCommands.PriradorCivilTreeProposed, TheConstants.PriradorTrees);
+                    VSUnitsconverter.ConvertMMRounded(200, units), CivilCommandNames.PriradorCivilTreeProposed, CivilGroupNames.PriradorTrees);
                 drawCivilTreeProposed.Execute();
             }
             catch (System.Exception e)
@@ -90,7 +90,7 @@ namespace SolarRooftop.Commands
                 CivilDrawPolyline drawCivilTreeStumpRemoval = new CivilDrawPolyline(AcadUtility.ActiveDocument,
                     LayersInformation.Instance.CivilTreeStumpRemoval,
                     VSUnitsconverter.ConvertMMRounded(50, units),
-                    TheCommands.PriradorCivilTreeStumpRemoval,
+                    CivilCommandNames.PriradorCivilTreeStumpRemoval,
                     string.Empty);
                 drawCivilTreeStumpRemoval.Execute();
             }
@@ -110,7 +110,7 @@ namespace SolarRooftop.Commands
                     return;
                 var units = DrawingUnitsManager.CurrentUnits;
                 CivilDrawPolyline drawTreeRemoval = new CivilDrawPolyline(AcadUtility.ActiveDocument, LayersInformation.Instance.CivilTreeRemoval,
-                    VSUnitsconverter.ConvertMMRounded(50, units), TheCommands.PriradorCivilTreeRemoval, string.Empty);
+                    VSUnitsconverter.ConvertMMRounded(50, units), CivilCommandNames.PriradorCivilTreeRemoval, string.Empty);
                 drawTreeRemoval.Execute();
             }
             catch (System.Exception e)
@@ -131,7 +131,7 @@ namespace SolarRooftop.Commands
                     return;
                 var units = DrawingUnitsManager.CurrentUnits;
                 CivilDrawPolyline drawTreeCut = new CivilDrawPolyline(AcadUtility.ActiveDocument, LayersInformation.Instance.CivilTreeCut,
-                VSUnitsconverter.ConvertMMRounded(200, units), TheCommands.PriradorCivilTreeCut, TheConstants.PriradorTrees);
+                VSUnitsconverter.ConvertMMRounded(200, units), CivilCommandNames.PriradorCivilTreeCut, CivilGroupNames.PriradorTrees);
                 drawTreeCut.Execute();
             }
             catch (System.Exception e)

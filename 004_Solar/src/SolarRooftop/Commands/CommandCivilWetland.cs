@@ -24,7 +24,7 @@ namespace SolarRooftop.Commands
                 // Culverts and basins use 100 mm, swales and aprons 200 mm, and silt fences 50 mm.
                 CivilDrawPolyline drawCivilWetlandCulvert = new CivilDrawPolyline(AcadUtility.ActiveDocument,
                     LayersInformation.Instance.CivilWetlandCulvert,
-                    VSUnitsconverter.ConvertMMRounded(100, units), TheCommands.PriradorCivilWetlandCulvert, TheConstants.PriradorCivilWetland);
+                    VSUnitsconverter.ConvertMMRounded(100, units), CivilCommandNames.PriradorCivilWetlandCulvert, CivilGroupNames.PriradorCivilWetland);
                 drawCivilWetlandCulvert.Execute();
             }
             catch (System.Exception e)
@@ -44,7 +44,7 @@ namespace SolarRooftop.Commands
                 var units = DrawingUnitsManager.CurrentUnits;
                 CivilDrawPolyline drawCivilWetlandSwales = new CivilDrawPolyline(AcadUtility.ActiveDocument,
                     LayersInformation.Instance.CivilWetlandSwales,
-                    VSUnitsconverter.ConvertMMRounded(200, units), TheCommands.PriradorCivilWetlandSwales,  TheConstants.PriradorCivilWetland);
+                    VSUnitsconverter.ConvertMMRounded(200, units), CivilCommandNames.PriradorCivilWetlandSwales,  CivilGroupNames.PriradorCivilWetland);
                 drawCivilWetlandSwales.Execute();
             }
             catch (System.Exception e)
@@ -64,7 +64,7 @@ namespace SolarRooftop.Commands
                 var units = DrawingUnitsManager.CurrentUnits;
                 CivilDrawPolyline drawCivilWetlandAprons = new CivilDrawPolyline(AcadUtility.ActiveDocument,
                     LayersInformation.Instance.CivilWetlandAprons,
-                    VSUnitsconverter.ConvertMMRounded(200, units), TheCommands.PriradorCivilWetlandAprons, TheConstants.PriradorCivilWetland);
+                    VSUnitsconverter.ConvertMMRounded(200, units), CivilCommandNames.PriradorCivilWetlandAprons, CivilGroupNames.PriradorCivilWetland);
                 drawCivilWetlandAprons.Execute();
             }
             catch (System.Exception e)
@@ -89,7 +89,7 @@ namespace SolarRooftop.Commands
                 CivilDrawPolyline drawCivilWetlandSiltfence = new CivilDrawPolyline(AcadUtility.ActiveDocument,
                     LayersInformation.Instance.CivilWetlandSiltfence,
                     VSUnitsconverter.ConvertMMRounded(50, units),
-                    TheCommands.PriradorCivilWetlandSiltfence,
+                    CivilCommandNames.PriradorCivilWetlandSiltfence,
                     string.Empty);
                 drawCivilWetlandSiltfence.Execute();
             }
@@ -110,7 +110,7 @@ namespace SolarRooftop.Commands
                 var units = DrawingUnitsManager.CurrentUnits;
                 CivilDrawPolyline drawCivilWetlandBasin = new CivilDrawPolyline(AcadUtility.ActiveDocument,
                     LayersInformation.Instance.CivilWetlandBasin,
-                    VSUnitsconverter.ConvertMMRounded(100, units), TheCommands.PriradorCivilWetlandBasin, TheConstants.PriradorCivilWetland);
+                    VSUnitsconverter.ConvertMMRounded(100, units), CivilCommandNames.PriradorCivilWetlandBasin, CivilGroupNames.PriradorCivilWetland);
                 drawCivilWetlandBasin.Execute();
             }
             catch (System.Exception e)

@@ -94,7 +94,7 @@ namespace SolarRooftop.Commands
                 var db = doc.Database;
 
                 var selRacks = AcadUtility.SelectSolarObjects(doc,
-                Str.SelectRackToResetModules, new System.Type[] { typeof(BlockReference) },
+                Prompts.SelectRackToResetModules, new System.Type[] { typeof(BlockReference) },
                 SolarEntityType.SolarRack);
 
                 if (selRacks == null || selRacks.Length == 0) return;

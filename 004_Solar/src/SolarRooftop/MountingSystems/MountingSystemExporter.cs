@@ -69,7 +69,7 @@ namespace SolarRooftop.MountingSystems
 
                         // Zones not inside this boundary's roof are rotated back so the next
                         // boundary tests them from their original orientation.
-                        if (boundary.RoofSolid is not null && roofZone.ToNetTopoPolygon(true).Within(boundary.RoofSolid.GetOutlinePgNew()))
+                        if (boundary.RoofSolid is not null && roofZone.ToNetTopoPolygon(true).Within(boundary.RoofSolid.GetOutlinePolygon()))
                         {
                             builder.BuildRooftopZone(roofZone, SolarEntityType.RooftopRoofZone, layerString);
                             addedRoofZones.Add(roofZone);

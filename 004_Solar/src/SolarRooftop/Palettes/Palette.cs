@@ -143,7 +143,7 @@ namespace SolarRooftop.Palettes
             }
             catch (Exception exception)
             {
-                Logger.Error(exception, caller: false);
+                Logger.Error(exception, includeCaller: false);
             }
         }
 
@@ -283,7 +283,7 @@ namespace SolarRooftop.Palettes
             }
             catch (Exception e)
             {
-                Logger.Error(e, caller: false);
+                Logger.Error(e, includeCaller: false);
             }
         }
 

@@ -69,7 +69,7 @@ namespace SolarRooftop.Routing
                     if (legs.Any(l => Nearest(l.Item2, starts).Distance > _settings.MaxDistanceToTray))
                     {
                         complete = false;
-                        Logger.Error(ErrorMessages.NotAllSrtingsInTray);
+                        Logger.Error(ErrorMessages.NotAllStringsInTray);
                         continue;
                     }
 

@@ -51,7 +51,7 @@ namespace SolarRooftop.StringMapping
             }
             else
             {
-                var ids = AcadUtility.SelectSolarObjects(doc, Str.SelectRacksOrModules, new[] { typeof(BlockReference) }, SolarEntityType.SolarModule);
+                var ids = AcadUtility.SelectSolarObjects(doc, Prompts.SelectRacksOrModules, new[] { typeof(BlockReference) }, SolarEntityType.SolarModule);
                 if (ids == null || ids.Length == 0 || !Refuse(MappedInstancesChecker.CheckMappedModules(ids.ToList(), db)))
                 {
                     return Task.CompletedTask;
@@ -83,7 +83,7 @@ namespace SolarRooftop.StringMapping
             var doc = AcadUtility.ActiveDocument;
             var db = doc.Database;
             var current = StringPlacementSettings.GetCurrentString();
-            var pick = doc.Editor.GetNestedEntity(new PromptNestedEntityOptions(Str.SelectStartModule));
+            var pick = doc.Editor.GetNestedEntity(new PromptNestedEntityOptions(Prompts.SelectStartModule));
             if (pick.Status != PromptStatus.OK)
             {
                 return Task.CompletedTask;

@@ -29,7 +29,7 @@ namespace Solar.Core.InstanceEditing
         {
             Replace(doc, type, new ReplaceCopierStrategy(false), copy, (master, tr) =>
             {
-                var target = Select(doc, Str.SelectInstanceToReplace, type);
+                var target = Select(doc, Prompts.SelectInstanceToReplace, type);
                 return target.IsNull ? null : new List<ObjectId> { target };
             });
         }
@@ -42,13 +42,13 @@ namespace Solar.Core.InstanceEditing
         {
             Replace(doc, type, new ReplaceCopierStrategy(true), copy, (master, tr) =>
             {
-                var first = doc.Editor.GetPoint(new PromptPointOptions(Str.SelectGridFirstCorner));
+                var first = doc.Editor.GetPoint(new PromptPointOptions(Prompts.SelectGridFirstCorner));
                 if (first.Status != PromptStatus.OK)
                 {
                     return null;
                 }
 
-                var second = doc.Editor.GetPoint(new PromptPointOptions(Str.SelectGridOppositeCorner) { BasePoint = first.Value, UseBasePoint = true });
+                var second = doc.Editor.GetPoint(new PromptPointOptions(Prompts.SelectGridOppositeCorner) { BasePoint = first.Value, UseBasePoint = true });
                 if (second.Status != PromptStatus.OK)
                 {
                     return null;
@@ -57,14 +57,14 @@ namespace Solar.Core.InstanceEditing
                 var db = doc.Database;
                 var radians = Compass.GetAngleFromBlockRef(db, tr, (BlockReference)tr.GetObject(master, OpenMode.ForRead), true) * Math.PI / 180;
                 Point3d Along(Point3d p) => new Point3d(p.X * Math.Cos(radians) + p.Y * Math.Sin(radians), -p.X * Math.Sin(radians) + p.Y * Math.Cos(radians), 0);
-                var a = Along(first.Value);
-                var b = Along(second.Value);
+                var firstCorner = Along(first.Value);
+                var secondCorner = Along(second.Value);
                 return EntitySelector.GetSolarEntitiesByType<BlockReference>(type, db, tr)
                     .Where(r => r.ObjectId != master)
                     .Where(r =>
                     {
                         var center = Along(r.GetCenter());
-                        return center.X >= Math.Min(a.X, b.X) && center.X <= Math.Max(a.X, b.X) && center.Y >= Math.Min(a.Y, b.Y) && center.Y <= Math.Max(a.Y, b.Y);
+                        return center.X >= Math.Min(firstCorner.X, secondCorner.X) && center.X <= Math.Max(firstCorner.X, secondCorner.X) && center.Y >= Math.Min(firstCorner.Y, secondCorner.Y) && center.Y <= Math.Max(firstCorner.Y, secondCorner.Y);
                     })
                     .Select(r => r.ObjectId)
                     .ToList();
@@ -73,7 +73,7 @@ namespace Solar.Core.InstanceEditing
 
         private static void Replace(Document doc, SolarEntityType type, ICopierStrategy strategy, InstanceCopy copy, Func<ObjectId, Transaction, List<ObjectId>> getTargets)
         {
-            var master = Select(doc, Str.SelectInstanceToCopy, type);
+            var master = Select(doc, Prompts.SelectInstanceToCopy, type);
             if (master.IsNull)
             {
                 return;

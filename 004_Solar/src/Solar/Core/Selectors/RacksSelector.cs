@@ -43,7 +43,7 @@ namespace Solar.Core.Selectors
         public GroundSelectionRes SelectRacksOrModules(List<RackModule> selected, bool isModulesSelectionRequired)
         {
             var modules = new List<RackModule>(selected);
-            var options = new PromptNestedEntityOptions(Str.SelectRacksOrModules) { AllowNone = true };
+            var options = new PromptNestedEntityOptions(Prompts.SelectRacksOrModules) { AllowNone = true };
             while (true)
             {
                 var result = _doc.Editor.GetNestedEntity(options);

@@ -219,25 +219,25 @@ namespace Solar.Core.SummaryTables
         {
             foreach (var rows in _arrays)
             {
-                List<SummaryACRow> inverter = null;
+                List<SummaryACRow> inverterRows = null;
                 foreach (var row in rows)
                 {
                     if (row is SummaryACFirstRow)
                     {
-                        if (inverter != null)
+                        if (inverterRows != null)
                         {
-                            yield return inverter;
+                            yield return inverterRows;
                         }
 
-                        inverter = new List<SummaryACRow>();
+                        inverterRows = new List<SummaryACRow>();
                     }
 
-                    inverter?.Add(row);
+                    inverterRows?.Add(row);
                 }
 
-                if (inverter != null)
+                if (inverterRows != null)
                 {
-                    yield return inverter;
+                    yield return inverterRows;
                 }
             }
         }

@@ -28,7 +28,7 @@ namespace Solar.Core.SummaryTables
                     rackInfoItems.Add(item.Clone());
                 }
                 if (rackInfoItems.Count == 0) continue;
-                var groupsPerSameOmittedAndSameRackHeight = new List<List<SummaryModulesInfoItem>>();
+                var rowGroups = new List<List<SummaryModulesInfoItem>>();
                 // Items are first merged per rack instance, so one physical rack counts once even
                 // when it was split across several info items.
                 var groupedByRackId = rackInfoItems.GroupBy(a => a.RackInstance.InstanceId);
@@ -45,16 +45,16 @@ namespace Solar.Core.SummaryTables
                 {
                     foreach (var byOmitted in byRackName.GroupBy(a => a.OmittedModulesCount))
                     {
-                        foreach (var byVertHeight in byOmitted.GroupBy(a => a.Rack.ModuleVerticalCount))
+                        foreach (var byVerticalCount in byOmitted.GroupBy(a => a.Rack.ModuleVerticalCount))
                         {
-                            foreach (var byHorHeight in byVertHeight.GroupBy(a => a.Rack.ModuleHorizontalCount))
+                            foreach (var byHorizontalCount in byVerticalCount.GroupBy(a => a.Rack.ModuleHorizontalCount))
                             {
-                                groupsPerSameOmittedAndSameRackHeight.Add(byHorHeight.ToList());
+                                rowGroups.Add(byHorizontalCount.ToList());
                             }
                         }
                     }
                 }
-                foreach (var infoItemsForRow in groupsPerSameOmittedAndSameRackHeight)
+                foreach (var infoItemsForRow in rowGroups)
                 {
                     var firstItem = infoItemsForRow.FirstOrDefault();
                     if (firstItem == null) continue;
@@ -135,13 +135,13 @@ namespace Solar.Core.SummaryTables
             return rows;
         }
 
-        public static List<SummaryRackRow> GetUniqueRowsRacks(List<SummaryRackRow> sourceRows, PalleteColumnsSettings modulesColumns)
+        public static List<SummaryRackRow> GetUniqueRowsRacks(List<SummaryRackRow> sourceRows, PalleteColumnsSettings columns)
         {
             if (sourceRows == null || sourceRows.Count == 0) return sourceRows;
 
             var result = new List<SummaryRackRow>(sourceRows);
 
-            string unit = string.Empty;
+            string uniqueSuffix = string.Empty;
 
             var rowsSet = new List<string>();
 
@@ -151,18 +151,18 @@ namespace Solar.Core.SummaryTables
                 // every row get a different suffix. Two rows can then only share a key if they sit
                 // at the same position, so in practice no rack row is dropped here while any of
                 // those three columns is shown.
-                unit += " ";
+                uniqueSuffix += " ";
                 var rowText = new StringBuilder();
-                if (modulesColumns[nameof(SummaryRackRow.RackName)]) rowText.AppendLine(row.RackName);
-                if (modulesColumns[nameof(SummaryRackRow.Piles)]) rowText.AppendLine(row.Piles);
-                if (modulesColumns[nameof(SummaryRackRow.Length)]) rowText.AppendLine(row.Length);
-                if (modulesColumns[nameof(SummaryRackRow.BottomHeight)]) rowText.AppendLine(row.BottomHeight);
-                if (modulesColumns[nameof(SummaryRackRow.TopHeight)]) rowText.AppendLine(row.TopHeight);
-                if (modulesColumns[nameof(SummaryRackRow.Tilt)]) rowText.AppendLine(row.Tilt);
-                if (modulesColumns[nameof(SummaryRackRow.PVArrayName)]) rowText.AppendLine(row.PVArrayName);
-                if (modulesColumns[nameof(SummaryRackRow.RackQuantity)]) rowText.AppendLine(row.RackQuantity + unit);
-                if (modulesColumns[nameof(SummaryRackRow.PVGroundCoverage)]) rowText.AppendLine(row.PVGroundCoverage + unit);
-                if (modulesColumns[nameof(SummaryRackRow.OmittedModules)]) rowText.AppendLine(row.OmittedModules + unit);
+                if (columns[nameof(SummaryRackRow.RackName)]) rowText.AppendLine(row.RackName);
+                if (columns[nameof(SummaryRackRow.Piles)]) rowText.AppendLine(row.Piles);
+                if (columns[nameof(SummaryRackRow.Length)]) rowText.AppendLine(row.Length);
+                if (columns[nameof(SummaryRackRow.BottomHeight)]) rowText.AppendLine(row.BottomHeight);
+                if (columns[nameof(SummaryRackRow.TopHeight)]) rowText.AppendLine(row.TopHeight);
+                if (columns[nameof(SummaryRackRow.Tilt)]) rowText.AppendLine(row.Tilt);
+                if (columns[nameof(SummaryRackRow.PVArrayName)]) rowText.AppendLine(row.PVArrayName);
+                if (columns[nameof(SummaryRackRow.RackQuantity)]) rowText.AppendLine(row.RackQuantity + uniqueSuffix);
+                if (columns[nameof(SummaryRackRow.PVGroundCoverage)]) rowText.AppendLine(row.PVGroundCoverage + uniqueSuffix);
+                if (columns[nameof(SummaryRackRow.OmittedModules)]) rowText.AppendLine(row.OmittedModules + uniqueSuffix);
                 AddColorText(row.Color, rowText);
 
                 var text = rowText.ToString();
@@ -222,10 +222,10 @@ namespace Solar.Core.SummaryTables
                     var tilt = row.NominalTilt;
                     var tiltExact = row.TiltExact;
                     var azimuth = row.NominalAzimuth;
-                    var modules = row.Module;
+                    var module = row.Module;
                     // Power is in kilowatts, rounded to three places; for example 24 modules of
                     // 410 W give 9.84.
-                    double power = Math.Round((row.ModuleCount * modules.Power / 1000d), 3);
+                    double power = Math.Round((row.ModuleCount * module.Power / 1000d), 3);
                     totalCount += row.ModuleCount;
                     // The total sums the already rounded row powers.
                     totalPVPower += power;
@@ -238,7 +238,7 @@ namespace Solar.Core.SummaryTables
 
                     var azimuthExact = Compass.ConvertAngleToCompassType(row.AzimuthExact, row.AzimuthType);
 
-                    var moduleRow = new SummaryModuleRow() { IsTotal = false, Brand = modules.Brand, ModuleType = modules.ModuleType, Power = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", modules.Power), LayerName = row.LayerNameModule };
+                    var moduleRow = new SummaryModuleRow() { IsTotal = false, Brand = module.Brand, ModuleType = module.ModuleType, Power = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", module.Power), LayerName = row.LayerNameModule };
                     if (colorize && color != null)
                     {
                         moduleRow.Color = color.ToIndexableColor();
@@ -249,8 +249,8 @@ namespace Solar.Core.SummaryTables
                     }
 
                     moduleRow.Dimensions = string.Format(System.Globalization.CultureInfo.InvariantCulture,
-                        "{0}x{1}x{2}", modules.Length, modules.Width, modules.Thickness);
-                    moduleRow.Weight = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", modules.Weight);
+                        "{0}x{1}x{2}", module.Length, module.Width, module.Thickness);
+                    moduleRow.Weight = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", module.Weight);
                     moduleRow.Orientation = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", moduleOrientation);
                     moduleRow.NominalTilt = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", tilt);
                     moduleRow.TiltExact = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", Math.Round(tiltExact, 1));
@@ -360,8 +360,8 @@ namespace Solar.Core.SummaryTables
             var res = new SummaryACRowStructure();
             int inverterCount = 0;
             int branchCount = 0;
-            double qty = 0;
-            double powerP = 0;
+            double totalAC = 0;
+            double totalDC = 0;
             foreach (var summaryPvArray in arrayItems)
             {
                 var rows = new List<SummaryACRow>();
@@ -390,26 +390,25 @@ namespace Solar.Core.SummaryTables
                     // The branch count sums modules per string times string amount over every MPPT
                     // item of the inverter.
                     branchCount += byInverter.Sum(a => a.ModulesPerString * a.StringAmount);
-                    powerP += firstInvRow.TotalDC;
+                    totalDC += firstInvRow.TotalDC;
                     // AC is taken from the inverter's first item only, once per inverter.
-                    qty += byInverter.First().AC;
+                    totalAC += byInverter.First().AC;
                 }
                 res.Add(rows);
             }
 
-            var totalRow = new SummaryACTotalRow(powerP, qty, inverterCount, branchCount);
-            res.TotalRow = totalRow;
+            res.TotalRow = new SummaryACTotalRow(totalDC, totalAC, inverterCount, branchCount);
             return res;
         }
-        public static List<SummaryACRow> GetUniqueRowsAC(SummaryACRowStructure data, PalleteColumnsSettings modulesColumns, bool needTotal)
+        public static List<SummaryACRow> GetUniqueRowsAC(SummaryACRowStructure data, PalleteColumnsSettings columns, bool needTotal)
         {
             if (data.IsEmpty) return new List<SummaryACRow>();
 
             // When the array name column is shown, an inverter only merges with the group added
             // just before it, so separate arrays stay apart. Otherwise it merges with the latest
             // identical group anywhere, searching from the newest.
-            bool joinRows = modulesColumns[nameof(SummaryACFirstRow.PVArrayName)];
-            var tilt = modulesColumns[nameof(SummaryModuleRow.Orientation)];
+            bool joinRows = columns[nameof(SummaryACFirstRow.PVArrayName)];
+            var compareOrientation = columns[nameof(SummaryModuleRow.Orientation)];
 
             bool CheckIfRowsAreIdentical(IEnumerable<SummaryACRow> first, IEnumerable<SummaryACRow> second)
             {
@@ -428,7 +427,7 @@ namespace Solar.Core.SummaryTables
                     {
                         return false;
                     }
-                    if (tilt)
+                    if (compareOrientation)
                     {
                         if (f.MPPTOrientation != s.MPPTOrientation)
                         {
@@ -441,30 +440,30 @@ namespace Solar.Core.SummaryTables
 
 
             var allRows = new List<List<SummaryACCombinedRow>>();
-            List<SummaryACCombinedRow> lastAddedRow = null;
-            foreach (var summaryPvArray in data.GetRowsPerInverter())
+            List<SummaryACCombinedRow> lastAddedRows = null;
+            foreach (var inverterRows in data.GetRowsPerInverter())
             {
                 List<SummaryACCombinedRow> sameRows;
                 if (joinRows)
-                    sameRows = CheckIfRowsAreIdentical(lastAddedRow, summaryPvArray) ? lastAddedRow : null;
+                    sameRows = CheckIfRowsAreIdentical(lastAddedRows, inverterRows) ? lastAddedRows : null;
                 else
-                    sameRows = allRows.AsEnumerable().Reverse().FirstOrDefault(a => CheckIfRowsAreIdentical(a, summaryPvArray));
+                    sameRows = allRows.AsEnumerable().Reverse().FirstOrDefault(a => CheckIfRowsAreIdentical(a, inverterRows));
                 if (sameRows == null)
                 {
                     var newRows = new List<SummaryACCombinedRow>();
-                    foreach (var row in summaryPvArray)
+                    foreach (var row in inverterRows)
                     {
                         newRows.Add(new SummaryACCombinedRow(row));
                     }
                     allRows.Add(newRows);
-                    lastAddedRow = newRows;
+                    lastAddedRows = newRows;
                 }
                 else
                 {
                     // Matching groups have the same row count, so each row is added to the
                     // combined row at the same position.
                     int index = 0;
-                    foreach (var row in summaryPvArray)
+                    foreach (var row in inverterRows)
                     {
                         sameRows[index].Add(row);
                         index++;

@@ -17,7 +17,7 @@ namespace Solar.Core.SummaryTables
         /// <summary>
         /// Имя массива, к которому относится ГСЭ. 
         /// </summary>
-        private string _chain;
+        private string _pvArrayName;
         /// <summary>
         /// Assigned only through StringCombinerBox; the constructor guarantees it is non-null at
         /// creation.
@@ -78,9 +78,8 @@ namespace Solar.Core.SummaryTables
         /// </value>
         public string PVArrayName
         {
-            // The backing field is named _chain but holds the array name passed as pvArrName.
-            get { return _chain; }
-            set { _chain = value; }
+            get { return _pvArrayName; }
+            set { _pvArrayName = value; }
         }
         /// <summary>
         /// Gets or sets the string combiner box.

@@ -4,8 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Solar.Core.UI
 {
     /// <summary>
-    /// The interface name differs from the file name; the check state is raised through
-    /// INotifyPropertyChanged.
+    /// The check state is raised through INotifyPropertyChanged.
     /// </summary>
     [SuppressMessage("Naming", "CA1720:Identifier contains type name")]
     [SuppressMessage("Naming", "CA1715:Identifiers should have correct prefix")]

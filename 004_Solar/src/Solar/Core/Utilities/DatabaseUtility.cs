@@ -152,8 +152,8 @@ namespace Solar.Core.Utilities
 		/// The comparers are built once from the lists above and shared by every call. The lists
 		/// must not change after this point.
 		/// </summary>
-		private static readonly PropertiesComparer<Module> _moduleComparer = new PropertiesComparer<Module>(moduleProps);
-		private static readonly PropertiesComparer<Rack> moduleComparer = new PropertiesComparer<Rack>(rackProps);
+		private static readonly PropertiesComparer<Module> moduleComparer = new PropertiesComparer<Module>(moduleProps);
+		private static readonly PropertiesComparer<Rack> rackComparer = new PropertiesComparer<Rack>(rackProps);
 		private static readonly PropertiesComparer<Transformer> transformerComparer = new PropertiesComparer<Transformer>(transformerProps);
 		private static readonly PropertiesComparer<LVCabinet> cabinetComparer = new PropertiesComparer<LVCabinet>(cabinetProps);
 		private static readonly PropertiesComparer<Inverter> inverterComparer = new PropertiesComparer<Inverter>(inverterProps);
@@ -191,9 +191,9 @@ namespace Solar.Core.Utilities
 					// The double cast through object is needed because the compiler cannot convert
 					// a closed comparer type to IEqualityComparer<T> directly. If T does not fit
 					// the matched type, the cast fails at run time.
-					return (IEqualityComparer<T>)(object)_moduleComparer;
-				case Rack _:
 					return (IEqualityComparer<T>)(object)moduleComparer;
+				case Rack _:
+					return (IEqualityComparer<T>)(object)rackComparer;
 				case Transformer _:
 					return (IEqualityComparer<T>)(object)transformerComparer;
 				case LVCabinet _:

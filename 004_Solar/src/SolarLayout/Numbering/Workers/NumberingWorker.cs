@@ -36,7 +36,7 @@ namespace SolarLayout.Numbering.Workers
             var ids = new List<ObjectId>();
             while (true)
             {
-                var id = LayoutBoundary.Select(_doc, Str.SelectBoundaryToNumber, null, out _, out var cancelled, out _, true);
+                var id = LayoutBoundary.Select(_doc, Prompts.SelectBoundaryToNumber, null, out _, out var cancelled, out _, true);
                 if (cancelled)
                 {
                     return new List<ObjectId>();

@@ -55,7 +55,7 @@ namespace SolarRooftop.Windows.SystemConfguration
             {
                 foreach (var item in _selector.SelectedItems.ToList())
                 {
-                    _doc.DublicateItem(item);
+                    _doc.DuplicateItem(item);
                 }
 
                 _doc.RebuildNumbers(true);
