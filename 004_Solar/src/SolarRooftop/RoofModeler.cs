@@ -5,7 +5,7 @@ namespace SolarRooftop
 {
     public static class RoofModeler
     {
-        public const string ErrPointSelPoint = "\nSelect the roof tray path: ";
+        public const string MsgSelectRoofTrayPath = "\nSelect the roof tray path: ";
 
         /// <summary>
         /// The layers of the solids that stand on a roof.

@@ -18,11 +18,11 @@ namespace SolarRooftop.Builders;
 /// </summary>
 internal class BuilderHelper
 {
-    public static void GetRotationAndPosition(SurfaceManager surfaceManager, double left, double bottom, Module module, double totalWidth, bool translateY, out Point3d pos, out Vertex rotation)
+    public static void GetRotationAndPosition(SurfaceManager surfaceManager, double left, double centerY, Module module, double totalWidth, bool translateY, out Point3d pos, out Vertex rotation)
     {
-        // The module footprint is centred on `bottom` across its width and runs from `left` along
+        // The module footprint is centred on `centerY` across its width and runs from `left` along
         // its length.
-        var envelope = new Envelope(new Coordinate(left, bottom - module.Width / 2), new Coordinate(left + module.Length, bottom + module.Width / 2));
+        var envelope = new Envelope(new Coordinate(left, centerY - module.Width / 2), new Coordinate(left + module.Length, centerY + module.Width / 2));
         using var moduleFrame = new Polyline();
         moduleFrame.SetPoints(new List<Point3d>
         {
@@ -38,16 +38,16 @@ internal class BuilderHelper
         var angleX = surfaceManager.GetSurfaceAngle(envelope.MinX, envelope.MinY, envelope.MinX, envelope.MaxY);
         var angleY = -surfaceManager.GetSurfaceAngle(envelope.MinX, envelope.MinY, envelope.MaxX, envelope.MinY);
         rotation = new Vertex(angleX, angleY);
-        var offsetCentral = new Point3d(left + module.Length / 2, bottom, 0);
+        var offsetCentral = new Point3d(left + module.Length / 2, centerY, 0);
         moduleFrame.RotateAtX(angleX, offsetCentral);
         moduleFrame.RotateAtY(angleY, offsetCentral);
         // The elevation is the midpoint between the highest and lowest surface points under the
         // rotated frame's corners.
-        var betweenElevationForCenter = moduleFrame.ToNetTopo().ToPolygon().Coordinates
+        var cornerElevations = moduleFrame.ToNetTopo().ToPolygon().Coordinates
             .Select(c => surfaceManager.GetElevation(c.X, c.Y))
             .ToList();
-        var oldPos = (betweenElevationForCenter.Max() + betweenElevationForCenter.Min()) / 2;
-        pos = new Point3d(left, bottom, oldPos);
+        var centerElevation = (cornerElevations.Max() + cornerElevations.Min()) / 2;
+        pos = new Point3d(left, centerY, centerElevation);
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ internal class BuilderHelper
     /// </summary>
     public static ContainerItemInfo CreateContainerItem(ContainerRow container, string blockPath, BlockTable table, Module module, Point3d pos, Vertex rotation, double angle, double tiltAngle, SolutionType solution, bool translateAngle, bool beautify, bool create, Database db, Transaction tr, bool createInvalid)
     {
-        BlockReference btrFinal = null;
+        BlockReference moduleRef = null;
         var dZero = new Point3d(0, 0, 0);
         if (create)
         {
@@ -66,17 +66,17 @@ internal class BuilderHelper
             var isWestSolution = solution == SolutionType.West || ((solution == SolutionType.Undefined) && angle is < 0 and > -180);
             var blockNameFinal = module.GetBlockName(beautify, isWestSolution);
             var blockId = table[blockNameFinal];
-            btrFinal = new BlockReference(new Point3d(0, 0, 0), blockId);
+            moduleRef = new BlockReference(new Point3d(0, 0, 0), blockId);
         }
         var angleToRotate = translateAngle ? -angle : angle;
-        var rotationZMatrix = Matrix3d.Rotation(angleToRotate.ConvertFromDegreesToRadians(), Vector3d.XAxis, new Point3d(0, 0, 0));
+        var rotationXMatrix = Matrix3d.Rotation(angleToRotate.ConvertFromDegreesToRadians(), Vector3d.XAxis, new Point3d(0, 0, 0));
 
         if (create)
         {
             // Rotation about X must be applied before any displacement, because the rotation
             // pivots about the origin and would otherwise swing an already-moved block away from
             // its place.
-            btrFinal.TransformBy(rotationZMatrix); //  сначала rotation, потом displacement - иначе displatement ломается
+            moduleRef.TransformBy(rotationXMatrix); //  сначала rotation, потом displacement - иначе displatement ломается
             if (!createInvalid)
             {
                 if (solution != SolutionType.Undefined)
@@ -98,9 +98,9 @@ internal class BuilderHelper
                     // the panel rotates about its centre line. For example, a 30° tilt with a 1000
                     // mm width gives 0.5 * 500 = 250 mm.
                     var updown = Math.Abs(Math.Sin(updownRot.ConvertFromDegreesToRadians())) * module.Width / 2;
-                    var donwToUpMoveSpace = new Vector3d(0, 0, updown);
-                    var validationtransform = Matrix3d.Displacement(donwToUpMoveSpace);
-                    btrFinal.TransformBy(validationtransform);
+                    var liftVector = new Vector3d(0, 0, updown);
+                    var liftTransform = Matrix3d.Displacement(liftVector);
+                    moduleRef.TransformBy(liftTransform);
                 }
                 else
                 {
@@ -128,9 +128,9 @@ internal class BuilderHelper
                     // The larger of the two edge gaps is used, so that neither edge sits below the
                     // line.
                     var updown = Math.Max(distStart, distEnd);
-                    var donwToUpMoveSpace = new Vector3d(0, 0, updown);
-                    var validationtransform = Matrix3d.Displacement(donwToUpMoveSpace);
-                    btrFinal.TransformBy(validationtransform);
+                    var liftVector = new Vector3d(0, 0, updown);
+                    var liftTransform = Matrix3d.Displacement(liftVector);
+                    moduleRef.TransformBy(liftTransform);
                 }
             }
         }
@@ -138,20 +138,20 @@ internal class BuilderHelper
         {
             // When no block is created, only a point is transformed and the result is discarded,
             // so `pos` is stored without being transformed.
-            dZero.TransformBy(rotationZMatrix);
+            dZero.TransformBy(rotationXMatrix);
         }
 
         // The Y rotation pivots at mid-length, matching the pivot used in GetRotationAndPosition.
         var rotationYMatrix = Matrix3d.Rotation(rotation.Y * Math.PI / 180, Vector3d.YAxis, new Point3d(module.Length / 2, 0, 0));
         if (create)
         {
-            btrFinal.TransformBy(rotationYMatrix);
+            moduleRef.TransformBy(rotationYMatrix);
             if (!createInvalid)
             {
                 var elevation = 0d;
-                var spaceOnEvelation = new Vector3d(0, 0, -elevation);
-                var updownTransform = Matrix3d.Displacement(spaceOnEvelation);
-                btrFinal.TransformBy(updownTransform);
+                var elevationOffset = new Vector3d(0, 0, -elevation);
+                var updownTransform = Matrix3d.Displacement(elevationOffset);
+                moduleRef.TransformBy(updownTransform);
             }
         }
         else
@@ -160,29 +160,29 @@ internal class BuilderHelper
         }
         if (create)
         {
-            var moveSpaceInMeters = pos.ToVector3d(); 
-            var translationPointToPoint = Matrix3d.Displacement(moveSpaceInMeters);
-            btrFinal.TransformBy(translationPointToPoint);
+            var translation = pos.ToVector3d(); 
+            var translationPointToPoint = Matrix3d.Displacement(translation);
+            moduleRef.TransformBy(translationPointToPoint);
 
             switch (solution)
             {
                 case SolutionType.Undefined:
                     // Undefined solutions go on the south layer.
-                    btrFinal.LayerId = LayersInformation.Instance.SolarModulesSouth.Create(db, tr);
+                    moduleRef.LayerId = LayersInformation.Instance.SolarModulesSouth.Create(db, tr);
                     break;
                 case SolutionType.East:
-                    btrFinal.LayerId = LayersInformation.Instance.SolarModulesEast.Create(db, tr);
+                    moduleRef.LayerId = LayersInformation.Instance.SolarModulesEast.Create(db, tr);
                     break;
                 case SolutionType.West:
-                    btrFinal.LayerId = LayersInformation.Instance.SolarModulesWest.Create(db, tr);
+                    moduleRef.LayerId = LayersInformation.Instance.SolarModulesWest.Create(db, tr);
                     break;
                 default:
                     break;
             }
-            btrFinal.Color = AcadColors.ByLayer;
-            btrFinal.AddToDatabase(db, tr);
+            moduleRef.Color = AcadColors.ByLayer;
+            moduleRef.AddToDatabase(db, tr);
 
-            var res = new ContainerItemInfo(btrFinal.ObjectId, btrFinal.Position, angle, rotation, solution);
+            var res = new ContainerItemInfo(moduleRef.ObjectId, moduleRef.Position, angle, rotation, solution);
             container.BaseItems.Add(res);
 
             var attributes = new List<AcadAttribute>();
@@ -192,7 +192,7 @@ internal class BuilderHelper
             attributes.Add(new AcadAttribute(ESolarAttrKeys.SolutionType, solution.ToString()));
             attributes.Add(new AcadAttribute(ESolarAttrKeys.ContainerName, blockPath));
             attributes.Add(new AcadAttribute(ESolarAttrKeys.Guid, GuidTool.GenGuid()));
-            btrFinal.ObjectId.AddValues(attributes, tr);
+            moduleRef.ObjectId.AddValues(attributes, tr);
             return res;
         }
         else

@@ -11,6 +11,7 @@ using NetTopologySuite.Geometries;
 using Solar.Core;
 using Solar.Standalone;
 using Solar.Standalone.Geometry;
+using Solar.Standalone.GlobalTypes.Colors;
 
 namespace SolarRooftop.Commands
 {
@@ -143,8 +144,8 @@ namespace SolarRooftop.Commands
                         entity.Annotative = AnnotativeStates.NotApplicable;
 
                         // Задаем цвет выноски
-                        entity.Color = Color.FromColorIndex(ColorMethod.ByColor, (short)7);
-                        entity.TextColor = Color.FromColorIndex(ColorMethod.ByColor, (short)7);
+                        entity.Color = Color.FromColorIndex(ColorMethod.ByColor, (short)Aci.WhiteBlack);
+                        entity.TextColor = Color.FromColorIndex(ColorMethod.ByColor, (short)Aci.WhiteBlack);
 
                         // Задаем стиль
                         TextStyleWorker.SetLeaderStyle(entity, style, textStyle, database);
@@ -162,12 +163,12 @@ namespace SolarRooftop.Commands
                         entity.DoglegLength = 0;
 
                         // Дополнительны настройки вида выноски
-                        ObjectId objId = TextStyleWorker.GetArrowObjectId(database, "Солнце");
+                        ObjectId arrowBlockId = TextStyleWorker.GetArrowObjectId(database, "Солнце");
                         // The arrow symbol is swapped only when that block exists; otherwise the
                         // style's default arrow stays.
-                        if (!objId.IsNull)
+                        if (!arrowBlockId.IsNull)
                         {
-                            entity.ArrowSymbolId = objId;
+                            entity.ArrowSymbolId = arrowBlockId;
                         }
                         var acadEntity = new AcadEntity(entity.ObjectId, database, transaction);
                         // Tags the leader so other solar commands can find it by type.
@@ -228,8 +229,7 @@ namespace SolarRooftop.Commands
                 var routingLine = poly.ToNetTopo(true);
                 if (routingLine.Intersects(line))
                 {
-                    var res = routingLine.Intersection(line).Coordinate;
-                    return res.ToGeoVertex();
+                    return routingLine.Intersection(line).Coordinate.ToGeoVertex();
                 }
             }
             return null;

@@ -56,7 +56,7 @@ namespace SolarRooftop.Commands
             using (doc.LockDocument())
             {
                 // The ground-mount check is made before selection and passed on to the changer.
-                bool flag = GroundMappingWorker.IsGroundMountSystem(doc);
+                bool isGround = GroundMappingWorker.IsGroundMountSystem(doc);
 
                 var ids = AcadUtility.SelectSolarObjects(doc, AppConstants.MsgSelectMappingString, new Type[] { typeof(BlockReference), typeof(Autodesk.AutoCAD.DatabaseServices.Polyline) }, new System.Collections.Generic.List<SolarEntityType> { SolarEntityType.MappingString, SolarEntityType.Polarity});
                 // An empty or cancelled selection ends the command without changes or a ribbon
@@ -64,7 +64,7 @@ namespace SolarRooftop.Commands
                 if (ids == null || ids.Length == 0)
                     return;
                 ChangeInterconnect changer = new ChangeInterconnect(doc);
-                await changer.Execute(ids.ToList(), flag);
+                await changer.Execute(ids.ToList(), isGround);
                 // The ribbon tab is refreshed only after the change has finished.
                 RibbonMappingStringTab.FullUpdate();
             }

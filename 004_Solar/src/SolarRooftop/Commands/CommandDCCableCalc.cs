@@ -65,7 +65,7 @@ namespace SolarRooftop.Commands
 
                 var doc = AcadUtility.ActiveDocument;
                 var db = doc.Database;
-                var CurrentUnitsType = DrawingUnitsManager.CurrentUnits;
+                var currentUnits = DrawingUnitsManager.CurrentUnits;
 
                 // Styles and layers are created inside this transaction, so they are discarded
                 // together with the path when the command ends early.
@@ -158,7 +158,7 @@ namespace SolarRooftop.Commands
                 var keyWordRes = editor.GetKeywords(keyWordOptions);
 
                 // entity selection
-                var optSelEntRoof = new PromptEntityOptions(ErrPointSelPoint) { AllowNone = true };
+                var optSelEntRoof = new PromptEntityOptions(MsgSelectRoofTrayPath) { AllowNone = true };
                 optSelEntRoof.SetRejectMessage(ErrorMessages.WrongPolylineType);
                 // Passing true for exact match rejects classes derived from Polyline3d as well as
                 // 2D polylines.
@@ -167,8 +167,8 @@ namespace SolarRooftop.Commands
                 if (resSelEntRoof.Status != PromptStatus.OK)
                     return;
 
-                // creating project
-                var project = new SurfaceManager(doc.Database);
+                // creating surface manager
+                var surfaceManager = new SurfaceManager(doc.Database);
 
                 LayerInfoItem layerInfoItem = null;
                 string selKeyWord = keyWordRes.StringResult;
@@ -238,7 +238,7 @@ namespace SolarRooftop.Commands
         /// Holds the last routing window so a second run of the command can close it before opening
         /// a new one.
         /// </summary>
-        private static SolarRooftop.Windows.WindowCalcRouting nty;
+        private static SolarRooftop.Windows.WindowCalcRouting _routingWindow;
 
         [CommandMethod("Prirador_RouteCables", CommandFlags.Modal)]
         public static void ExecuteCalcRoutings()
@@ -257,11 +257,11 @@ namespace SolarRooftop.Commands
 
                 // Closing can throw if the window was already closed by the user; that failure is
                 // swallowed so a fresh window is still created.
-                if (nty != null)
+                if (_routingWindow != null)
                 {
                     try
                     {
-                        nty.Close();
+                        _routingWindow.Close();
                     }
                     catch
                     {
@@ -269,8 +269,8 @@ namespace SolarRooftop.Commands
                 }
 
 
-                nty = new WindowCalcRouting(doc);
-                UIUtility.ShowModalWindow(nty);
+                _routingWindow = new WindowCalcRouting(doc);
+                UIUtility.ShowModalWindow(_routingWindow);
 
             }
             catch (System.Exception error)

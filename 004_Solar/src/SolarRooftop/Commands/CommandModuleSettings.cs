@@ -25,10 +25,10 @@ namespace SolarRooftop.Commands
                 Document doc = AcadUtility.ActiveDocument;
 
                 var config = StorageContainer.Load();
-                var set = config.UnitsSettings;
+                var unitsSettings = config.UnitsSettings;
                 // Units are forced to non-metric on the loaded copy before the window binds to it,
                 // so the window always opens in that mode.
-                set.UseMM = false;
+                unitsSettings.UseMM = false;
                 UIUtility.ShowModalWindow(new WindowModuleSettings(config));
 
             }

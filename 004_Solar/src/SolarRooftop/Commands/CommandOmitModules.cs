@@ -52,10 +52,10 @@ namespace SolarRooftop.Commands
                     var rackInstances = RackInstance.GetFromDrawing(db, tr, true);
                     // Modules already omitted are added back in because SetOmitModules replaces
                     // the whole list; leaving them out would restore them.
-                    var modulesInRacks = rackInstances.SelectMany(a => a.OmittedModules).ToList();
-                    var selectedModulesKeys = selModules.Concat(modulesInRacks).ToList();
+                    var alreadyOmitted = rackInstances.SelectMany(a => a.OmittedModules).ToList();
+                    var omittedModules = selModules.Concat(alreadyOmitted).ToList();
                     // Each rack is written once, with every omitted module that belongs to it.
-                    var usedRackInstanceIds = selectedModulesKeys.Select(a => a.RackInstanceId).Distinct().ToList();
+                    var usedRackInstanceIds = omittedModules.Select(a => a.RackInstanceId).Distinct().ToList();
                     foreach (var rackInstanceId in usedRackInstanceIds)
                     {
                         var rackInstance = rackInstances
@@ -66,7 +66,7 @@ namespace SolarRooftop.Commands
                         if (rackInstance == null) { throw new System.Exception("Can't find rack instance:" + rackInstanceId); }
 
 
-                        var selectedInThisRack = selectedModulesKeys.Where(a => a.RackInstanceId == rackInstanceId)
+                        var selectedInThisRack = omittedModules.Where(a => a.RackInstanceId == rackInstanceId)
                                     .ToList();
 
                         rackInstance.SetOmitModules(selectedInThisRack, db, tr);

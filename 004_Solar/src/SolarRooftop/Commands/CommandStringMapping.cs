@@ -255,13 +255,13 @@ namespace SolarRooftop.Commands
 
                 // This overload passes a progress reporter to the task, and Execute(true) is the
                 // only call in this file that takes true.
-                var runner = new CommandRunner(new Func<Solar.Core.Progress.IProgress, Task>(async (x) =>
+                var runner = new CommandRunner(new Func<Solar.Core.Progress.IProgress, Task>(async (progress) =>
                 {
                     // Erasing uses NoColorization on modules, which resets module colours rather
                     // than deleting entities.
                     await ModuleColorizatorForStringPlan
                     .Create(AcadUtility.ActiveDocument)
-                    .Execute(ColorizationMode.OnModules, ColorizationType.NoColorization, x);
+                    .Execute(ColorizationMode.OnModules, ColorizationType.NoColorization, progress);
                 }));
 
                 runner.Execute(true);

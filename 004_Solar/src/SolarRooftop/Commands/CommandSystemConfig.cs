@@ -19,7 +19,7 @@ namespace SolarRooftop.Commands
         /// Holds the single modeless configuration window; it is cleared when that window closes,
         /// so a later command can tell a live window from none.
         /// </summary>
-        static WindowSystemConfigurations wWindowSystemConfigurations;
+        static WindowSystemConfigurations _systemConfigWindow;
 
         /// <summary>
         /// Rebuilds the tab when it is not in the current ribbon, then shows it and refreshes its
@@ -56,15 +56,15 @@ namespace SolarRooftop.Commands
         /// Unhooks itself and clears the field only when the closing window is still the stored
         /// one, so an older window closing late never drops a newer one.
         /// </summary>
-        static void wWindowSystemConfigurations_Closed(object sender, EventArgs e)
+        static void SystemConfigWindow_Closed(object sender, EventArgs e)
         {
             if (!(sender is WindowSystemConfigurations window)) { return; }
 
-            window.Closed -= wWindowSystemConfigurations_Closed;
+            window.Closed -= SystemConfigWindow_Closed;
 
-            if (wWindowSystemConfigurations == window)
+            if (_systemConfigWindow == window)
             {
-                wWindowSystemConfigurations = null;
+                _systemConfigWindow = null;
             }
         }
 
@@ -76,22 +76,22 @@ namespace SolarRooftop.Commands
                 FeatureUsage.OnFeatureUsed();
                 // A live window is restored and focused instead of opening a second copy; the
                 // command never creates more than one open window.
-                if (wWindowSystemConfigurations != null && !wWindowSystemConfigurations.IsClosed)
+                if (_systemConfigWindow != null && !_systemConfigWindow.IsClosed)
                 {
-                    wWindowSystemConfigurations.WindowState = System.Windows.WindowState.Normal;
-                    wWindowSystemConfigurations.Focus();
+                    _systemConfigWindow.WindowState = System.Windows.WindowState.Normal;
+                    _systemConfigWindow.Focus();
                 }
                 else
                 {
                     // Reached when the stored window is null or already closed, so this call does
                     // nothing on a live window; the new one replaces it.
-                    wWindowSystemConfigurations?.Close();
-                    wWindowSystemConfigurations = new WindowSystemConfigurations();
+                    _systemConfigWindow?.Close();
+                    _systemConfigWindow = new WindowSystemConfigurations();
                     // Subscribed before Show so the field is cleared even if the window closes
                     // straight away.
-                    wWindowSystemConfigurations.Closed += wWindowSystemConfigurations_Closed;
-                    wWindowSystemConfigurations.Show();
-                    wWindowSystemConfigurations.Activate();
+                    _systemConfigWindow.Closed += SystemConfigWindow_Closed;
+                    _systemConfigWindow.Show();
+                    _systemConfigWindow.Activate();
                 }
             }
             catch (Exception e)
@@ -186,14 +186,14 @@ namespace SolarRooftop.Commands
                 // The two feature names passed here are the same string; the auto commands use
                 // spaced names instead.
                 FeatureUsage.OnFeatureUsed("InsertTransformers", "InsertTransformers");
-                var database = AcadUtility.ActiveDocument;
-                if (database == null) { return; }
+                var document = AcadUtility.ActiveDocument;
+                if (document == null) { return; }
 
                 // The document is locked while devices are placed, since the command changes the
                 // drawing.
-                using (database.LockDocument())
+                using (document.LockDocument())
                 {
-                    DevicePlacer.PlaceTransformers(database);
+                    DevicePlacer.PlaceTransformers(document);
                 }
             }
             catch (Exception e)
@@ -208,12 +208,12 @@ namespace SolarRooftop.Commands
             try
             {
                 FeatureUsage.OnFeatureUsed("InsertLVCabinets", "InsertLVCabinets");
-                var database = AcadUtility.ActiveDocument;
-                if (database == null) { return; }
+                var document = AcadUtility.ActiveDocument;
+                if (document == null) { return; }
 
-                using (database.LockDocument())
+                using (document.LockDocument())
                 {
-                    DevicePlacer.PlaceLVCabinets(database);
+                    DevicePlacer.PlaceLVCabinets(document);
                 }
             }
             catch (Exception e)
@@ -258,8 +258,8 @@ namespace SolarRooftop.Commands
                 {
                     // DevicePlacerAuto works on the caller's transaction and does not commit it;
                     // the device type selects what is placed.
-                    var f = new DevicePlacerAuto(document, transaction);
-                    f.PlaceAll(DevicePlacerAuto.DeviceType.Inverter);
+                    var placer = new DevicePlacerAuto(document, transaction);
+                    placer.PlaceAll(DevicePlacerAuto.DeviceType.Inverter);
                     transaction.Commit();
                 }
             }
@@ -301,8 +301,8 @@ namespace SolarRooftop.Commands
                 using (document.LockDocument())
                 using (var transaction = document.TransactionManager.StartTransaction())
                 {
-                    var f = new DevicePlacerAuto(document, transaction);
-                    f.PlaceAll(DevicePlacerAuto.DeviceType.StringCombinerBox);
+                    var placer = new DevicePlacerAuto(document, transaction);
+                    placer.PlaceAll(DevicePlacerAuto.DeviceType.StringCombinerBox);
                     transaction.Commit();
                 }
             }
@@ -344,8 +344,8 @@ namespace SolarRooftop.Commands
                 using (document.LockDocument())
                 using (var transaction = document.TransactionManager.StartTransaction())
                 {
-                    var f = new DevicePlacerAuto(document, transaction);
-                    f.PlaceAll(DevicePlacerAuto.DeviceType.YConnector);
+                    var placer = new DevicePlacerAuto(document, transaction);
+                    placer.PlaceAll(DevicePlacerAuto.DeviceType.YConnector);
                     transaction.Commit();
                 }
             }

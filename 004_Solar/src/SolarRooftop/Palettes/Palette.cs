@@ -7,7 +7,6 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.Windows;
 using Solar.Core;
 using SolarRooftop.Ribbon;
-using EditorPalette = Autodesk.AutoCAD.EditorInput.Editor;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 

@@ -38,12 +38,12 @@ namespace SolarRooftop.StringMapping
         /// Returns false as soon as any selected module's instance id is already in a string, true
         /// otherwise; an empty selection always returns true.
         /// </summary>
-        public static bool CheckMappedModules(List<ObjectId> ents, Database db)
+        public static bool CheckMappedModules(List<ObjectId> moduleIds, Database db)
         {
             using (var t = db.TransactionManager.StartTransaction())
             {
                 var ids = new List<string>();
-                foreach (var id in ents)
+                foreach (var id in moduleIds)
                 {
                     
                     // Every id must resolve to a module instance, because InstanceId is read
@@ -71,14 +71,14 @@ namespace SolarRooftop.StringMapping
         /// <summary>
         /// Same check for rack positions, matched by UniqueKey rather than by drawing object.
         /// </summary>
-        internal static bool CheckMappedModules(List<RackModule> ents, Database db)
+        internal static bool CheckMappedModules(List<RackModule> rackModules, Database db)
         {
             using (var t = db.TransactionManager.StartTransaction())
             {
                 var ids = new List<string>();
-                foreach (var moduleInstance in ents)
+                foreach (var rackModule in rackModules)
                 {
-                    ids.Add(moduleInstance.UniqueKey());
+                    ids.Add(rackModule.UniqueKey());
                 }
                 var strings = MappingString.GetFromDrawing(db, t);
                 foreach (var str in strings)

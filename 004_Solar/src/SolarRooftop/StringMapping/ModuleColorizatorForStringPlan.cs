@@ -52,12 +52,12 @@ namespace SolarRooftop.StringMapping
             using (_doc.LockDocument())
             using (var tr = db.TransactionManager.StartTransaction())
             {
-                var modules = new ColorizationModuleStrategy(db, tr);
+                var moduleStrategy = new ColorizationModuleStrategy(db, tr);
                 if (type == ColorizationType.NoColorization)
                 {
                     var all = new UI.StringColorInfo();
                     all.MappingStrings.AddRange(MappingString.GetFromDrawing(db, tr));
-                    modules.SetModules(all);
+                    moduleStrategy.SetModules(all);
                     foreach (var id in all.Modules.Concat(ModuleInstance.GetFromDrawing(db, tr, false).Select(m => m.ObjectId)))
                     {
                         ((Entity)tr.GetObject(id, OpenMode.ForWrite)).Color = AcadColors.ByLayer;
@@ -71,14 +71,14 @@ namespace SolarRooftop.StringMapping
                 else
                 {
                     ColorizationTypeStrategy strategy = type == ColorizationType.ByString
-                        ? new ColorizationTypeStrategyStrings(db, modules)
-                        : new ColorizationTypeStrategyDevices(db, tr, modules, type);
+                        ? new ColorizationTypeStrategyStrings(db, moduleStrategy)
+                        : new ColorizationTypeStrategyDevices(db, tr, moduleStrategy, type);
                     foreach (var info in await strategy.Collect(tr, progress))
                     {
                         var targets = mode == ColorizationMode.OnModules ? info.Modules : info.MappingStrings.Select(m => m.ObjectId).ToList();
                         foreach (var id in targets)
                         {
-                            var west = strategy.UseEWIndexes && mode == ColorizationMode.OnModules && modules.GetSolution(id) == SolutionType.West;
+                            var west = strategy.UseEWIndexes && mode == ColorizationMode.OnModules && moduleStrategy.GetSolution(id) == SolutionType.West;
                             ((Entity)tr.GetObject(id, OpenMode.ForWrite)).Color = Color.FromColorIndex(ColorMethod.ByAci, (short)(info.ArrayColorIndex + (west ? 1 : 0)));
                         }
                     }

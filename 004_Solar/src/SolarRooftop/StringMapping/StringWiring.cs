@@ -38,7 +38,7 @@ namespace SolarRooftop.StringMapping
                     result = selector.SelectRacksOrModules(new List<RackModule>(), true);
                 }
 
-                if (result == null || result.Modules.Count == 0 || !Refuse(MappedInstancesChecker.CheckMappedModules(result.Modules, db)))
+                if (result == null || result.Modules.Count == 0 || !CheckFree(MappedInstancesChecker.CheckMappedModules(result.Modules, db)))
                 {
                     return Task.CompletedTask;
                 }
@@ -52,7 +52,7 @@ namespace SolarRooftop.StringMapping
             else
             {
                 var ids = AcadUtility.SelectSolarObjects(doc, Prompts.SelectRacksOrModules, new[] { typeof(BlockReference) }, SolarEntityType.SolarModule);
-                if (ids == null || ids.Length == 0 || !Refuse(MappedInstancesChecker.CheckMappedModules(ids.ToList(), db)))
+                if (ids == null || ids.Length == 0 || !CheckFree(MappedInstancesChecker.CheckMappedModules(ids.ToList(), db)))
                 {
                     return Task.CompletedTask;
                 }
@@ -248,7 +248,7 @@ namespace SolarRooftop.StringMapping
         /// <summary>
         /// Tells of modules that are in a string already; true when there are none.
         /// </summary>
-        private static bool Refuse(bool free)
+        private static bool CheckFree(bool free)
         {
             if (!free)
             {

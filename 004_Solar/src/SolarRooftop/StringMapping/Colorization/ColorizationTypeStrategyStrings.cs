@@ -23,7 +23,7 @@ namespace SolarRooftop.StringMapping.Colorization
 
         protected override void Init(List<StringColorInfo> stringColorInfos)
         {
-            _useEWIndexes = AnyStringIsEast(stringColorInfos);
+            _useEWIndexes = EachStringFacesOneWay(stringColorInfos);
         }
 
         protected override async Task<List<StringColorInfo>> CollectStringColors()
@@ -39,17 +39,17 @@ namespace SolarRooftop.StringMapping.Colorization
                 // IDs without mapping strings get no entry and no progress step.
                 if (!stringsWithId.Any()) continue;
 
-                var sci = new StringColorInfo
+                var info = new StringColorInfo
                 {
                     ID = id,
                     ArrayColorIndex = stringsWithId.First().MappingStringColorIndex,
                 };
-                sci.MappingStrings.AddRange(stringsWithId);
+                info.MappingStrings.AddRange(stringsWithId);
 
                 // Runs after MappingStrings is filled, since the modules are set from this info.
-                _moduleStrategy.SetModules(sci);
+                _moduleStrategy.SetModules(info);
 
-                foundStringColors.Add(sci);
+                foundStringColors.Add(info);
 
                 _progress.Value++;
                 await _progress.YieldToUIIfNecessary();
@@ -61,13 +61,13 @@ namespace SolarRooftop.StringMapping.Colorization
         /// <summary>
         /// Чи всі стрінги мають модулі
         /// </summary>
-        private bool AnyStringIsEast(List<StringColorInfo> infosFromJsons)
+        private bool EachStringFacesOneWay(List<StringColorInfo> infos)
         {
             // True only when every info has a solution other than Empty; an empty list gives
             // false, so east-west indexing stays off.
-            if (!infosFromJsons.Any()) return false;
+            if (!infos.Any()) return false;
 
-            foreach (var si in infosFromJsons)
+            foreach (var si in infos)
             {
                 if (_moduleStrategy.GetSolutionAllModules(si) == SolutionType.Empty)
                 {

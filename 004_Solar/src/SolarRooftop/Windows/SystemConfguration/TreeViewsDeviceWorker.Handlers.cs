@@ -55,10 +55,10 @@ namespace SolarRooftop.Windows.SystemConfguration
             {
                 foreach (var item in _selector.SelectedItems.ToList())
                 {
-                    _doc.DuplicateItem(item);
+                    _config.DuplicateItem(item);
                 }
 
-                _doc.RebuildNumbers(true);
+                _config.RebuildNumbers(true);
             }
             catch (System.Exception e)
             {

@@ -17,15 +17,15 @@ namespace SolarRooftop.Windows.SystemConfguration
 	internal partial class TreeViewsDeviceWorker
 	{
 		public delegate void DatabaseChanged();
-        public delegate void SelectedItemChanged(object p0, RoutedPropertyChangedEventArgs<object> p1);
+        public delegate void SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e);
         public event SelectedItemChanged SelectionChanged;
 		public event DatabaseChanged OnDatabaseChanged;
 
         private static BaseConfigItem currentBaseConfigItem;
 
-		private readonly WindowSystemConfigurations _windows;
+		private readonly WindowSystemConfigurations _window;
         private readonly TreeView _treeView;
-        private readonly SystemConfig _doc;
+        private readonly SystemConfig _config;
         private readonly Document _document;
 
         private readonly TreeViewSelectionWorker<BaseConfigItem> _selector;
@@ -41,7 +41,7 @@ namespace SolarRooftop.Windows.SystemConfguration
 			{
 				throw new ArgumentNullException(aj.bro(-1231221701));
 			}
-            _windows = windows;
+            _window = windows;
 			if (treeView == null)
 			{
 				throw new ArgumentNullException(aj.bro(-1231221714));
@@ -51,7 +51,7 @@ namespace SolarRooftop.Windows.SystemConfguration
 			{
 				throw new ArgumentNullException(aj.bro(-1231221679));
 			}
-            _doc = doc;
+            _config = doc;
 			if (document == null)
 			{
 				throw new ArgumentNullException(aj.bro(-1231221692));
@@ -63,7 +63,7 @@ namespace SolarRooftop.Windows.SystemConfguration
             _treeView.PreviewMouseRightButtonDown += treeView_PreviewMouseRightButtonDown; 
             // Re-raises the helper's selection event as this class's own, so subscribers don't
             // need to know about the helper.
-            _selector.SelectionChanged += (e, g) => { SelectionChanged?.Invoke(e, g); };
+            _selector.SelectionChanged += (sender, args) => { SelectionChanged?.Invoke(sender, args); };
 		}
 
 		public List<BaseConfigItem> SelectedItemsInv => _selector.SelectedItems;
@@ -89,37 +89,37 @@ namespace SolarRooftop.Windows.SystemConfguration
                     if (item is TransformerConfigItem)
                     {
                         var transformerConfigItem = item as TransformerConfigItem;
-                        details.AddRange(TransformerConfigItem.GetAlikeTransformers(transformerConfigItem, _doc));
+                        details.AddRange(TransformerConfigItem.GetAlikeTransformers(transformerConfigItem, _config));
                     }
                     else if (item is LVCabinetConfigItem)
                     {
                         var lvCabinetConfigItem = item as LVCabinetConfigItem;
-                        details.AddRange(LVCabinetConfigItem.GetAlikeLvCabinets(lvCabinetConfigItem, _doc));
+                        details.AddRange(LVCabinetConfigItem.GetAlikeLvCabinets(lvCabinetConfigItem, _config));
                     }
                     else if (item is InverterConfigItem)
                     {
                         var inverterConfigItem = item as InverterConfigItem;
-                        details.AddRange(InverterConfigItem.GetAlikeInverters(inverterConfigItem, _doc));
+                        details.AddRange(InverterConfigItem.GetAlikeInverters(inverterConfigItem, _config));
                     }
                     else if (item is MPPTracker)
                     {
                         var configItem = item as MPPTracker;
-                        details.AddRange(MPPTracker.GetAlikeMpp(configItem, _doc));
+                        details.AddRange(MPPTracker.GetAlikeMpp(configItem, _config));
                     }
                     else if (item is MPPInput)
                     {
                         var configItem = item as MPPInput;
-                        details.AddRange(MPPInput.GetAlikedInputs(configItem, _doc));
+                        details.AddRange(MPPInput.GetAlikedInputs(configItem, _config));
                     }
                     else if (item is YConnectorConfigItem)
                     {
                         var configItem = item as YConnectorConfigItem;
-                        details.AddRange(YConnectorConfigItem.GetAlikeYConnectors(configItem, _doc));
+                        details.AddRange(YConnectorConfigItem.GetAlikeYConnectors(configItem, _config));
                     }
                     else if (item is StringConfigItem)
                     {
                         var stringConfigItem = item as StringConfigItem;
-                        details.AddRange(StringConfigItem.GetAlikedStrings(stringConfigItem, _doc));
+                        details.AddRange(StringConfigItem.GetAlikedStrings(stringConfigItem, _config));
                     }
                 }
                 var childs = new Dictionary<BaseConfigItem, List<BaseConfigItem>>();
@@ -131,16 +131,16 @@ namespace SolarRooftop.Windows.SystemConfguration
                     var children = new List<BaseConfigItem> { item };
                     children.AddRange(item.GetAllChildren());
 
-                    var containArr = children.OfType<StringConfigItem>().Any(a => a.IsPlacedToDrawing);
+                    var hasPlacedStrings = children.OfType<StringConfigItem>().Any(a => a.IsPlacedToDrawing);
                     
                     childs.Add(item, children);
                     // The helper returns true when nothing in this item's subtree is drawn yet.
                     // Only drawn items trigger the prompt. Yes stops further prompting, and the
                     // rest is still collected; No aborts the whole delete before anything is removed.
-                    if (!asked && !IsAllReadyPlacedOnDrawing(item))
+                    if (!asked && !IsNothingPlacedOnDrawing(item))
                     {
                         if (MessageBox.Show(aj.bro(-1231221681)
-						                    + (containArr
+						                    + (hasPlacedStrings
 							                       ? Environment.NewLine
 							                         + aj.bro(-1231221365)
 							                       : string.Empty), aj.bro(-1231082608), MessageBoxButton.YesNo)
@@ -170,7 +170,7 @@ namespace SolarRooftop.Windows.SystemConfguration
                     // The owning inverter is looked up before the item is removed from the
                     // configuration, then refreshed once the item is gone.
                     var inverterConfigItem = SystemConfig.GetInverterForChild(configItem);
-                    _doc.FindAndRemoveItem(configItem);
+                    _config.FindAndRemoveItem(configItem);
                     if (inverterConfigItem != null)
                     {
                         inverterConfigItem.UpdateDisplay();
@@ -178,7 +178,7 @@ namespace SolarRooftop.Windows.SystemConfguration
                 }
 
                 // Numbers are rebuilt once, after all removals, and then the selection is cleared.
-                _doc.RebuildNumbers(true);
+                _config.RebuildNumbers(true);
                 _selector.ResetSelection();
             }
             catch (Exception e)
@@ -191,7 +191,7 @@ namespace SolarRooftop.Windows.SystemConfguration
         /// Returns false as soon as the item or any descendant is placed on the drawing, and true
         /// only when none of them is.
         /// </summary>
-        private static bool IsAllReadyPlacedOnDrawing(BaseConfigItem item)
+        private static bool IsNothingPlacedOnDrawing(BaseConfigItem item)
         {
             if (item.IsPlacedToDrawing)
             {
