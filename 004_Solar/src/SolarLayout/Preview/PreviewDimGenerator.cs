@@ -126,18 +126,18 @@ namespace SolarLayout.Preview
             result.Add(horizontalGapText);
 
             // ระยะแผง-แผง (แนวตั้ง)
-            var modTopStartPoint = new Point3d(0, 0, 0);
+            var verticalGapStart = new Point3d(0, 0, 0);
             // The vertical gap between module rows is measured from Y = 0 upward. Its dimension
             // line sits half a depth to the left of the origin.
-            var modTopEndPoint = new Point3d(0, rack.ModuleBetweenDistanceVert, 0);
-            var modTopDimLinePoint = new Point3d(-rackDepth * 0.5, (modTopStartPoint.Y + modTopEndPoint.Y) / 2, 0);
+            var verticalGapEnd = new Point3d(0, rack.ModuleBetweenDistanceVert, 0);
+            var verticalGapDimLinePoint = new Point3d(-rackDepth * 0.5, (verticalGapStart.Y + verticalGapEnd.Y) / 2, 0);
 
-            RotatedDimension modTopDistance = new RotatedDimension()
+            RotatedDimension verticalGap = new RotatedDimension()
             {
                 Rotation = Math.PI / 2,
-                XLine1Point = modTopStartPoint,
-                XLine2Point = modTopEndPoint,
-                DimLinePoint = modTopDimLinePoint,
+                XLine1Point = verticalGapStart,
+                XLine2Point = verticalGapEnd,
+                DimLinePoint = verticalGapDimLinePoint,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
                 DimensionStyle = _doc.Database.Dimstyle,
@@ -145,21 +145,21 @@ namespace SolarLayout.Preview
                 Dimscale = 1,
                 DimensionText = "<>"
             };
-            modTopDistance.RecomputeDimensionBlock(true);
-            modTopDistance.Dimasz = dimSize;
-            modTopDistance.Dimscale = 1;
-            modTopDistance.RecomputeDimensionBlock(true);
-            result.Add(modTopDistance);
+            verticalGap.RecomputeDimensionBlock(true);
+            verticalGap.Dimasz = dimSize;
+            verticalGap.Dimscale = 1;
+            verticalGap.RecomputeDimensionBlock(true);
+            result.Add(verticalGap);
 
-            DBText modDistText = new DBText()
+            DBText verticalGapText = new DBText()
             {
                 TextString = "ห่าง(ต.)",
                 Height = textHeight,
                 Normal = new Vector3d(0, 0, 1),
                 Color = _dimColor,
-                Position = modTopDimLinePoint + new Vector3d(-(unit + textHeight), -(textHeight / 2), 0)
+                Position = verticalGapDimLinePoint + new Vector3d(-(unit + textHeight), -(textHeight / 2), 0)
             };
-            result.Add(modDistText);
+            result.Add(verticalGapText);
 
             // ระยะซ้าย
             var leftStartPoint = new Point3d(0, 0, 0);
